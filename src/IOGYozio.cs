@@ -1,0 +1,8 @@
+/// <summary>
+/// Exposes nothing but Init.
+/// </summary>
+public interface IOGYozio {
+
+	void Init();
+
+}

@@ -1,0 +1,38 @@
+using UnityEngine;
+using System.Collections;
+using UnityEngine.UI;
+
+public class SolutionPanel063 : SolutionStagePanel {
+    [Header("Text")]
+    public Text SolutionText;
+
+    public override string GetSolutionText()
+    {
+        return I2.Loc.ScriptLocalization.Get("Solution063_SolutionText");
+    }
+
+    public override void PlaySolutionAnimation() {
+        StartCoroutine("PlayAnimation");
+    }
+
+    public override void StopSolutionAnimation() {
+        StopCoroutine("PlayAnimation");
+    }
+
+    /// <summary>
+    /// Waits one frame and ends, so this panel has no looping animation.
+    /// </summary>
+    IEnumerator PlayAnimation() {
+        yield return new WaitForEndOfFrame();
+    }
+
+    /// <summary>
+    /// Moves the scene's shared caption, not this panel's SolutionText field, to y 45 and keeps its
+    /// x.
+    /// </summary>
+    public override void SetSolutionTextPosition()
+    {
+        var scene = FindObjectOfType<SolutionScene>();
+        scene.SolutionText.transform.localPosition = new Vector3(scene.SolutionText.transform.localPosition.x, 45);
+    }
+}
