@@ -1,9 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using GM;
 using UnityEngine.UI;
-using OG;
 
 /// <summary>
 /// Screen shown after a stage that offers a like link for its question. It moves on to the next

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using GM;
 
 /// <summary>
 /// Credits screen. Its only action is going home.

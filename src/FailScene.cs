@@ -4,8 +4,6 @@ using System.Collections;
 using System.Collections.Generic;
 
 using I2.Loc;
-using OG;
-using GM;
 using com.rentelor;
 
 public class FailScene : BaseScene

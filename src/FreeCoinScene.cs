@@ -4,10 +4,7 @@ using System;
 using System.Collections;
 using UnityEngine.EventSystems;
 using com.rentelor.OGAdAdmob;
-using GM;
 using I2.Loc;
-using OG;
-using OG.Remote;
 
 /// <summary>
 /// Free-coin screen. Every reward goes through the same chain: ShowGetRewardView sets rewardName,

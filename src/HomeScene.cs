@@ -1,11 +1,8 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using GM;
 using UnityEngine;
 using UnityEngine.UI;
-using OGUnitySDK.Guiy;
-using OG;
 
 /// <summary>
 /// Home screen that fades its menu in and out, counts down to the free-coin bonus, and starts

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using com.rentelor;
-using com.rentelor.OGAdUnity;
 using com.rentelor.OGAdAdmob;
 using OGAdMgr_MiniJSON;
 

@@ -97,7 +97,7 @@ public class OGEngineDmz : Singleton<OGEngineDmz>
     string message = "你渴望做出風靡全球的Mobile Game嗎？\nRentelor Studio幫助你達成夢想！\n\n我們是台灣少有的原創手遊設計團隊，\n至今已設計出超過8款排名全世界第一名的手機遊戲！\n\n如果你對於設計大眾化的休閒類型遊戲有滿腔熱血，\n歡迎加入我們！";
     string cancelText = "不用了謝謝";
     string otherText = "前往104職缺";
-    com.rentelor.OnAlertDismissedDelegate onDismissedCallback = On104AlertDismissed;
+    OnAlertDismissedDelegate onDismissedCallback = On104AlertDismissed;
 
     Singleton<OGNativeHelper>.Instance.ShowAlert(title, message, cancelText, otherText, onDismissedCallback);
   }

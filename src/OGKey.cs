@@ -1,5 +1,4 @@
 using UnityEngine;
-using StageDataV4;
 using I2.Loc;
 
 /// <summary>

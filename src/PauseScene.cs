@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using I2.Loc;
-using GM;
 
 /// <summary>
 /// Pauses the game while shown and resumes it when hidden, however the view is closed.
@@ -83,7 +82,7 @@ public class PauseScene : BaseScene {
 
         // For the stage with sku "105", Home does not leave. It passes the stage, if one is found,
         // and closes the pause.
-        if(GameMgr.StageData.Get(GameMgr.CurStageNum).sku == "105")
+        if(StageData.Get(GameMgr.CurStageNum).sku == "105")
         {
             Stage105 stage = FindObjectOfType<Stage105>();
             if (stage != null)

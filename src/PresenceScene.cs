@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using I2.Loc;
-using OG;
-using GM;
 
 public class PresenceScene : BaseScene {
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using StageDataV4;
 
 /// <summary>
 /// Remote config fields with local defaults, which apply until other values are assigned.
@@ -16,11 +15,11 @@ public class RemoteConfig {
 	public bool IsShowPaidAds;
 	public bool IsShowFreeCoinCrossSellBtn;
 	public bool OGParseEnable;
-	public List<StageDataV4.StageData.StageSetting> _StageDataList;
-	public List<StageDataV4.StageData.StageSetting> _StageDataList_u4;
-	public List<StageDataV4.StageData.StageSetting> _StageDataList_u6;
-	private List<StageDataV4.StageData.StageSetting> _localStageDataList;
-	public List<StageDataV4.StageData.StageSetting> StageDataList;
+	public List<StageData.StageSetting> _StageDataList;
+	public List<StageData.StageSetting> _StageDataList_u4;
+	public List<StageData.StageSetting> _StageDataList_u6;
+	private List<StageData.StageSetting> _localStageDataList;
+	public List<StageData.StageSetting> StageDataList;
 	public string Sku = OGKey.Sku;
 	public string ConfigSource = "local";
 	public bool IOSInReview = true;
@@ -115,7 +114,7 @@ public class RemoteConfig {
 	/// <summary>
 	/// Starts as an empty list, so it is not null by default.
 	/// </summary>
-	public List<StageDataV4.StageData.StageRemote> StageRemoteData = new List<StageData.StageRemote>();
+	public List<StageData.StageRemote> StageRemoteData = new List<StageData.StageRemote>();
 
 
 

@@ -1,6 +1,4 @@
 using UnityEngine;
-using OG;
-using GM;
 
 public class ResultScene : BaseScene {
 

@@ -1,15 +1,9 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using OG.Datastore;
-using OG.Runtime;
-using GM;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using I2.Loc;
-using OG;
-using OG.Remote;
-using OG.Enum;
 
 public class SettingScene : BaseScene
 {

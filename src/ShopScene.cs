@@ -1,14 +1,8 @@
 using UnityEngine;
 using System.Collections;
-using OG.Datastore;
-using OG;
-using GM;
-using OG.Runtime;
 using I2.Loc;
-using OG.Enum;
 using UnityEngine.UI;
 using System.Linq;
-using OG.Remote;
 using System;
 using UnityEngine.EventSystems;
 

@@ -1,14 +1,8 @@
-using ArabicSupport;
-using NPVRestKit;
-using OG;
-using OG.Commerce;
-using OG.Twitr;
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using GameDb = OG.Datastore.GameDb;
 
 public class SolutionScene : BaseScene
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
-using GM;
 
 /// <summary>
 /// Battery stage, solved by leaving the app and returning, which ResumeStage detects.

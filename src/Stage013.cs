@@ -2,7 +2,6 @@ using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
-using GM;
 
 /// <summary>
 /// Stage where a two-finger drag tears off the price tag and coin taps must total exactly 24; the

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
-using GM;
 
 /// <summary>
 /// Four steps: Here taps the word, There taps the panel, Later waits 2 s, Now taps either.

@@ -2,7 +2,6 @@ using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
-using GM;
 
 /// <summary>
 /// Stage passed by tilting the device. Dragging any of the three images and releasing it counts as

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
-using GM;
 
 /// <summary>
 /// Reverse of stage 14: Here taps the panel, There taps the word, Later taps either within 2 s, Now

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using GM;
 
 public class Stage042 : BaseStage
 {

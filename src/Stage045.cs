@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using GM;
 using System.Collections;
 
 public class Stage045 : BaseStage

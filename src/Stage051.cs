@@ -1,4 +1,3 @@
-using GM;
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;

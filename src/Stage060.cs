@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using GM;
 
 /// <summary>
 /// Level where each counted tap lowers m_totalCount from 5, and zero passes. Four taps come from

@@ -4,7 +4,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using I2.Loc;
-using GM;
 
 //深海蠟像館
 public class Stage065 : BaseStage

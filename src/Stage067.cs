@@ -2,9 +2,6 @@ using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
-using ArabicSupport;
-using GM;
-using SOAP;
 
 /// <summary>
 /// Candle level. The match must be rubbed on the sandpaper until its horizontal drag adds up to

@@ -2,9 +2,6 @@ using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
-using ArabicSupport;
-using GM;
-using SOAP;
 
 /// <summary>
 /// Light riddle. Pressing the red area counts only after the phone has reached acceleration.y of

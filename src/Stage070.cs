@@ -2,9 +2,6 @@ using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
-using ArabicSupport;
-using GM;
-using SOAP;
 
 /// <summary>
 /// Passes once Input.acceleration.z reaches 0.3 while the game is not paused.

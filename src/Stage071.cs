@@ -2,9 +2,6 @@ using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
-using ArabicSupport;
-using GM;
-using SOAP;
 
 /// <summary>
 /// The elephant must be dragged into the car while the car is open, which needs acceleration.y of

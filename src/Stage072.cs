@@ -2,9 +2,6 @@ using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
-using ArabicSupport;
-using GM;
-using SOAP;
 
 /// <summary>
 /// Chocolate slides only sideways. The level passes when the chocolate and milk connect zones

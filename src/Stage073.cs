@@ -4,7 +4,6 @@ using UnityEngine.EventSystems;
 using System.Net.Mail;
 using System.Net.Security;
 using System.Collections.Generic;
-using GM;
 
 /// <summary>
 /// Pinch-down level. Pinching the phone picture to half size passes; a word can be swiped aside and

@@ -4,7 +4,6 @@ using UnityEngine.EventSystems;
 using System.Net.Mail;
 using System.Net.Security;
 using System.Collections.Generic;
-using GM;
 
 /// <summary>
 /// Upside-down level. Only a button tap while the device is held upside down passes; every other

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using A31HappyNumber;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
 

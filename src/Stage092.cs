@@ -1,7 +1,5 @@
 using System.Collections;
 using I2.Loc;
-using OG;
-using OG.Datastore;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;

@@ -1,7 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using OG.Datastore;
-using OG.Tools;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;

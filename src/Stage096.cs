@@ -1,6 +1,4 @@
 using I2.Loc;
-using OG;
-using OG.Datastore;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;

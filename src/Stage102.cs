@@ -1,8 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using GM;
-using OG.Datastore;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;

@@ -1,5 +1,3 @@
-using com.rentelor.OGAudio;
-using P31;
 using System.Collections;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -1105,7 +1103,7 @@ public class StageScene : BaseScene
                 }
             }
         });
-        com.rentelor.OGCommon.Singleton<OGNativeHelper>.Instance.ShowAlert(title, message, "NO", "USE 50 COINS", onAlertDismissed);
+        Singleton<OGNativeHelper>.Instance.ShowAlert(title, message, "NO", "USE 50 COINS", onAlertDismissed);
     }
 
     public void ShowTimesUpWatchAdToPlayAlert()
@@ -1151,7 +1149,7 @@ public class StageScene : BaseScene
                 OG.AdMgr.ShowVideo();
             }
         });
-        com.rentelor.OGCommon.Singleton<OGNativeHelper>.Instance.ShowAlert(title, message, "NO", "WATCH VIDEO", onAlertDismissed);
+        Singleton<OGNativeHelper>.Instance.ShowAlert(title, message, "NO", "WATCH VIDEO", onAlertDismissed);
     }
 
 	IEnumerator AnswerCorrectAnimation()
