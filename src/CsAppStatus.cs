@@ -7,5 +7,6 @@ public enum CsAppStatus {
 	PreparingAd,
 	ReadyToServe,
 	LimitReached,
-	Installed
+	Installed,
+	NotAvailable
 }

@@ -380,7 +380,7 @@ public class HomeScene : BaseScene {
         TimeSpan gameTimeSpan = TimeSpan.FromSeconds(Datastore.GameDb.gameTimeInSecond);
         NativeHelper.ShowAlert(I2.Loc.ScriptLocalization.Get("Alert_TestCompletedTitleText"), 
             String.Format(I2.Loc.ScriptLocalization.Get("Alert_TestCompletedGeniusMessageText"),
-                gameTimeSpan.Minutes),
+                (int)gameTimeSpan.TotalMinutes),
             I2.Loc.ScriptLocalization.Get("Alert_OkButtonText"),
             delegate(int btnIdx) {
                 isClosingSecene = false;

@@ -98,7 +98,7 @@ public class OGAdMgr : Singleton<OGAdMgr>, IOGAdMgr
             // Each entry is compared in full against AdName, which CreateAd sets to the type name,
             // so the remote string must list the network by that exact name. Empty entries are
             // skipped, and a repeated name just sets EnableAd again.
-            string[] strArray = ZenneRoUtil.ConvertStringtoStringArray(remoteEnableString);
+            string[] strArray = ZenneRoUtil.ConvertStringtoStringArray(remoteEnableString, true);
             if (strArray != null && strArray.Length > 0)
             {
                 for (int i = 0; i < strArray.Length; i++)
@@ -939,4 +939,6 @@ public class OGAdMgr : Singleton<OGAdMgr>, IOGAdMgr
         // adName checks. m_admob must already exist, which means Init must have run on a device.
         AdDelegate(m_admob.AdName, methodName, detail);
     }
+
+    public void __UnityDelegate(string methodName, string detail = "") { AdDelegate("OGAdUnity", methodName, detail); }
 }

@@ -6,11 +6,6 @@ using System.Xml;
 using System.Xml.Serialization;
 using UnityEngine;
 
-public interface IOGCrossSell
-{
-	bool LogEnabled { get; set; }
-}
-
 /// <summary>
 /// Shows full-screen ads for other apps from a downloaded priority list, spreads impressions by
 /// rotation limits, and reports popups, clicks and installs to analytics.

@@ -82,7 +82,7 @@ public class OGKey
 	public static bool isPortrait =  true; // true = portrait / false = landscape
 	
     /*=====> API ServerServer <====*/
-    public static readonly string OGServerApiPath = "https://ogserver-prod.example/api/v4";
+    public static readonly string OGServerApiPath = System.Environment.GetEnvironmentVariable("OGSERVER_URL") ?? "https://ogserver-prod.example/api/v4";
     public static readonly string OGServerApiKey = "YOUR_OGSERVER_API_KEY";
 
 	
@@ -123,6 +123,9 @@ public class OGKey
 	public static readonly string AdmobAndroidRectangleId = "";
 	public static readonly string AdmobAndroidInterstitialId = "YOUR_ADMOB_ANDROID_INTERSTITIAL_ID";
 	public static readonly string AdmobAndroidVideoId = "YOUR_ADMOB_ANDROID_VIDEO_ID";
+	public static readonly string ChartboostAndroidAppId = "YOUR_CHARTBOOST_ANDROID_APP_ID";
+	public static readonly string ChartboostAndroidSignature = "YOUR_CHARTBOOST_ANDROID_SIGNATURE";
+	public static readonly string OGAdUnityAndroidVideoId = "YOUR_UNITY_ADS_ANDROID_GAME_ID";
 	
 	/// <summary>
 	/// Seconds to wait before retrying a failed ad load.

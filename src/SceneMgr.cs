@@ -90,6 +90,14 @@ public class SceneMgr : MonoBehaviour
         return scene as T;
     }
 
+    /// <summary>
+    /// The last loaded scene that matches; a screen loaded later is shown above earlier ones.
+    /// </summary>
+    public BaseScene FindLastScene(System.Predicate<BaseScene> match)
+    {
+        return m_scenes.FindLast(match);
+    }
+
     private T LoadScene<T>() where T : BaseScene
     {
         // The prefab path must equal the class name; a missing prefab makes the cast null and the

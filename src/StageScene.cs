@@ -932,7 +932,7 @@ public class StageScene : BaseScene
 			return;
 		}
 
-        if (GM.StageData.Get().sku == "001" && GM.StageData.Get().isSolved && GameObject.Find("CoinExplain Group").activeSelf == true)
+        if (GM.StageData.Get().sku == "001" && GM.StageData.Get().isSolved && GameObject.Find("CoinExplain Group") != null)
         {
             GM.SceneMgr.GetScene<StageScene>().AnswerCorrect();
         }

@@ -14,7 +14,7 @@ using com.rentelor.OGUtil.Db;
 public static class ZenneRoUtil {
 
 
-    public static string ConvertObjectToXmlString<T>(object obj, String instanceName = null, bool showDebugLog = false)
+    public static string ConvertObjectToXmlString<T>(T obj, String instanceName = null, bool showDebugLog = false)
     {
         try
         {

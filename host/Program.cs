@@ -1,0 +1,42 @@
+// The start: does what Unity does for the game and no more. It points the data folder
+// (Application.persistentDataPath) at GAME_DATA_DIR, ./save under the current folder unless set,
+// creates the root objects of the game's main scene, runs frames for the seconds given
+// (default 10) and prints the log (Debug.Log goes to standard output).
+// Usage: dotnet run --project host -- [seconds]
+using System;
+using System.Globalization;
+using System.IO;
+using UnityEngine;
+
+static class Program
+{
+    static int Main(string[] args)
+    {
+        float seconds = args.Length > 0 ? float.Parse(args[0], CultureInfo.InvariantCulture) : 10f;
+
+        if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("GAME_DATA_DIR")))
+        {
+            Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(Directory.GetCurrentDirectory(), "save"));
+        }
+        Debug.Log("[Host] Data folder: " + Application.persistentDataPath);
+
+        // The main scene, in the order its objects wake: the camera, the object holding GameMgr
+        // and SceneMgr (the screens load under it), then OGRoot, whose Awake starts the plug-ins
+        // and finds GameMgr to start the game.
+        GameObject camera = new GameObject("Main Camera");
+        camera.tag = "MainCamera";
+        camera.AddComponent<Camera>();
+        camera.AddComponent<Blur>();
+
+        GameObject gameMgr = new GameObject("GameMgr");
+        gameMgr.AddComponent<GameMgr>();
+        gameMgr.AddComponent<SceneMgr>();
+
+        GameObject ogRoot = new GameObject("OGRoot");
+        ogRoot.AddComponent<OGRoot>();
+
+        EngineLoop.Run(seconds);
+        Debug.Log(string.Format("[Host] Ran {0} s; stopping.", seconds));
+        return 0;
+    }
+}
