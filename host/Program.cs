@@ -1,7 +1,8 @@
 // The start: does what Unity does for the game and no more. It points the data folder
 // (Application.persistentDataPath) at GAME_DATA_DIR, ./save under the current folder unless set,
 // creates the root objects of the game's main scene, runs frames for the seconds given
-// (default 10) and prints the log (Debug.Log goes to standard output).
+// (default 10), then leaves the app as a player does (OnApplicationPause), and prints the log
+// (Debug.Log goes to standard output).
 // Usage: dotnet run --project host -- [seconds]
 using System;
 using System.Globalization;
@@ -36,7 +37,10 @@ static class Program
         ogRoot.AddComponent<OGRoot>();
 
         EngineLoop.Run(seconds);
-        Debug.Log(string.Format("[Host] Ran {0} s; stopping.", seconds));
+
+        // As the device does when the player leaves the app: the game saves what it holds.
+        Debug.Log(string.Format("[Host] Ran {0} s; leaving the app.", seconds));
+        EngineLoop.SendApplicationPause(true);
         return 0;
     }
 }

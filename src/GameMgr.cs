@@ -70,10 +70,10 @@ public class GameMgr : MonoBehaviour
     #region main methods
     public void Init()
     {
-        Debug.Log("[GameMgr] Init");
         SceneMgr.Init();
 
         CurStageNum = GameDb.highestStageNum;
+        Debug.Log(string.Format("[GameMgr] Init: saved stage {0} of {1}, {2} coins, app time {3} s", CurStageNum, GM.StageData.TotalStageNum, GameDb.TotalCoins, OG.Stats.AppTimeInSeconds));
         LoadLifeNum();
         SetDailyBonusTime();
 
@@ -615,11 +615,13 @@ public class GameMgr : MonoBehaviour
     }
 
     /// <summary>
-    /// The coin counter counts coins down from what it shows.
+    /// The coin counter counts coins down from the total before the spend (SpentCoins follows).
     /// </summary>
     public void SpendCoinAnimation(int coins)
     {
-        SceneMgr.GetScene<TotalCoinScene>().ShowSpendCoinAnimation(coins);
+        TotalCoinScene totalCoinScene = SceneMgr.GetScene<TotalCoinScene>();
+        totalCoinScene.RefreshCoinText();
+        totalCoinScene.ShowSpendCoinAnimation(coins);
     }
 
     public void RefreshTotalCoinText()

@@ -14,7 +14,10 @@
 // found (not for abstract types or interfaces), Transform.Find(name) and GetChild(i) add blank children.
 // When a component is put on a lenient object, each Inspector reference it has left null (public
 // instance fields and [SerializeField] ones, not readonly, [NonSerialized] or [HideInInspector]) is filled:
-//   GameObject                  -> a blank child GameObject named after the field
+//   GameObject                  -> a blank GameObject named after the field, below the component's object
+//                                  with a blank parent of its own between them, "<field> (parent)": src
+//                                  hides the parent of some fields (StageScene.cs:171, 527, 922), and in
+//                                  the real prefab that parent was a group, never the screen itself
 //   Transform / RectTransform   -> that child's transform
 //   another component type      -> that child, holding a blank one of that type (its fields filled in turn)
 //   other Object kinds (Sprite, Material, AudioClip, Font) -> a blank one named after the field
@@ -98,6 +101,12 @@ namespace UnityEngine
             return g;
         }
 
+        // The placeholder for a field, under its own blank parent "<field> (parent)": src hides the
+        // parent of some fields (StageScene: BonusRemindGiftGroup.transform.parent...SetActive(false)),
+        // which must not be the screen itself.
+        static GameObject Placeholder(GameObject owner, string field, int depth) =>
+            AddChild(AddChild(owner, field + " (parent)", depth), field, depth);
+
         // Adds a blank component of the type, fills its Inspector fields, then (when live) Awake/OnEnable.
         internal static Component AddComponent(GameObject g, Type type)
         {
@@ -119,13 +128,13 @@ namespace UnityEngine
                 if (f.GetValue(c) != null) continue;
                 Type ft = f.FieldType;
                 if (ft == typeof(GameObject))
-                    f.SetValue(c, AddChild(c.go, f.Name, depth + 1));
+                    f.SetValue(c, Placeholder(c.go, f.Name, depth + 1));
                 else if (ft.IsAssignableFrom(typeof(RectTransform)) && typeof(Transform).IsAssignableFrom(ft))
-                    f.SetValue(c, AddChild(c.go, f.Name, depth + 1).rt);
+                    f.SetValue(c, Placeholder(c.go, f.Name, depth + 1).rt);
                 else if (typeof(Component).IsAssignableFrom(ft))
                 {
                     if (ft.IsAbstract || ft.ContainsGenericParameters) continue;
-                    f.SetValue(c, AddComponent(AddChild(c.go, f.Name, depth + 1), ft));
+                    f.SetValue(c, AddComponent(Placeholder(c.go, f.Name, depth + 1), ft));
                 }
                 else if (typeof(Object).IsAssignableFrom(ft))
                     f.SetValue(c, Asset(ft, f.Name));
