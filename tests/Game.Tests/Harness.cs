@@ -38,6 +38,9 @@ namespace Game.Tests
 
             ShapePrefabs();
             Input.SetKeyUp(KeyCode.Escape, false);
+            Input.acceleration = Vector3.zero;
+            Input.touches = null;
+            Input.mousePosition = Vector3.zero;
             OGNativeHelper.NextAlertButton = 0;
             OGNativeHelper.NextKeyboardText = "";
 
