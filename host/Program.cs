@@ -36,6 +36,11 @@ static class Program
         GameObject ogRoot = new GameObject("OGRoot");
         ogRoot.AddComponent<OGRoot>();
 
+        // The plug-ins OGRoot started, as they stand under the persistent root.
+        var started = new System.Collections.Generic.List<string>();
+        foreach (Transform plugin in GameObject.Find("Singletons").transform) started.Add(plugin.name.TrimStart('~'));
+        Debug.Log("[Host] Plug-ins started: " + string.Join(", ", started));
+
         EngineLoop.Run(seconds);
 
         // As the device does when the player leaves the app: the game saves what it holds.
