@@ -76,6 +76,8 @@ public class GameMgr : MonoBehaviour
         Debug.Log(string.Format("[GameMgr] Init: saved stage {0} of {1}, {2} coins, app time {3} s", CurStageNum, GM.StageData.TotalStageNum, GameDb.TotalCoins, OG.Stats.AppTimeInSeconds));
         LoadLifeNum();
         SetDailyBonusTime();
+        OGAudioMgr.Instance.EnabledBgm(GameDb.musicEnabled == 100);
+        OGAudioMgr.Instance.EnabledSfx(GameDb.soundEnabled == 100);
 
         // Kept loaded when closed, as their prefabs set: Menu reads the stage screen after going to
         // itself, and its stage strip is built once, here.

@@ -28,12 +28,9 @@ public class Stage021 : BaseStage {
 		base.StartStage ();
 	}
 
-	/// <summary>
-	/// The pointer position is passed on to AnswerWrong.
-	/// </summary>
 	public void OnWrongBtnClicked(BaseEventData eventData){
 		PointerEventData pData = (PointerEventData)eventData;
-		AnswerWrong (pData.position);
+		AnswerWrong (GameHelper.ToCanvasPoint (pData.position));
 	}
 
 

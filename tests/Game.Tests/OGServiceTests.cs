@@ -21,11 +21,14 @@ namespace Game.Tests
             Harness.RunSeconds(OGKey.SaveGameDBToDiskDelayBySecond + 0.5f);
             Assert.True(File.Exists(Path.Combine(Harness.DataDir, "OGDatastore", "GameDb.xml")));
 
+            // A new start of the app, whose audio starts on.
+            OGAudioMgr.Instance.EnabledAll(true);
             Harness.Boot(Harness.DataDir);
 
             Assert.NotSame(db, OG.Datastore.GameDb);
             Assert.Same(OG.Datastore.GameDb, GameDb.instance);
             Assert.Equal(0, OG.Datastore.GameDb.musicEnabled);
+            Assert.False(OGAudioMgr.Instance.isBgmEnabled());
             Assert.True(OG.Datastore.GameDb.stages[0].isSolved);
             Assert.Equal(db.stages.Count, OG.Datastore.GameDb.stages.Count);
         }

@@ -1,0 +1,144 @@
+using System;
+using I2.Loc;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// The screens Home opens: Settings, Free Coins, and the first-run language choice. (Music off
+    /// across a restart and a shop purchase answered not paid are in OGServiceTests.)
+    /// </summary>
+    public class HomeScreensTests : IDisposable
+    {
+        // I2 keeps its language for the whole test process: each test starts, and leaves the
+        // device, in US English.
+        public HomeScreensTests() { LocalizationManager.CurrentLanguage = "English"; }
+
+        public void Dispose() { LocalizationManager.CurrentLanguage = "English"; }
+
+        [Fact]
+        public void LanguageButtonInSettingsChangesI2sLanguage()
+        {
+            Harness.Boot();
+            SettingScene settings = Open<SettingScene>(home => home.OnSettingBtnClick());
+
+            settings.OnlanguageButtonDown();
+
+            Assert.Equal("English (United Kingdom)", LocalizationManager.CurrentLanguage);
+            Assert.Equal("en-GB", LocalizationManager.CurrentLanguageCode);
+            Assert.Equal("English (United Kingdom)", OG.Datastore.GameDb.language);
+            Assert.Equal("English - UK", settings.m_languageBtn.GetComponentInChildren<Text>().text);
+        }
+
+        [Fact]
+        public void DailyBonusIsCollectedWhenDueAndNotBefore()
+        {
+            Harness.Boot();
+            GameDb db = OG.Datastore.GameDb;
+            int coins = db.TotalCoins;
+            int bonus = GM.GameMgr.testingVariable.DailyBonusCoinNormalValue;
+
+            // A new player's first bonus is due at once: opening Free Coins collects it.
+            FreeCoinScene freeCoins = Open<FreeCoinScene>(home => home.OnFreeCoinBtnClick());
+            Harness.RunSeconds(2f);
+            CollectReward(freeCoins);
+            Assert.Equal(coins + bonus, db.TotalCoins);
+            Assert.Equal(1, db.dailyBonusBtnClickCount);
+
+            // The next is not due yet: the button only shakes.
+            PressDailyBonus(freeCoins);
+            Assert.False(freeCoins.GetRewardGroup.activeSelf);
+            Assert.Equal(coins + bonus, db.TotalCoins);
+
+            // Once the wait has passed (the game reads the wall clock, so the save's time of the
+            // last bonus is moved back by the wait), the button pays again.
+            db.dailyBonusTimeInSecond -= GM.GameMgr.DailyBonusTime;
+            Harness.RunFrames(1);
+            PressDailyBonus(freeCoins);
+            Assert.True(freeCoins.GetRewardGroup.activeSelf);
+            CollectReward(freeCoins);
+            Assert.Equal(coins + 2 * bonus, db.TotalCoins);
+            Assert.Equal(2, db.dailyBonusBtnClickCount);
+        }
+
+        [Fact]
+        public void WatchingAVideoInFreeCoinsPaysCoins()
+        {
+            // A save whose first daily bonus was just collected: the video row shows from then on.
+            Harness.Boot();
+            OG.Datastore.GameDb.dailyBonusBtnClickCount = 1;
+            OG.Datastore.GameDb.dailyBonusTimeInSecond = (int)(DateTime.Now - new DateTime(1970, 1, 1)).TotalSeconds;
+            OG.Datastore.SaveGameDbToDiskImmediately();
+            Harness.Boot(Harness.DataDir);
+            GameDb db = OG.Datastore.GameDb;
+            int coins = db.TotalCoins;
+
+            FreeCoinScene freeCoins = Open<FreeCoinScene>(home => home.OnFreeCoinBtnClick());
+            Assert.True(freeCoins.WatchVideoBtn.activeSelf);
+            int videos = db.videoDailyQuatus;
+
+            freeCoins.OnWatchVideoBtnClick();
+            Harness.RunSeconds(2f);
+            Assert.True(freeCoins.GetRewardGroup.activeSelf);
+            CollectReward(freeCoins);
+
+            Assert.Equal(coins + GM.GameMgr.testingVariable.WatchVideoCoinValue, db.TotalCoins);
+            Assert.Equal(videos - 1, db.videoDailyQuatus);
+        }
+
+        [Fact]
+        public void FirstRunLanguageChoiceTakesUkEnglish()
+        {
+            // In Home's prefab the dialog is hidden until Home shows it.
+            Resources.Load<GameObject>("Prefabs/Scenes/HomeScene").GetComponentInChildren<HomeScene>(true).SelectLanguageGroup.gameObject.SetActive(false);
+            Harness.Boot();
+            Harness.RunSeconds(2.5f);
+            HomeScene home = Assert.IsType<HomeScene>(Harness.TopScene);
+            Assert.True(home.SelectLanguageGroup.gameObject.activeSelf);
+
+            home.On_UK_SelectButtonClick();
+            Harness.RunSeconds(1.5f);
+
+            Assert.False(home.SelectLanguageGroup.gameObject.activeSelf);
+            Assert.Equal("English (United Kingdom)", LocalizationManager.CurrentLanguage);
+            Assert.True(OG.Datastore.GameDb.hasSelectEnglishLocale);
+
+            // The choice is saved: the next start does not ask again.
+            Harness.RunSeconds(OGKey.SaveGameDBToDiskDelayBySecond + 0.5f);
+            Harness.Boot(Harness.DataDir);
+            Harness.RunSeconds(2.5f);
+            Assert.Equal("English (United Kingdom)", OG.Datastore.GameDb.language);
+            Assert.False(Harness.Scene<HomeScene>().SelectLanguageGroup.gameObject.activeSelf);
+        }
+
+        /// <summary>
+        /// Home's entrance, a button on Home, and the screen it opens.
+        /// </summary>
+        static T Open<T>(Action<HomeScene> press) where T : BaseScene
+        {
+            Harness.RunSeconds(2.5f);
+            press(Assert.IsType<HomeScene>(Harness.TopScene));
+            Harness.RunSeconds(1f);
+            return Assert.IsType<T>(Harness.TopScene);
+        }
+
+        static void PressDailyBonus(FreeCoinScene freeCoins)
+        {
+            freeCoins.OnDailyBonusBtnClick(Harness.Pointer(Vector2.zero, freeCoins.DailyBonusBtn));
+            Harness.RunSeconds(1f);
+        }
+
+        /// <summary>
+        /// The reward popup's button, and the coin burst to its end.
+        /// </summary>
+        static void CollectReward(FreeCoinScene freeCoins)
+        {
+            Assert.True(freeCoins.GetRewardGroup.activeSelf);
+            freeCoins.OnGetRewardBtnClick();
+            Harness.RunSeconds(4f);
+            Assert.False(freeCoins.GetRewardGroup.activeSelf);
+        }
+    }
+}
