@@ -293,7 +293,7 @@ public class SolutionScene : BaseScene
 	{
 		// This condition must stay identical to the guard in OnNextStageSolutionBtnDown, so that
 		// the grey button is exactly the one that ignores taps.
-		if (solutionStageNum >= GM.GameMgr.CurStageNum || (solutionStageNum == (GM.GameMgr.CurStageNum - 1) && SolutionTitleText.text == "PREVIOUS SOLUTION" && !GM.StageData.Get().hasUsedSolution))
+		if (solutionStageNum >= GM.GameMgr.CurStageNum || (solutionStageNum == (GM.GameMgr.CurStageNum - 1) && isPrevSolution && !GM.StageData.Get().hasUsedSolution))
 		{
 			NextSolutionBtn.GetComponent<Image>().color = new Color32(90, 90, 90, 255);
 		}
@@ -399,7 +399,7 @@ public class SolutionScene : BaseScene
 	public void OnNextStageSolutionBtnDown()
 	{
 		// Same condition as RefreshNextAndPreviousBtnColor; change both together.
-		if (solutionStageNum >= GM.GameMgr.CurStageNum || (solutionStageNum == (GM.GameMgr.CurStageNum - 1) && SolutionTitleText.text == "PREVIOUS SOLUTION" && !GM.StageData.Get().hasUsedSolution))
+		if (solutionStageNum >= GM.GameMgr.CurStageNum || (solutionStageNum == (GM.GameMgr.CurStageNum - 1) && isPrevSolution && !GM.StageData.Get().hasUsedSolution))
 		{
 			return;
 		}
@@ -542,12 +542,12 @@ public class SolutionScene : BaseScene
 
 		// An answer that was used, a previous stage, or an opening from the solution button fades
 		// in over 0.4 s. A fresh current-stage answer slides up from 1573 units below.
-		if (GM.StageData.Get().hasUsedSolution || SolutionTitleText.text == "PREVIOUS SOLUTION" || GM.GameMgr.IsSolutionBtnClick)
+		if (GM.StageData.Get().hasUsedSolution || isPrevSolution || GM.GameMgr.IsSolutionBtnClick)
 		{
 			SolutionFadeIn();
 			yield return new WaitForSeconds(time);
 		}
-		else if (GM.GameMgr.IsSolutionBtnClick == false && SolutionTitleText.text == "SOLUTION")
+		else if (GM.GameMgr.IsSolutionBtnClick == false && !isPrevSolution)
 		{
 			SetSolutionAlpha(1);
 			SolutionPanel.transform.localPosition = new Vector3(0, -1573, 0);
