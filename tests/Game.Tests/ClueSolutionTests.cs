@@ -18,13 +18,12 @@ namespace Game.Tests
         /// </summary>
         private static void PauseStage(int coins, int clueTickets = 0)
         {
-            Harness.Boot();
-            GameDb db = OG.Datastore.GameDb;
-            db.highestStageNum = Order;
-            db.totalCoinsEarned = coins;
-            db.numOfClueRemain = clueTickets;
-            OG.Datastore.SaveGameDbToDiskImmediately();
-            Harness.Boot(Harness.DataDir);
+            Harness.BootOnSave(db =>
+            {
+                db.highestStageNum = Order;
+                db.totalCoinsEarned = coins;
+                db.numOfClueRemain = clueTickets;
+            });
             Harness.PlayFromHome();
             Assert.IsType<Stage004>(Harness.Scene<StageScene>().CurStage);
 
@@ -150,10 +149,7 @@ namespace Game.Tests
         [Fact]
         public void LikingAPassedStageWithALikeAddressEarnsItsCoins()
         {
-            Harness.Boot();
-            OG.Datastore.GameDb.highestStageNum = 1;
-            OG.Datastore.SaveGameDbToDiskImmediately();
-            Harness.Boot(Harness.DataDir);
+            Harness.BootOnSave(db => db.highestStageNum = 1);
             // As a downloaded remote config would give it.
             OG.Remote.Config.StageRemoteData.Add(new StageData.StageRemote { sku = "088", likeUrl = "https://www.facebook.com/example/088" });
             Harness.PlayFromHome();

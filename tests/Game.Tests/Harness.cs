@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using Xunit;
 
 namespace Game.Tests
 {
@@ -36,7 +38,6 @@ namespace Game.Tests
             DataDir = dataDir ?? Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
             Environment.SetEnvironmentVariable("GAME_DATA_DIR", DataDir);
 
-            ShapePrefabs();
             Input.SetKeyUp(KeyCode.Escape, false);
             Input.acceleration = Vector3.zero;
             Input.touches = null;
@@ -63,23 +64,15 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// Blank prefabs put every Inspector reference straight under its screen. The stage screen
-        /// shows and hides the bonus reminder and the banner background by their parent group
-        /// (StageScene: BonusRemindGiftGroup.transform.parent, BannerBgImage.transform.parent), so
-        /// each gets its own group, as in the prefab; else hiding them hides the whole screen.
+        /// A start on a save an earlier start left: a fresh boot, edit on its GameDb, the save
+        /// written, and a second boot on that data folder.
         /// </summary>
-        private static void ShapePrefabs()
+        public static void BootOnSave(Action<GameDb> edit)
         {
-            StageScene stageScene = Resources.Load<GameObject>("Prefabs/Scenes/StageScene").GetComponentInChildren<StageScene>(true);
-            Regroup(stageScene.BonusRemindGiftGroup, "Bonus Remind Group");
-            Regroup(stageScene.BannerBgImage, "Banner Group");
-        }
-
-        private static void Regroup(GameObject placeholder, string groupName)
-        {
-            Transform parent = placeholder.transform.parent;
-            if (parent.name == groupName) return;
-            placeholder.transform.SetParent(parent.Find(groupName), false);
+            Boot();
+            edit(OG.Datastore.GameDb);
+            OG.Datastore.SaveGameDbToDiskImmediately();
+            Boot(DataDir);
         }
 
         public static void RunFrames(int frames)
@@ -90,6 +83,21 @@ namespace Game.Tests
         public static void RunSeconds(float seconds)
         {
             EngineLoop.Run(seconds);
+        }
+
+        /// <summary>
+        /// Runs frames until done() holds, for at most maxSeconds of game time, and asserts it held.
+        /// done() is asked once before the first frame and once after each.
+        /// </summary>
+        public static void RunUntil(Func<bool> done, float maxSeconds = 10f)
+        {
+            bool isDone = done();
+            for (int frame = 0; !isDone && frame < maxSeconds / EngineLoop.Step; frame++)
+            {
+                RunFrames(1);
+                isDone = done();
+            }
+            Assert.True(isDone, "not done within " + maxSeconds + " s");
         }
 
         /// <summary>
@@ -124,7 +132,6 @@ namespace Game.Tests
         {
             Input.SetKeyUp(KeyCode.Escape, true);
             RunFrames(1);
-            ShapePrefabs();
             Input.SetKeyUp(KeyCode.Escape, false);
         }
 
@@ -141,6 +148,44 @@ namespace Game.Tests
                 pointerDrag = target,
                 pointerEnter = target
             };
+        }
+
+        /// <summary>
+        /// A drag event: the pointer at screenPosition, moved by delta since the last event.
+        /// </summary>
+        public static PointerEventData Drag(Vector2 screenPosition, Vector2 delta, GameObject target = null)
+        {
+            PointerEventData data = Pointer(screenPosition, target);
+            data.delta = delta;
+            return data;
+        }
+
+        /// <summary>
+        /// Where an object of the canvas stands on the screen.
+        /// </summary>
+        public static Vector2 ScreenPoint(Transform transform)
+        {
+            return RectTransformUtility.WorldToScreenPoint(null, transform.position);
+        }
+
+        /// <summary>
+        /// The device held at this acceleration for a while, then laid flat again.
+        /// </summary>
+        public static void Tilt(Vector3 acceleration, float seconds)
+        {
+            Input.acceleration = acceleration;
+            RunSeconds(seconds);
+            Input.acceleration = Vector3.zero;
+        }
+
+        /// <summary>
+        /// The button "Button n" under parent, labelled n as in the prefab.
+        /// </summary>
+        public static GameObject NumberButton(Transform parent, int number)
+        {
+            GameObject button = parent.Find("Button " + number).gameObject;
+            button.GetComponentInChildren<Text>().text = number.ToString();
+            return button;
         }
 
         /// <summary>

@@ -67,11 +67,11 @@ namespace Game.Tests
         public void WatchingAVideoInFreeCoinsPaysCoins()
         {
             // A save whose first daily bonus was just collected: the video row shows from then on.
-            Harness.Boot();
-            OG.Datastore.GameDb.dailyBonusBtnClickCount = 1;
-            OG.Datastore.GameDb.dailyBonusTimeInSecond = (int)(DateTime.Now - new DateTime(1970, 1, 1)).TotalSeconds;
-            OG.Datastore.SaveGameDbToDiskImmediately();
-            Harness.Boot(Harness.DataDir);
+            Harness.BootOnSave(saved =>
+            {
+                saved.dailyBonusBtnClickCount = 1;
+                saved.dailyBonusTimeInSecond = (int)(DateTime.Now - new DateTime(1970, 1, 1)).TotalSeconds;
+            });
             GameDb db = OG.Datastore.GameDb;
             int coins = db.TotalCoins;
 

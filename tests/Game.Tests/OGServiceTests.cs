@@ -36,17 +36,15 @@ namespace Game.Tests
         [Fact]
         public void AnOlderSavedGameDbIsMigratedToTheLatestSchema()
         {
-            Harness.Boot();
             // A save written by version 5.2 of the app, at schema 2 (before numOfWorng).
-            GameDb old = OG.Datastore.GameDb;
-            old.gameDbSchemaVersion = 2;
-            old.userVersionHistory = "5.2,";
-            old.iq = 120;
-            old.numOfWorng = 0;
-            old.gameTimeInSecond = 3000f;
-            OG.Datastore.SaveGameDbToDiskImmediately();
-
-            Harness.Boot(Harness.DataDir);
+            Harness.BootOnSave(old =>
+            {
+                old.gameDbSchemaVersion = 2;
+                old.userVersionHistory = "5.2,";
+                old.iq = 120;
+                old.numOfWorng = 0;
+                old.gameTimeInSecond = 3000f;
+            });
 
             GameDb db = OG.Datastore.GameDb;
             Assert.Equal(GameDb.LatestGameDbSchemaVersion, db.gameDbSchemaVersion);

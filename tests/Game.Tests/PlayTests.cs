@@ -40,17 +40,17 @@ namespace Game.Tests
         [Fact]
         public void TimeLimitIsExtendedWithCoins()
         {
-            Harness.Boot();
-            GameDb gameDb = OG.Datastore.GameDb;
-            int limit = gameDb.totalTimeLimitMinutes;
-            gameDb.highestStageNum = 4;
-            gameDb.gameTimeInSecond = limit * 60;
-            gameDb.totalCoinsEarned = 200;
-            // No rewarded video left today, so the alert asks for coins.
-            gameDb.videoDailyQuatus = 0;
-            gameDb.lastWatchVideoDateTime = DateTime.Today;
-            OG.Datastore.SaveGameDbToDiskImmediately();
-            Harness.Boot(Harness.DataDir);
+            int limit = 0;
+            Harness.BootOnSave(gameDb =>
+            {
+                limit = gameDb.totalTimeLimitMinutes;
+                gameDb.highestStageNum = 4;
+                gameDb.gameTimeInSecond = limit * 60;
+                gameDb.totalCoinsEarned = 200;
+                // No rewarded video left today, so the alert asks for coins.
+                gameDb.videoDailyQuatus = 0;
+                gameDb.lastWatchVideoDateTime = DateTime.Today;
+            });
             OGNativeHelper.NextAlertButton = 1;
             Harness.PlayFromHome();
 

@@ -159,7 +159,7 @@ namespace Game.Tests
         {
             Stage060 stage = StagePlay.Start<Stage060>(8);
             Harness.RunSeconds(0.5f);
-            RunUntil(() => IsMouseRunningRight(stage));
+            Harness.RunUntil(() => IsMouseRunningRight(stage));
             stage.OnMousePointerDown(Harness.Pointer(new Vector2(320, 568)));
             Harness.RunFrames(1);
             Assert.True(stage.m_alertFrameImage.gameObject.activeSelf);
@@ -174,19 +174,7 @@ namespace Game.Tests
             GameObject button = stage.UIGroup.transform.GetChild(0).gameObject;
             button.transform.GetChild(0).GetComponent<Text>().text = "14";
             stage.OnPointerDownRoundBtnImage(Harness.Pointer(new Vector2(320, 568), button));
-            // Order 10 opens Menu's present roulette, which waits for its stop button.
-            MenuScene menu = Harness.Scene<MenuScene>();
-            Transform stop = menu.RewardGroup.transform.Find("Stop Button");
-            RunUntil(() => Harness.TopScene is MenuScene && stop.localScale.x == 0);
-            RunUntil(() => stop.localScale.x > 0);
-            menu.OnClickToStop(stop.GetComponent<Image>());
             StagePlay.AssertPassed(9);
-        }
-
-        private static void RunUntil(System.Func<bool> condition)
-        {
-            for (int frame = 0; frame < 1800 && !condition(); frame++) Harness.RunFrames(1);
-            Assert.True(condition());
         }
 
         private static void Cut(Stage041 stage, string item)

@@ -50,9 +50,7 @@ namespace Game.Tests
         public void Stage002ShakesTheBottleUpsideDown()
         {
             StagePlay.Start<Stage002>(13);
-            Input.acceleration = new Vector3(0, 2.5f, 0);
-            Harness.RunSeconds(1f);
-            Input.acceleration = Vector3.zero;
+            Harness.Tilt(new Vector3(0, 2.5f, 0), 1f);
             StagePlay.AssertPassed(13);
         }
 
@@ -94,7 +92,6 @@ namespace Game.Tests
             stage.OnDrag(drag);
             Harness.RunSeconds(1.2f);
             Input.acceleration = new Vector3(0, 0.6f, 0);
-            AwaitAnswer(stage);
             StagePlay.AssertPassed(15);
         }
 
@@ -106,7 +103,6 @@ namespace Game.Tests
             DragMatchTo(stage, stage.m_ignitionOnCandleBPanel);
             Assert.True(stage.m_fireOnCandleB.activeSelf);
             Input.acceleration = new Vector3(1, 0, 0);
-            AwaitAnswer(stage);
             StagePlay.AssertPassed(16);
         }
 
@@ -128,7 +124,7 @@ namespace Game.Tests
         public void Stage005TapsTheNumbersInOrder()
         {
             Stage005 stage = StagePlay.Start<Stage005>(17);
-            foreach (int n in new[] { 20, 14, 9, 43, 45, 10 }) stage.OnClickNum(Button005(stage, n));
+            foreach (int n in new[] { 20, 14, 9, 43, 45, 10 }) stage.OnClickNum(Harness.NumberButton(stage.m_view.transform, n));
             StagePlay.AssertPassed(17);
         }
 
@@ -136,9 +132,9 @@ namespace Game.Tests
         public void Stage005WrongNumberResetsTheBoard()
         {
             Stage005 stage = StagePlay.Start<Stage005>(17);
-            GameObject first = Button005(stage, 20);
+            GameObject first = Harness.NumberButton(stage.m_view.transform, 20);
             stage.OnClickNum(first);
-            stage.OnClickNum(Button005(stage, 9));
+            stage.OnClickNum(Harness.NumberButton(stage.m_view.transform, 9));
             Assert.Equal(4, GM.GameMgr.Lives);
             Assert.False(first.GetComponent<Button>().interactable);
             Harness.RunSeconds(2.1f);
@@ -176,8 +172,6 @@ namespace Game.Tests
             stage.OnBulbPointerDown(Harness.Pointer(Centre, bulb));
             stage.OnBulbDrag(Harness.Pointer(new Vector2(600, 568), bulb));
             stage.OnBulbDrag(Harness.Pointer(new Vector2(600, 568), bulb));
-            AwaitAnswer(stage);
-            StopBonusRoulette();
             StagePlay.AssertPassed(19);
         }
 
@@ -209,9 +203,7 @@ namespace Game.Tests
         public void Stage031ShakesTheTreeAndCountsSevenApples()
         {
             Stage031 stage = StagePlay.Start<Stage031>(21);
-            Input.acceleration = new Vector3(2f, 0, 0);
-            Harness.RunSeconds(1f);
-            Input.acceleration = Vector3.zero;
+            Harness.Tilt(new Vector3(2f, 0, 0), 1f);
             for (int i = 0; i < 7; i++) stage.OnPlusButton();
             stage.OnOKButton();
             StagePlay.AssertPassed(21);
@@ -263,7 +255,6 @@ namespace Game.Tests
             Stage057 stage = StagePlay.Start<Stage057>(24);
             // the touch behind the zapper: canvas (320, 664)
             stage.OnAttractTouchPanelPointerDown(Harness.Pointer(new Vector2(480, 900)));
-            AwaitAnswer(stage);
             StagePlay.AssertPassed(24);
         }
 
@@ -308,10 +299,8 @@ namespace Game.Tests
         public void Stage010MovesAnOwlAndAnswersNine()
         {
             Stage010 stage = StagePlay.Start<Stage010>(26);
-            PointerEventData drag = Harness.Pointer(Centre, stage.Owls.transform.GetChild(0).gameObject);
-            drag.delta = new Vector2(50, 0);
-            stage.OnOwlDrop(drag);
-            stage.CheckIsPass(Button010(stage, 9));
+            stage.OnOwlDrop(Harness.Drag(Centre, new Vector2(50, 0), stage.Owls.transform.GetChild(0).gameObject));
+            stage.CheckIsPass(Harness.NumberButton(stage.m_buttonGroup.transform, 9));
             StagePlay.AssertPassed(26);
         }
 
@@ -319,7 +308,7 @@ namespace Game.Tests
         public void Stage010NineWithoutMovingAnOwlIsAGuess()
         {
             Stage010 stage = StagePlay.Start<Stage010>(26);
-            stage.CheckIsPass(Button010(stage, 9));
+            stage.CheckIsPass(Harness.NumberButton(stage.m_buttonGroup.transform, 9));
             Assert.Equal(4, GM.GameMgr.Lives);
             Harness.RunFrames(1);
             Assert.Equal("Stage010_NoGuessingAlertText", stage.m_showAlertText.text);
@@ -330,7 +319,7 @@ namespace Game.Tests
         {
             Stage094 stage = StagePlay.Start<Stage094>(27);
             stage.m_acupuncturePanel.sizeDelta = new Vector2(1000, 1000);
-            Vector2 spikes = RectTransformUtility.WorldToScreenPoint(null, stage.m_acupuncturePanel.position);
+            Vector2 spikes = Harness.ScreenPoint(stage.m_acupuncturePanel);
             foreach (GameObject balloon in Balloons094(stage))
             {
                 stage.OnDragBalloon(Harness.Pointer(spikes, balloon.transform.GetChild(0).gameObject));
@@ -375,7 +364,6 @@ namespace Game.Tests
             LayMatches(stage);
             foreach (Stage085Match match in stage.RightMatch) stage.OnPointerDownMatchGroup(Harness.Pointer(Centre, match.transform.GetChild(0).gameObject));
             stage.OnPointerDownCapsuleBtnImage(Harness.Pointer(Centre));
-            StopBonusRoulette();
             StagePlay.AssertPassed(29);
         }
 
@@ -391,38 +379,6 @@ namespace Game.Tests
             Assert.Equal(4, GM.GameMgr.Lives);
             Harness.RunSeconds(1.1f);
             Assert.Equal(Color.white, wrong.color);
-        }
-
-        /// <summary>
-        /// Runs the stage's own delay up to its answer, so that AssertPassed's time is left for the
-        /// pass animation and the Menu.
-        /// </summary>
-        static void AwaitAnswer(BaseStage stage)
-        {
-            for (int i = 0; i < 600 && !stage.IsGameOver; i++) Harness.RunFrames(1);
-            Assert.True(stage.IsGameOver);
-        }
-
-        /// <summary>
-        /// Every tenth stage, the Menu's bonus roulette waits for Stop. Once it runs at full speed
-        /// (after its first wrap), Stop is pressed where the bar ends on the medium prize.
-        /// </summary>
-        static void StopBonusRoulette()
-        {
-            MenuScene menu = Harness.Scene<MenuScene>();
-            Transform bar = menu.RewardGroup.transform.Find("Present Bar Image").Find("Group 01");
-            float last = bar.localPosition.x;
-            bool wrapped = false;
-            for (int i = 0; i < 60 * 30; i++)
-            {
-                Harness.RunFrames(1);
-                float x = bar.localPosition.x;
-                wrapped |= x > last + 500;
-                last = x;
-                if (wrapped && x > 40 && x <= 120) break;
-            }
-            Assert.True(wrapped);
-            menu.OnClickToStop(menu.RewardGroup.transform.Find("Stop Button").GetComponent<Image>());
         }
 
         static void Tap102(Stage102 stage, GameObject number)
@@ -453,9 +409,7 @@ namespace Game.Tests
         static void DragMatchTo(Stage029 stage, RectTransform ignition)
         {
             Transform matchFire = stage.m_matchGroup.transform.Find("Fire Panel");
-            PointerEventData drag = Harness.Pointer(Centre, stage.m_matchGroup.transform.Find("Match Image").gameObject);
-            drag.delta = (Vector2)(ignition.position - matchFire.position) / 2f;
-            stage.OnMatchDrag(drag);
+            stage.OnMatchDrag(Harness.Drag(Centre, (Vector2)(ignition.position - matchFire.position) / 2f, stage.m_matchGroup.transform.Find("Match Image").gameObject));
         }
 
         /// <summary>
@@ -470,13 +424,6 @@ namespace Game.Tests
             prefab.m_hitMosquitoKillerPanel.SetParent(prefab.m_mosquitoGroup.transform.parent, false);
             prefab.m_hitMosquitoKillerPanel.anchoredPosition = new Vector2(320, 664);
             prefab.m_hitMosquitoKillerPanel.sizeDelta = new Vector2(20000, 20000);
-        }
-
-        static GameObject Button005(Stage005 stage, int number)
-        {
-            GameObject button = stage.m_view.transform.Find("Button " + number).gameObject;
-            button.GetComponentInChildren<Text>().text = number.ToString();
-            return button;
         }
 
         /// <summary>
@@ -506,13 +453,6 @@ namespace Game.Tests
             button.transform.SetParent(stage.m_view.transform, false);
             if (button == stage.YellowButton) button.name = "Yellow Button";
             button.transform.GetChild(0).GetChild(0).GetComponent<Text>().text = "0";
-            return button;
-        }
-
-        static GameObject Button010(Stage010 stage, int number)
-        {
-            GameObject button = stage.m_buttonGroup.transform.Find("Button " + number).gameObject;
-            button.GetComponentInChildren<Text>().text = number.ToString();
             return button;
         }
 

@@ -52,9 +52,9 @@ namespace Game.Tests
             GameObject word = stage.m_questionText2;
             stage.PassPanel.sizeDelta = new Vector2(200, 100);
             stage.PassPanel.anchoredPosition = new Vector2(0, 400);
-            Vector2 slot = ScreenPoint(stage.PassPanel.gameObject);
-            stage.OnPointerDownWord(Harness.Pointer(ScreenPoint(word), word));
-            stage.OnDragWord(Drag(slot, slot - ScreenPoint(word), word));
+            Vector2 slot = Harness.ScreenPoint(stage.PassPanel);
+            stage.OnPointerDownWord(Harness.Pointer(Harness.ScreenPoint(word.transform), word));
+            stage.OnDragWord(Harness.Drag(slot, slot - Harness.ScreenPoint(word.transform), word));
             stage.OnEndDragWord(Harness.Pointer(slot, word));
             StagePlay.AssertPassed(33);
         }
@@ -67,7 +67,7 @@ namespace Game.Tests
             Vector2 start = word.GetComponent<RectTransform>().anchoredPosition;
             stage.PassPanel.sizeDelta = new Vector2(200, 100);
             stage.OnPointerDownWord(Harness.Pointer(new Vector2(320, 300), word));
-            stage.OnDragWord(Drag(new Vector2(320, 900), new Vector2(0, 600), word));
+            stage.OnDragWord(Harness.Drag(new Vector2(320, 900), new Vector2(0, 600), word));
             stage.OnEndDragWord(Harness.Pointer(new Vector2(320, 900), word));
             Assert.Equal(start, word.GetComponent<RectTransform>().anchoredPosition);
             Harness.RunSeconds(2f);
@@ -81,7 +81,6 @@ namespace Game.Tests
             Input.acceleration = new Vector3(0, 0, 0.9f);
             Harness.RunFrames(2);
             Input.acceleration = new Vector3(0, 0, -0.9f);
-            AwaitAnswer(stage);
             StagePlay.AssertPassed(34);
         }
 
@@ -162,7 +161,6 @@ namespace Game.Tests
             Stage011 stage = StagePlay.Start<Stage011>(39);
             stage.OnPointerDownOrange1Image(Harness.Pointer(new Vector2(200, 500), stage.Orange1Image));
             stage.OnPointerDownOrange2Image(Harness.Pointer(new Vector2(440, 500), stage.Orange2Image));
-            StopBonusRoulette();
             StagePlay.AssertPassed(39);
         }
 
@@ -228,10 +226,9 @@ namespace Game.Tests
         {
             Stage026 stage = StagePlay.Start<Stage026>(44);
             GameObject window = stage.m_windowImage.gameObject;
-            stage.OnDragWindow(Drag(new Vector2(420, 568), new Vector2(100, 0), window));
+            stage.OnDragWindow(Harness.Drag(new Vector2(420, 568), new Vector2(100, 0), window));
             stage.OnDragEndWindow(Harness.Pointer(new Vector2(420, 568), window));
             stage.OnTouchClosePanelPointerUp();
-            AwaitAnswer(stage);
             StagePlay.AssertPassed(44);
         }
 
@@ -242,7 +239,7 @@ namespace Game.Tests
             stage.m_cameraFramePanel.sizeDelta = new Vector2(400, 300);
             stage.m_cameraFramePanel.localPosition = new Vector3(0, 200);
             GameObject glass = stage.transform.Find("Magnifying Glass").gameObject;
-            stage.OnDragWord(Harness.Pointer(ScreenPoint(stage.m_cameraFramePanel.gameObject), glass));
+            stage.OnDragWord(Harness.Pointer(Harness.ScreenPoint(stage.m_cameraFramePanel), glass));
             Spread(20);
             StagePlay.AssertPassed(45);
         }
@@ -254,8 +251,8 @@ namespace Game.Tests
             RectTransform fridge = stage.m_fridgeImage.GetComponent<RectTransform>();
             fridge.sizeDelta = new Vector2(300, 500);
             fridge.anchoredPosition = new Vector2(200, -300);
-            Vector2 target = ScreenPoint(stage.m_fridgeImage);
-            stage.OnDropElephantWord(Drag(target, target - new Vector2(320, 800), stage.m_ElephantWordENText));
+            Vector2 target = Harness.ScreenPoint(stage.m_fridgeImage.transform);
+            stage.OnDropElephantWord(Harness.Drag(target, target - new Vector2(320, 800), stage.m_ElephantWordENText));
             StagePlay.AssertPassed(46);
         }
 
@@ -266,7 +263,7 @@ namespace Game.Tests
             RectTransform elephant = stage.m_elephantImage.GetComponent<RectTransform>();
             Vector2 start = elephant.anchoredPosition;
             stage.m_elephantImage.name = "Elephant Image";
-            stage.OnObjectDrag(Drag(new Vector2(400, 500), new Vector2(80, 0), stage.m_elephantImage));
+            stage.OnObjectDrag(Harness.Drag(new Vector2(400, 500), new Vector2(80, 0), stage.m_elephantImage));
             stage.OnObjectPointerUp(Harness.Pointer(new Vector2(400, 500), stage.m_elephantImage));
             Assert.Equal(start, elephant.anchoredPosition);
             Assert.Equal(4, GM.GameMgr.Lives);
@@ -284,7 +281,6 @@ namespace Game.Tests
             left.position = new Vector2(160, 568);
             right.position = new Vector2(480, 568);
             stage.OnDrag(right);
-            AwaitAnswer(stage);
             StagePlay.AssertPassed(47);
         }
 
@@ -323,40 +319,7 @@ namespace Game.Tests
         {
             Stage080 stage = StagePlay.Start<Stage080>(49);
             stage.AnswerRight();
-            StopBonusRoulette();
             StagePlay.AssertPassed(49);
-        }
-
-        /// <summary>
-        /// Runs the stage's own delay up to its answer, so that AssertPassed's time is left for
-        /// the pass animation and the Menu.
-        /// </summary>
-        private static void AwaitAnswer(BaseStage stage)
-        {
-            for (int i = 0; i < 300 && !stage.IsGameOver; i++) Harness.RunFrames(1);
-            Assert.True(stage.IsGameOver);
-        }
-
-        /// <summary>
-        /// Every tenth stage, the Menu's bonus roulette waits for Stop. Once it runs at full speed
-        /// (after its first wrap), Stop is pressed where the bar ends on the medium prize.
-        /// </summary>
-        private static void StopBonusRoulette()
-        {
-            MenuScene menu = Harness.Scene<MenuScene>();
-            Transform bar = menu.RewardGroup.transform.Find("Present Bar Image").Find("Group 01");
-            float last = bar.localPosition.x;
-            bool wrapped = false;
-            for (int i = 0; i < 60 * 30; i++)
-            {
-                Harness.RunFrames(1);
-                float x = bar.localPosition.x;
-                wrapped |= x > last + 500;
-                last = x;
-                if (wrapped && x > 40 && x <= 120) break;
-            }
-            Assert.True(wrapped);
-            menu.OnClickToStop(menu.RewardGroup.transform.Find("Stop Button").GetComponent<Image>());
         }
 
         private static void Widen(GameObject inputText)
@@ -381,18 +344,6 @@ namespace Game.Tests
             PointerEventData data = Tap("Key " + number);
             data.pointerEnter.AddComponent<Stage025Number>().Number = number;
             return data;
-        }
-
-        private static PointerEventData Drag(Vector2 position, Vector2 delta, GameObject target)
-        {
-            PointerEventData data = Harness.Pointer(position, target);
-            data.delta = delta;
-            return data;
-        }
-
-        private static Vector2 ScreenPoint(GameObject obj)
-        {
-            return RectTransformUtility.WorldToScreenPoint(null, obj.transform.position);
         }
 
         private static Button NamedButton(string name)

@@ -11,7 +11,7 @@ namespace Game.Tests
         public void Stage047ShakesHalfASecond()
         {
             StagePlay.Start<Stage047>(50);
-            HoldAcceleration(new Vector3(0, 0, -2), 1f);
+            Harness.Tilt(new Vector3(0, 0, -2), 1f);
             StagePlay.AssertPassed(50);
         }
 
@@ -43,7 +43,6 @@ namespace Game.Tests
         {
             Stage082 stage = StagePlay.Start<Stage082>(53);
             stage.StartPassStageAnimation();
-            RunUntil(() => stage.IsGameOver);
             StagePlay.AssertPassed(53);
         }
 
@@ -67,7 +66,7 @@ namespace Game.Tests
         public void Stage070TiltsTheScreenUp()
         {
             StagePlay.Start<Stage070>(55);
-            HoldAcceleration(new Vector3(0, 0, 0.5f), 0.5f);
+            Harness.Tilt(new Vector3(0, 0, 0.5f), 0.5f);
             StagePlay.AssertPassed(55);
         }
 
@@ -105,8 +104,7 @@ namespace Game.Tests
         public void Stage045TiltsTheScreenRight()
         {
             StagePlay.Start<Stage045>(59);
-            HoldAcceleration(new Vector3(0.9f, 0, 0), 0.5f);
-            StopMenuRouletteOnACoinPrize();
+            Harness.Tilt(new Vector3(0.9f, 0, 0), 0.5f);
             StagePlay.AssertPassed(59);
         }
 
@@ -118,11 +116,8 @@ namespace Game.Tests
             stage.OnPriceTextDown(Harness.Pointer(new Vector2(320, 200), coin));
             stage.OnPriceTextDown(Harness.Pointer(new Vector2(320, 200), coin));
             Input.touches = new Touch[2];
-            PointerEventData drag = Harness.Pointer(new Vector2(320, 700), stage.m_priceRImage);
-            drag.delta = new Vector2(30, 0);
-            stage.OnPriceImageDrag(drag);
+            stage.OnPriceImageDrag(Harness.Drag(new Vector2(320, 700), new Vector2(30, 0), stage.m_priceRImage));
             Input.touches = null;
-            RunUntil(() => stage.IsGameOver);
             StagePlay.AssertPassed(60);
         }
 
@@ -155,10 +150,7 @@ namespace Game.Tests
         public void Stage027DragsTheCoverOffTheAnswer()
         {
             Stage027 stage = StagePlay.Start<Stage027>(62);
-            PointerEventData drag = Harness.Pointer(new Vector2(320, 568), stage.m_answerCoverImage.gameObject);
-            drag.delta = new Vector2(60, 0);
-            stage.OnDragAnswerText(drag);
-            RunUntil(() => stage.IsGameOver);
+            stage.OnDragAnswerText(Harness.Drag(new Vector2(320, 568), new Vector2(60, 0), stage.m_answerCoverImage.gameObject));
             StagePlay.AssertPassed(62);
         }
 
@@ -166,8 +158,7 @@ namespace Game.Tests
         public void Stage087TapsOneTwoThreeFiveFour()
         {
             Stage087 stage = StagePlay.Start<Stage087>(63);
-            foreach (int num in new[] { 1, 2, 3, 5, 4 }) stage.OnClickNum(Button087(stage, num));
-            RunUntil(() => stage.IsGameOver);
+            foreach (int num in new[] { 1, 2, 3, 5, 4 }) stage.OnClickNum(Harness.NumberButton(stage.m_view.transform, num));
             StagePlay.AssertPassed(63);
         }
 
@@ -176,12 +167,12 @@ namespace Game.Tests
         {
             Stage087 stage = StagePlay.Start<Stage087>(63);
             int lives = GM.GameMgr.Lives;
-            stage.OnClickNum(Button087(stage, 1));
-            stage.OnClickNum(Button087(stage, 4));
+            stage.OnClickNum(Harness.NumberButton(stage.m_view.transform, 1));
+            stage.OnClickNum(Harness.NumberButton(stage.m_view.transform, 4));
             Harness.RunSeconds(0.2f);
             Assert.True(stage.m_numberOrderTextGroup.transform.localScale.x > 1.2f);
             Assert.Equal(lives, GM.GameMgr.Lives);
-            Assert.False(Button087(stage, 1).GetComponent<Button>().interactable);
+            Assert.False(Harness.NumberButton(stage.m_view.transform, 1).GetComponent<Button>().interactable);
         }
 
         [Fact]
@@ -216,10 +207,7 @@ namespace Game.Tests
             stage.m_zonePanel.localPosition = new Vector3(0, 400);
             GameObject mark = stage.m_exclamationMarkGroup.transform.Find("Exclamation Mark Text").gameObject;
             stage.OnBeginDragObject(Harness.Pointer(new Vector2(320, 568), mark));
-            PointerEventData drag = Harness.Pointer(new Vector2(320, 718), mark);
-            drag.delta = new Vector2(0, 150);
-            stage.OnDragObject(drag);
-            RunUntil(() => stage.IsGameOver);
+            stage.OnDragObject(Harness.Drag(new Vector2(320, 718), new Vector2(0, 150), mark));
             StagePlay.AssertPassed(65);
         }
 
@@ -272,8 +260,7 @@ namespace Game.Tests
         public void Stage015TurnsThePhoneFaceDownAndBack()
         {
             Stage015 stage = StagePlay.Start<Stage015>(68);
-            HoldAcceleration(new Vector3(0, 0, 1), 0.2f);
-            RunUntil(() => stage.IsGameOver);
+            Harness.Tilt(new Vector3(0, 0, 1), 0.2f);
             StagePlay.AssertPassed(68);
         }
 
@@ -282,8 +269,7 @@ namespace Game.Tests
         {
             Stage015 stage = StagePlay.Start<Stage015>(68);
             int lives = GM.GameMgr.Lives;
-            PointerEventData drag = Harness.Pointer(new Vector2(320, 568), stage.UnicycleImage.gameObject);
-            drag.delta = new Vector2(50, 0);
+            PointerEventData drag = Harness.Drag(new Vector2(320, 568), new Vector2(50, 0), stage.UnicycleImage.gameObject);
             stage.OnDragUnicycleImage(drag);
             Assert.Equal(100f, stage.UnicycleImage.rectTransform.anchoredPosition.x);
             stage.OnPointerUpUnicycleImage(drag);
@@ -304,8 +290,6 @@ namespace Game.Tests
             DragMatch067(stage, match, new Vector2(0, -100));
             for (int i = 0; i < 6; i++) DragMatch067(stage, match, new Vector2(i % 2 == 0 ? 100 : -100, 0));
             DragMatch067(stage, match, new Vector2(0, 300));
-            RunUntil(() => stage.IsGameOver);
-            StopMenuRouletteOnACoinPrize();
             StagePlay.AssertPassed(69);
         }
 
@@ -314,14 +298,6 @@ namespace Game.Tests
             GameObject coin = stage.m_view.transform.Find("Coin " + price).gameObject;
             coin.GetComponent<Stage013Price>().Price = price;
             return coin;
-        }
-
-        private static GameObject Button087(Stage087 stage, int num)
-        {
-            GameObject button = stage.m_view.transform.Find("Button " + num).gameObject;
-            button.GetComponent<Button>();
-            button.transform.Find("Text").GetComponent<Text>().text = num.ToString();
-            return button;
         }
 
         private static void Type025(Stage025 stage, int number)
@@ -359,39 +335,8 @@ namespace Game.Tests
 
         private static void DragMatch067(Stage067 stage, GameObject match, Vector2 delta)
         {
-            PointerEventData drag = Harness.Pointer(new Vector2(320, 568), match);
-            drag.delta = delta;
-            stage.OnDrag(drag);
+            stage.OnDrag(Harness.Drag(new Vector2(320, 568), delta, match));
             Harness.RunFrames(1);
-        }
-
-        private static void RunUntil(System.Func<bool> done, float maxSeconds = 10f)
-        {
-            for (int i = 0; i < maxSeconds * 60 && !done(); i++) Harness.RunFrames(1);
-            Assert.True(done());
-        }
-
-        /// <summary>
-        /// Past every tenth stage the Menu spins a prize roulette until Stop is pressed; stopping
-        /// on a medium prize takes no ad branch.
-        /// </summary>
-        private static void StopMenuRouletteOnACoinPrize()
-        {
-            Transform reward = null;
-            // Stop grows in once the roulette takes a press.
-            RunUntil(() => Harness.IsShown<MenuScene>() && (reward = Harness.Scene<MenuScene>().RewardGroup.transform).gameObject.activeSelf
-                && reward.Find("Stop Button").localScale.x > 0, 20f);
-            Transform group = reward.Find("Present Bar Image").Find("Group 01");
-            // The roulette moves 20 units a frame before it reads Stop.
-            RunUntil(() => group.localPosition.x > 40 && group.localPosition.x <= 100);
-            Harness.Scene<MenuScene>().OnClickToStop(reward.Find("Stop Button").GetComponent<Image>());
-        }
-
-        private static void HoldAcceleration(Vector3 acceleration, float seconds)
-        {
-            Input.acceleration = acceleration;
-            Harness.RunSeconds(seconds);
-            Input.acceleration = Vector3.zero;
         }
     }
 }

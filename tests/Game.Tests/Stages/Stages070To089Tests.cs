@@ -12,11 +12,11 @@ namespace Game.Tests
         {
             Stage049 stage = StagePlay.Start<Stage049>(70);
             GameObject match = RightMatch(stage);
-            Vector2 panel = ScreenOf(stage.PassPanel);
+            Vector2 panel = Harness.ScreenPoint(stage.PassPanel.transform);
             stage.OnPointerDownMatchImage(Harness.Pointer(new Vector2(100, 200), match));
             stage.OnDragMatchImage(Harness.Pointer(panel, match));
             stage.OnPointerUpMatchImage(Harness.Pointer(panel, match));
-            AssertPassed(stage, 70);
+            StagePlay.AssertPassed(70);
         }
 
         [Fact]
@@ -45,7 +45,7 @@ namespace Game.Tests
                 stage.OnButtonUp(plus);
             }
             stage.OnButtonDown(Button076(stage, "OK Button"));
-            AssertPassed(stage, 71);
+            StagePlay.AssertPassed(71);
         }
 
         [Fact]
@@ -56,7 +56,7 @@ namespace Game.Tests
             stage.m_passPanel.localPosition = new Vector3(0, 400);
             // screen (320, 768) is canvas (0, 400)
             stage.OnDragWord(Harness.Pointer(new Vector2(320, 768), stage.m_answerText.gameObject));
-            AssertPassed(stage, 72);
+            StagePlay.AssertPassed(72);
         }
 
         [Fact]
@@ -65,7 +65,7 @@ namespace Game.Tests
             Stage020 stage = StagePlay.Start<Stage020>(73);
             stage.OnPointerDownAcePanel1(Harness.Pointer(new Vector2(100, 300), stage.AcePanel1));
             stage.OnPointerDownAcePanel2(Harness.Pointer(new Vector2(500, 300), stage.AcePanel2));
-            AssertPassed(stage, 73);
+            StagePlay.AssertPassed(73);
         }
 
         [Fact]
@@ -85,7 +85,7 @@ namespace Game.Tests
             Assert.False(stage.TouchPanel.activeSelf);
             stage.OnClickDownTriangle1Image(Harness.Pointer(new Vector2(100, 568), stage.Triangle1Image));
             stage.OnClickDownTriangle2Image(Harness.Pointer(new Vector2(540, 568), stage.Triangle2Image));
-            AssertPassed(stage, 74);
+            StagePlay.AssertPassed(74);
         }
 
         [Fact]
@@ -105,7 +105,7 @@ namespace Game.Tests
             Input.acceleration = new Vector3(0, 1, 0);
             Harness.RunFrames(2);
             stage.OnClickButtonImage(Harness.Pointer(new Vector2(320, 300), stage.ButtonImage));
-            AssertPassed(stage, 75);
+            StagePlay.AssertPassed(75);
         }
 
         [Fact]
@@ -126,9 +126,9 @@ namespace Game.Tests
             Stage022 stage = StagePlay.Start<Stage022>(76);
             stage.m_elephantImage.gameObject.name = "Elephant Image";
             stage.m_elephantWordText.gameObject.name = "Elephant Word Text";
-            stage.OnObjectDrag(Drag(stage.m_elephantImage.gameObject, new Vector2(-150, 0)));
-            stage.OnObjectDrag(Drag(stage.m_elephantWordText.gameObject, new Vector2(150, 0)));
-            AssertPassed(stage, 76);
+            stage.OnObjectDrag(Harness.Drag(new Vector2(320, 568), new Vector2(-150, 0), stage.m_elephantImage.gameObject));
+            stage.OnObjectDrag(Harness.Drag(new Vector2(320, 568), new Vector2(150, 0), stage.m_elephantWordText.gameObject));
+            StagePlay.AssertPassed(76);
         }
 
         [Fact]
@@ -137,8 +137,8 @@ namespace Game.Tests
             Stage079 stage = StartStage079();
             stage.OnClickDownEggImage(Harness.Pointer(new Vector2(120, 400), stage.EggImage1));
             stage.OnClickDownEggImage(Harness.Pointer(new Vector2(520, 400), stage.EggImage2));
-            stage.OnDragEggImage(Drag(stage.EggImage1, new Vector2(250, 0)));
-            AssertPassed(stage, 77);
+            stage.OnDragEggImage(Harness.Drag(new Vector2(320, 568), new Vector2(250, 0), stage.EggImage1));
+            StagePlay.AssertPassed(77);
         }
 
         [Fact]
@@ -146,7 +146,7 @@ namespace Game.Tests
         {
             Stage079 stage = StartStage079();
             stage.OnClickDownEggImage(Harness.Pointer(new Vector2(120, 400), stage.EggImage1));
-            stage.OnDragEggImage(Drag(stage.EggImage1, new Vector2(250, 0)));
+            stage.OnDragEggImage(Harness.Drag(new Vector2(320, 568), new Vector2(250, 0), stage.EggImage1));
             Harness.RunSeconds(2f);
             Assert.Equal(425f, stage.EggImage2.GetComponent<RectTransform>().anchoredPosition.x);
             Assert.False(stage.IsGameOver);
@@ -158,7 +158,7 @@ namespace Game.Tests
             Stage037 stage = StagePlay.Start<Stage037>(78);
             // the prefab wires the right button straight to AnswerRight
             stage.AnswerRight();
-            AssertPassed(stage, 78);
+            StagePlay.AssertPassed(78);
         }
 
         [Fact]
@@ -169,7 +169,7 @@ namespace Game.Tests
             Harness.RunSeconds(1f);
             Assert.True(stage.OwlGroup.GetComponent<RectTransform>().anchoredPosition.x < -1000);
             stage.OnPointerDownOwlImage(Harness.Pointer(new Vector2(320, 568), stage.OwlGroup));
-            AssertPassed(stage, 79);
+            StagePlay.AssertPassed(79);
         }
 
         [Fact]
@@ -179,7 +179,7 @@ namespace Game.Tests
             stage.InputText.GetComponent<RectTransform>().sizeDelta = new Vector2(400, 100);
             foreach (int digit in new[] { 5, 1, 1, 8, 1 }) PressKey048(stage, Key048(stage, digit));
             PressKey048(stage, stage.m_view.transform.Find("Enter Panel").gameObject);
-            AssertPassed(stage, 80);
+            StagePlay.AssertPassed(80);
         }
 
         [Fact]
@@ -200,7 +200,7 @@ namespace Game.Tests
             Stage114 stage = StagePlay.Start<Stage114>(81);
             stage.OnPointerDownEye1Image(Harness.Pointer(new Vector2(200, 700), stage.Eye1Image));
             stage.OnPointerDownTouchCandyPanel(Harness.Pointer(new Vector2(320, 300), stage.TouchCandyPanel));
-            AssertPassed(stage, 81);
+            StagePlay.AssertPassed(81);
         }
 
         [Fact]
@@ -221,7 +221,7 @@ namespace Game.Tests
             Stage112 stage = StagePlay.Start<Stage112>(82);
             stage.OnPointerDownPumpkinLeftImage();
             Shake();
-            AssertPassed(stage, 82);
+            StagePlay.AssertPassed(82);
         }
 
         [Fact]
@@ -245,7 +245,7 @@ namespace Game.Tests
             Harness.RunFrames(5);
             // face down: pitch 60°, inside 30..90
             Input.acceleration = new Vector3(0, -0.5f, -0.87f);
-            AssertPassed(stage, 83);
+            StagePlay.AssertPassed(83);
         }
 
         [Fact]
@@ -274,7 +274,7 @@ namespace Game.Tests
                 stage.OnDrapCandyImage(Harness.Pointer(ScreenOfCanvas(corner), candyPanel));
                 Harness.RunFrames(1);
             }
-            AssertPassed(stage, 84);
+            StagePlay.AssertPassed(84);
         }
 
         [Fact]
@@ -297,10 +297,10 @@ namespace Game.Tests
             Stage116 stage = StagePlay.Start<Stage116>(85);
             GameObject plug = Plug116(stage);
             stage.OnPlugPointerDown(Harness.Pointer(new Vector2(320, 100), plug));
-            stage.OnPlugDrag(Drag(plug, new Vector2(0, -100), new Vector2(320, 0)));
+            stage.OnPlugDrag(Harness.Drag(new Vector2(320, 0), new Vector2(0, -100), plug));
             Harness.RunSeconds(0.6f);
-            stage.OnPlugDrag(Drag(plug, new Vector2(0, 150), new Vector2(320, 150)));
-            AssertPassed(stage, 85);
+            stage.OnPlugDrag(Harness.Drag(new Vector2(320, 150), new Vector2(0, 150), plug));
+            StagePlay.AssertPassed(85);
         }
 
         [Fact]
@@ -309,7 +309,7 @@ namespace Game.Tests
             Stage116 stage = StagePlay.Start<Stage116>(85);
             GameObject plug = Plug116(stage);
             stage.OnPlugPointerDown(Harness.Pointer(new Vector2(320, 100), plug));
-            stage.OnPlugDrag(Drag(plug, new Vector2(0, 100), new Vector2(320, 200)));
+            stage.OnPlugDrag(Harness.Drag(new Vector2(320, 200), new Vector2(0, 100), plug));
             Harness.RunFrames(1);
             Assert.Equal(4, GM.GameMgr.Lives);
             Assert.True(stage.m_plugBrokenImage.gameObject.activeSelf);
@@ -326,7 +326,7 @@ namespace Game.Tests
             PointerEventData tap = Harness.Pointer(new Vector2(320, 300));
             for (int i = 0; i < GM.GameMgr.Lives + 5; i++) stage.OnPlusButton(tap);
             stage.OnOKButton(tap);
-            AssertPassed(stage, 86);
+            StagePlay.AssertPassed(86);
         }
 
         [Fact]
@@ -348,7 +348,7 @@ namespace Game.Tests
             Input.acceleration = new Vector3(0, 2, 0);
             Harness.RunSeconds(0.6f);
             Input.acceleration = new Vector3(0, 1, 0);
-            AssertPassed(stage, 87);
+            StagePlay.AssertPassed(87);
         }
 
         [Fact]
@@ -371,7 +371,7 @@ namespace Game.Tests
             stage.OnSkeletonPointerUp(Harness.Pointer(new Vector2(550, 900), skeleton));
             // the prefab wires DelayPassStage to what the skeleton hid
             stage.DelayPassStage();
-            AssertPassed(stage, 88);
+            StagePlay.AssertPassed(88);
         }
 
         [Fact]
@@ -393,7 +393,7 @@ namespace Game.Tests
             Stage086 stage = StagePlay.Start<Stage086>(89);
             Place086(stage, 1, 2, 3, 4, 5, 6, 5, 7, 9);
             stage.OnPointerDownCapsuleBtnImage(Harness.Pointer(new Vector2(320, 100), stage.CapsuleBtnImage));
-            AssertPassed(stage, 89);
+            StagePlay.AssertPassed(89);
         }
 
         [Fact]
@@ -407,57 +407,9 @@ namespace Game.Tests
             Assert.False(stage.CapsuleBtnImage.GetComponent<Image>().raycastTarget);
         }
 
-        /// <summary>
-        /// Once the stage has taken the right answer, StagePlay's check of the pass and the next stage.
-        /// </summary>
-        private static void AssertPassed(BaseStage stage, int order)
-        {
-            for (int frame = 0; frame < 600 && !stage.IsGameOver; frame++) Harness.RunFrames(1);
-            Assert.True(stage.IsGameOver);
-            if ((order + 1) % OG.Remote.Config.RewardShowIntervalStage == 0) StopRewardRoulette();
-            StagePlay.AssertPassed(order);
-        }
-
-        /// <summary>
-        /// Every tenth stage the Menu spins a reward roulette and waits for its Stop button. The bar
-        /// first wraps back to x = 125 when it runs at full speed and Stop is live; stopping there
-        /// wins the medium prize.
-        /// </summary>
-        private static void StopRewardRoulette()
-        {
-            MenuScene menu = Harness.Scene<MenuScene>();
-            Transform bar = menu.RewardGroup.transform.Find("Present Bar Image").Find("Group 01");
-            float last = bar.localPosition.x;
-            bool spinning = false;
-            for (int frame = 0; frame < 1800; frame++)
-            {
-                Harness.RunFrames(1);
-                spinning |= bar.localPosition.x < 0;
-                if (spinning && bar.localPosition.x > last)
-                {
-                    menu.OnClickToStop(menu.RewardGroup.transform.Find("Stop Button").GetComponent<Image>());
-                    return;
-                }
-                last = bar.localPosition.x;
-            }
-            Assert.Fail("the reward roulette never ran");
-        }
-
-        private static Vector2 ScreenOf(GameObject obj)
-        {
-            return RectTransformUtility.WorldToScreenPoint(null, obj.transform.position);
-        }
-
         private static Vector2 ScreenOfCanvas(Vector2 canvasPoint)
         {
             return canvasPoint / 2f + new Vector2(320, 568);
-        }
-
-        private static PointerEventData Drag(GameObject target, Vector2 delta, Vector2? position = null)
-        {
-            PointerEventData data = Harness.Pointer(position ?? new Vector2(320, 568), target);
-            data.delta = delta;
-            return data;
         }
 
         private static GameObject RightMatch(Stage049 stage)
@@ -491,7 +443,7 @@ namespace Game.Tests
 
         private static void PressKey048(Stage048 stage, GameObject key)
         {
-            stage.OnPointerDownKeyboardImage(Harness.Pointer(ScreenOf(key), key));
+            stage.OnPointerDownKeyboardImage(Harness.Pointer(Harness.ScreenPoint(key.transform), key));
         }
 
         private static void Shake()
@@ -529,8 +481,8 @@ namespace Game.Tests
             Harness.RunFrames(1);
             for (int i = 0; i < nums.Length; i++)
             {
-                Vector2 target = ScreenOf(stage.PanelGroup.transform.GetChild(i).gameObject);
-                stage.OnPointerDownBlockImage(Harness.Pointer(ScreenOf(blocks[i]), blocks[i]));
+                Vector2 target = Harness.ScreenPoint(stage.PanelGroup.transform.GetChild(i));
+                stage.OnPointerDownBlockImage(Harness.Pointer(Harness.ScreenPoint(blocks[i].transform), blocks[i]));
                 stage.OnDragBlockImage(Harness.Pointer(target, blocks[i]));
                 stage.OnPointerUpBlockImage(Harness.Pointer(target, blocks[i]));
             }

@@ -182,8 +182,7 @@ namespace Game.Tests
             Stage064 stage = StagePlay.Start<Stage064>(98);
             Transform match = stage.m_formulaGroup.transform.GetChild(3);
             Vector3 home = match.localPosition;
-            PointerEventData drag = Harness.Pointer(new Vector2(320, 568), match.Find("Touch").gameObject);
-            drag.delta = new Vector2(50, 0);
+            PointerEventData drag = Harness.Drag(new Vector2(320, 568), new Vector2(50, 0), match.Find("Touch").gameObject);
             stage.OnMatchDrag(drag);
             Assert.NotEqual(home, match.localPosition);
             stage.OnMatchPointerUp();
@@ -199,7 +198,6 @@ namespace Game.Tests
             Stage103Circle[] circles = ShapeCirclesAndPanels(stage);
             DropCircle(stage, circles[0], "Red Panel");
             DropCircle(stage, circles[1], "Blue Panel");
-            StopRewardRoulette();
             StagePlay.AssertPassed(99);
         }
 
@@ -383,9 +381,7 @@ namespace Game.Tests
             Harness.RunSeconds(3.5f);
             stage.OnSaltPointerDown();
             Harness.RunSeconds(2f);
-            PointerEventData drag = Harness.Pointer(new Vector2(178, 428), stage.m_scoopImage.gameObject);
-            drag.delta = new Vector2(-142, -140);
-            stage.OnDrag(drag);
+            stage.OnDrag(Harness.Drag(new Vector2(178, 428), new Vector2(-142, -140), stage.m_scoopImage.gameObject));
             Harness.RunSeconds(2f);
             stage.OnEatPointerDown();
             StagePlay.AssertPassed(108);
@@ -416,7 +412,6 @@ namespace Game.Tests
             stage.OnTouchPanelPointerUp(swipe);
             Harness.RunSeconds(0.4f);
             stage.OnRightPunchButtonPointerDown();
-            StopRewardRoulette();
             StagePlay.AssertPassed(109);
         }
 
@@ -470,21 +465,6 @@ namespace Game.Tests
             Assert.Equal(new Vector3(-300, -700), stage.m_orangeGroup.transform.Find("Orange 01").localPosition);
         }
 
-        // Every tenth stage the Menu spins a reward roulette and waits for Stop, pressed once the
-        // bar runs at full speed: on its first wrap back from -875 to 125.
-        private static void StopRewardRoulette()
-        {
-            MenuScene menu = Harness.Scene<MenuScene>();
-            Transform bar = menu.RewardGroup.transform.Find("Present Bar Image/Group 01");
-            float last = bar.localPosition.x;
-            for (int frame = 0; frame < 1800 && bar.localPosition.x <= last + 500; frame++)
-            {
-                last = bar.localPosition.x;
-                Harness.RunFrames(1);
-            }
-            menu.OnClickToStop(menu.RewardGroup.transform.Find("Stop Button").GetComponent<Image>());
-        }
-
         private static void Shake(float settleSeconds)
         {
             Input.acceleration = new Vector3(0, -3f, 0);
@@ -516,11 +496,6 @@ namespace Game.Tests
             prefab.m_toastThinGroup.transform.Find("Toast Thin Handle Image").GetComponent<Image>();
         }
 
-        private static Vector2 ScreenOf(Transform t)
-        {
-            return RectTransformUtility.WorldToScreenPoint(null, t.position);
-        }
-
         private static void NameSeaPictures(Stage062 stage)
         {
             stage.m_jellyImage.name = "Jelly Image";
@@ -537,8 +512,7 @@ namespace Game.Tests
             RectTransform[] zones = { stage.m_subtrahendZonePanel, stage.m_minuendZonePanel, stage.m_diffrenceZonePanel };
             for (int i = 0; i < 3; i++)
             {
-                PointerEventData drag = Harness.Pointer(ScreenOf(zones[i]), pictures[i].transform.Find("Touch").gameObject);
-                drag.delta = (Vector2)zones[i].localPosition / 2f;
+                PointerEventData drag = Harness.Drag(Harness.ScreenPoint(zones[i]), (Vector2)zones[i].localPosition / 2f, pictures[i].transform.Find("Touch").gameObject);
                 stage.OnDrag(drag);
                 stage.OnPointerUp(drag);
                 Harness.RunSeconds(0.2f);
@@ -590,7 +564,7 @@ namespace Game.Tests
 
         private static void DropCircle(Stage103 stage, Stage103Circle circle, string panelName)
         {
-            PointerEventData drag = Harness.Pointer(ScreenOf(stage.CircleImageGroup.transform.Find(panelName)), circle.gameObject);
+            PointerEventData drag = Harness.Pointer(Harness.ScreenPoint(stage.CircleImageGroup.transform.Find(panelName)), circle.gameObject);
             stage.OnPointerDownCircleImage(drag);
             stage.OnDragCircleImage(drag);
             stage.OnPointerUpCircleImage(drag);
@@ -631,9 +605,8 @@ namespace Game.Tests
         private static void DropItem(Stage132 stage, string itemName, Image square)
         {
             Transform item = stage.m_itemGroup.transform.Find(itemName);
-            Vector2 from = ScreenOf(item);
-            PointerEventData drag = Harness.Pointer(ScreenOf(square.transform), item.Find("Touch").gameObject);
-            drag.delta = drag.position - from;
+            Vector2 to = Harness.ScreenPoint(square.transform);
+            PointerEventData drag = Harness.Drag(to, to - Harness.ScreenPoint(item), item.Find("Touch").gameObject);
             stage.OnDrag(drag);
             stage.OnPointerUp(drag);
             Harness.RunSeconds(0.3f);
@@ -695,9 +668,8 @@ namespace Game.Tests
         private static void DropOrange(Stage131 stage, string orangeName, RectTransform panel)
         {
             GameObject orange = stage.m_orangeGroup.transform.Find(orangeName).gameObject;
-            Vector2 from = ScreenOf(orange.transform);
-            PointerEventData drag = Harness.Pointer(ScreenOf(panel), orange);
-            drag.delta = drag.position - from;
+            Vector2 to = Harness.ScreenPoint(panel);
+            PointerEventData drag = Harness.Drag(to, to - Harness.ScreenPoint(orange.transform), orange);
             stage.OnOrangeDrag(drag);
             stage.OnOrangePointerUp(drag);
             Harness.RunSeconds(0.3f);
