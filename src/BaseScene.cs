@@ -86,6 +86,5 @@ public abstract class BaseScene : MonoBehaviour
     protected static OGEngineDmz EngineDmz { get { return OG.EngineDmz; } }
     protected static OGPromotion Promotion { get { return OG.Promotion; } }
     protected static OGGeoip Geoip { get { return OG.Geoip; } }
-    protected static OGIap Iap { get { return OG.Iap; } }
     #endregion
 }

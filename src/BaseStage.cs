@@ -120,19 +120,7 @@ public abstract class BaseStage : MonoBehaviour, IBaseStage
     #region shortcuts
     // As in BaseScene: named as their types, static.
     protected static GameMgr GameMgr { get { return GM.GameMgr; } }
-    protected static SceneMgr SceneMgr { get { return GM.SceneMgr; } }
-    protected static StageData StageData { get { return GM.StageData; } }
-    protected static OGDatastore Datastore { get { return OG.Datastore; } }
     protected static GameDb GameDb { get { return OG.Datastore.GameDb; } }
-    protected static OGRemote Remote { get { return OG.Remote; } }
-    protected static RemoteConfig Config { get { return OG.Remote.Config; } }
-    protected static OGNativeHelper NativeHelper { get { return OG.NativeHelper; } }
     protected static OGAdMgr AdMgr { get { return OG.AdMgr; } }
-    protected static OGFacebook Facebook { get { return OG.Facebook; } }
-    protected static OGAnalyticServerDmz AnalyticsDmz { get { return OG.AnalyticsDmz; } }
-    protected static OGEngineDmz EngineDmz { get { return OG.EngineDmz; } }
-    protected static OGPromotion Promotion { get { return OG.Promotion; } }
-    protected static OGGeoip Geoip { get { return OG.Geoip; } }
-    protected static OGIap Iap { get { return OG.Iap; } }
     #endregion
 }

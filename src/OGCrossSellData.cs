@@ -22,12 +22,10 @@ public class CsAppConfig
 {
 	public string sku;
 	public string appTitle;
-	public string shortAppTitle;
 	public string itunesAppId;
 	public string androidPackage;
 	public string deepLinkScheme;
 	public string deepLinkSchemeIOS9Index;
-	public int impressionLimit;
 	public int rotationLimit;
 	public string fullAdPortraitUrl;
 	public string fullAdPortraitHash;
@@ -73,8 +71,6 @@ public class CsApp
 {
 	public CsAppData appData;
 	public CsAppConfig appConfig;
-
-	public CsApp() { }
 
 	public CsApp(CsAppData appData, CsAppConfig appConfig)
 	{

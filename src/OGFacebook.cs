@@ -28,7 +28,6 @@ public class OGFacebook : Singleton<OGFacebook>
 
 	public bool IsAppLoggedIn { get { return false; } }
 	public bool IsGetReadPermission { get { return false; } }
-	public bool IsGetPublishPermission { get { return false; } }
 
 	public Delegate onReadPermissionLoginCompleteDelegate { get; set; }
 	public Delegate onLogoutCompleteDelegate { get; set; }

@@ -46,12 +46,9 @@ public class GeoipData
 	public class Country
 	{
 		public string iso_code;
-		public string geoname_id;
-		public Names names;
 	}
 
 	public class Names
 	{
-		public string en;
 	}
 }

@@ -26,12 +26,6 @@ namespace I2.Loc
         public static string CurrentLanguageCode
         {
             get { return code; }
-            set
-            {
-                code = value;
-                language = value;
-                foreach (var p in codes) if (p.Value == value) { language = p.Key; break; }
-            }
         }
     }
 

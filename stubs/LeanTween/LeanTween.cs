@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
-public enum LeanTweenType { notUsed, linear, easeInSine, easeOutSine, easeInOutSine, easeInBack, easeOutBack, easeInOutBack, easeOutBounce, easeOutElastic }
+public enum LeanTweenType { linear, easeInSine, easeOutSine, easeInOutSine, easeInBack, easeOutBack, easeInOutBack, easeOutBounce, easeOutElastic }
 
 // One tween. Its start values are read when it starts (after its delay); each frame it sets its
 // property to start + (target - start) * ease(ratio).

@@ -71,7 +71,6 @@ namespace OGServerStandIn
     {
         public string Sku { get; set; }
         public string Comment { get; set; }
-        public DateTime Time { get; set; }
     }
 
     public class OGServer : IDisposable
@@ -117,7 +116,6 @@ namespace OGServerStandIn
         public List<string> Requests { get { lock (gate) return requests.ToList(); } }
         public List<Feedback> ReceivedFeedback { get { lock (gate) return state.Feedback.ToList(); } }
         public int Redemptions(string code) { lock (gate) { int n; return state.Redeemed.TryGetValue(code.ToUpperInvariant(), out n) ? n : 0; } }
-        public string CloudValue(string key) { lock (gate) { string v; return state.Cloud.TryGetValue(key, out v) ? v : null; } }
 
         /// <summary>Listens on 127.0.0.1:port (0: a free port). Returns the port.</summary>
         public int Start(int port = 0)
@@ -218,7 +216,7 @@ namespace OGServerStandIn
                 if (path.EndsWith("/rate-us/feedback"))
                 {
                     // The game escapes the comment (Uri.EscapeDataString) before putting it in the form.
-                    state.Feedback.Add(new Feedback { Sku = Field(form, "sku"), Comment = Uri.UnescapeDataString(Field(form, "comment")), Time = DateTime.UtcNow });
+                    state.Feedback.Add(new Feedback { Sku = Field(form, "sku"), Comment = Uri.UnescapeDataString(Field(form, "comment")) });
                     Save();
                     return Json(new Dictionary<string, object> { { "isSuccess", true } });
                 }

@@ -13,32 +13,18 @@ namespace SimpleJSON
     {
         // A missing key or index gives a node of this base class: Value "", implicit string null.
         public virtual JSONNode this[string key] { get { return new JSONNode(); } set { } }
-        public virtual JSONNode this[int index] { get { return new JSONNode(); } set { } }
-        public virtual string Value { get { return ""; } set { } }
-        public virtual int Count { get { return 0; } }
+        public virtual string Value { get { return ""; } }
         public virtual void Add(string key, JSONNode item) { }
         public virtual void Add(JSONNode item) { Add("", item); }
 
         public int AsInt
         {
             get { double d; return double.TryParse(Value, NumberStyles.Float, CultureInfo.InvariantCulture, out d) ? (int)d : 0; }
-            set { Value = value.ToString(CultureInfo.InvariantCulture); }
-        }
-        public float AsFloat
-        {
-            get { float f; return float.TryParse(Value, NumberStyles.Float, CultureInfo.InvariantCulture, out f) ? f : 0f; }
-            set { Value = value.ToString(CultureInfo.InvariantCulture); }
-        }
-        public bool AsBool
-        {
-            get { bool b; return bool.TryParse(Value, out b) ? b : !string.IsNullOrEmpty(Value); }
-            set { Value = value ? "true" : "false"; }
         }
 
         internal bool IsMissing { get { return GetType() == typeof(JSONNode); } }
 
         public static implicit operator string(JSONNode d) { return d == null || d.IsMissing ? null : d.Value; }
-        public static implicit operator JSONNode(string s) { return new JSONData(s); }
 
         public static JSONNode Parse(string aJSON)
         {
@@ -81,13 +67,11 @@ namespace SimpleJSON
     {
         readonly List<JSONNode> list = new List<JSONNode>();
 
-        public override JSONNode this[int index]
+        public JSONNode this[int index]
         {
             get { return index >= 0 && index < list.Count ? list[index] : new JSONNode(); }
-            set { if (index >= 0 && index < list.Count) list[index] = value; else list.Add(value); }
         }
-        public override JSONNode this[string key] { get { return new JSONNode(); } set { list.Add(value); } }
-        public override int Count { get { return list.Count; } }
+        public int Count { get { return list.Count; } }
         public override void Add(string key, JSONNode item) { list.Add(item); }
 
         internal override void Write(Utf8JsonWriter w)
@@ -109,12 +93,6 @@ namespace SimpleJSON
             get { int i = IndexOf(key); return i >= 0 ? items[i].Value : new JSONNode(); }
             set { int i = IndexOf(key); if (i >= 0) items[i] = new KeyValuePair<string, JSONNode>(key, value); else items.Add(new KeyValuePair<string, JSONNode>(key, value)); }
         }
-        public override JSONNode this[int index]
-        {
-            get { return index >= 0 && index < items.Count ? items[index].Value : new JSONNode(); }
-            set { if (index >= 0 && index < items.Count) items[index] = new KeyValuePair<string, JSONNode>(items[index].Key, value); }
-        }
-        public override int Count { get { return items.Count; } }
         public override void Add(string key, JSONNode item)
         {
             if (string.IsNullOrEmpty(key)) key = Guid.NewGuid().ToString();
@@ -136,11 +114,8 @@ namespace SimpleJSON
         string data;
 
         public JSONData(string aData) { data = aData; }
-        public JSONData(int aData) { data = aData.ToString(CultureInfo.InvariantCulture); kind = Kind.Number; }
-        public JSONData(float aData) { data = aData.ToString(CultureInfo.InvariantCulture); kind = Kind.Number; }
-        public JSONData(bool aData) { data = aData ? "true" : "false"; kind = Kind.Bool; }
 
-        public override string Value { get { return data ?? ""; } set { data = value; kind = Kind.String; } }
+        public override string Value { get { return data ?? ""; } }
 
         internal override void Write(Utf8JsonWriter w)
         {

@@ -1,6 +1,6 @@
 // Stand-in for Unity's Application (and RuntimePlatform, NetworkReachability), written for this project.
 // The device is an Android phone, not the editor. Stand-in state: persistentDataPath is read from the
-// environment variable GAME_DATA_DIR on every call (default ~/.game-data); internetReachability is settable.
+// environment variable GAME_DATA_DIR on every call (default ~/.game-data).
 using System;
 using System.IO;
 
@@ -24,7 +24,7 @@ namespace UnityEngine
             }
         }
 
-        public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
+        public static NetworkReachability internetReachability => NetworkReachability.ReachableViaLocalAreaNetwork;
         public static int targetFrameRate { get; set; } = -1;
 
         public static void OpenURL(string url) => Debug.Log("OpenURL: " + url);
@@ -33,5 +33,5 @@ namespace UnityEngine
 
     public enum RuntimePlatform { IPhonePlayer = 8, Android = 11 }
 
-    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+    public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
 }

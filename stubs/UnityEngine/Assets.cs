@@ -2,7 +2,6 @@
 // AudioSource, Animator, Rigidbody2D, Handheld, AndroidJavaObject/Proxy, Inspector attributes),
 // written for this project. They hold state and do nothing else: no pixels, sound, physics or Java.
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -28,13 +27,9 @@ namespace UnityEngine
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite();
     }
 
-    // Setters replace the table instead of changing it, so an Instantiate copy (shallow) keeps its own values.
     public class Material : Object
     {
-        Dictionary<string, float> floats = new Dictionary<string, float>();
-
-        public void SetFloat(string name, float value) => floats = new Dictionary<string, float>(floats) { [name] = value };
-        public float GetFloat(string name) => floats.TryGetValue(name, out float v) ? v : 0f;
+        public void SetFloat(string name, float value) { }
     }
 
     public class Font : Object { }
@@ -55,21 +50,15 @@ namespace UnityEngine
         public void Pause() => isPlaying = false;
     }
 
-    // (SetInteger replaces its table too.)
     public class Animator : Behaviour
     {
-        Dictionary<string, int> ints = new Dictionary<string, int>();
-
         public float speed { get; set; } = 1f;
-        public void SetInteger(string name, int value) => ints = new Dictionary<string, int>(ints) { [name] = value };
-        public int GetInteger(string name) => ints.TryGetValue(name, out int v) ? v : 0;
+        public void SetInteger(string name, int value) { }
     }
 
     public class Rigidbody2D : Component
     {
-        // Forces are added up, not simulated.
-        public Vector2 totalForce { get; private set; }
-        public void AddForce(Vector2 force) => totalForce += force;
+        public void AddForce(Vector2 force) { }
     }
 
     public static class Handheld
@@ -77,12 +66,11 @@ namespace UnityEngine
         public static void Vibrate() { }
     }
 
-    public class AndroidJavaObject : IDisposable
+    public class AndroidJavaObject
     {
         public AndroidJavaObject(string className, params object[] args) { }
         public void Call(string methodName, params object[] args) { }
         public T Call<T>(string methodName, params object[] args) => default(T);
-        public void Dispose() { }
     }
 
     public class AndroidJavaProxy
@@ -93,8 +81,7 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = false)]
     public class HeaderAttribute : Attribute
     {
-        public readonly string header;
-        public HeaderAttribute(string header) { this.header = header; }
+        public HeaderAttribute(string header) { }
     }
 
     public class HideInInspector : Attribute { }

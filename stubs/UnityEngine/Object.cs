@@ -25,12 +25,10 @@ namespace UnityEngine
             return ReferenceEquals(a, b);
         }
         public static bool operator !=(Object a, Object b) => !(a == b);
-        public static implicit operator bool(Object o) => Alive(o);
 
         // Reference identity (so lists and dictionaries of objects behave), and equal to null once destroyed.
         public override bool Equals(object other) => ReferenceEquals(this, other) || (other == null && destroyed);
         public override int GetHashCode() => RuntimeHelpers.GetHashCode(this);
-        public override string ToString() => name + " (" + GetType().FullName + ")";
 
         // Deferred: the object goes at the end of the frame (a GameObject with its subtree; a component
         // alone, off its GameObject).
@@ -39,13 +37,10 @@ namespace UnityEngine
         public static void DontDestroyOnLoad(Object target) { }
 
         public static Object Instantiate(Object original) => Cloner.Clone(original, null, false);
-        public static Object Instantiate(Object original, Transform parent) => Cloner.Clone(original, parent, false);
         public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) =>
             Cloner.Clone(original, parent, instantiateInWorldSpace);
         public static T Instantiate<T>(T original) where T : Object => (T)Cloner.Clone(original, null, false);
         public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Cloner.Clone(original, parent, false);
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object =>
-            (T)Cloner.Clone(original, parent, worldPositionStays);
 
         // Live, active objects only, in creation order.
         public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));

@@ -25,12 +25,9 @@ namespace UnityEngine
 
         public WWW(string url, byte[] postData, Dictionary<string, string> headers)
         {
-            this.url = url;
             Task.Run(() => Send(url, postData, headers));
         }
 
-        public string url { get; }
-        public bool isDone => done;
         public override bool keepWaiting => !done;
 
         public string error => done ? errorText : null;

@@ -21,7 +21,7 @@ namespace UnityEngine.EventSystems
         public Vector2 delta { get; set; }
         public GameObject pointerEnter { get; set; }
         public GameObject pointerPress { get; set; }
-        public GameObject rawPointerPress { get; set; }
+        public GameObject rawPointerPress { get; }
         public GameObject pointerDrag { get; set; }
     }
 

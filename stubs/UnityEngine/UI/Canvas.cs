@@ -9,9 +9,6 @@ namespace UnityEngine
 
     public class CanvasRenderer : Component
     {
-        float alpha = 1f;
-
-        public void SetAlpha(float alpha) => this.alpha = alpha;
-        public float GetAlpha() => alpha;
+        public void SetAlpha(float alpha) { }
     }
 }
