@@ -161,9 +161,13 @@ public class GameMgr : MonoBehaviour
         GoTo<ShopScene>();
     }
 
+    /// <summary>
+    /// With the coin counter, where the collected coins fly.
+    /// </summary>
     public void GoToFreeCoinScene()
     {
         GoTo<FreeCoinScene>();
+        PopupTotalCoinScene();
         SceneMgr.GetScene<FreeCoinScene>().goBackToHome = true;
     }
 

@@ -46,6 +46,8 @@ namespace Game.Tests
             CollectReward(freeCoins);
             Assert.Equal(coins + bonus, db.TotalCoins);
             Assert.Equal(1, db.dailyBonusBtnClickCount);
+            Assert.True(Harness.IsShown<TotalCoinScene>());
+            Assert.Equal((coins + bonus).ToString(), Harness.Scene<TotalCoinScene>().TotalCoinText.text);
 
             // The next is not due yet: the button only shakes.
             PressDailyBonus(freeCoins);
