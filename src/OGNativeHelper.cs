@@ -95,9 +95,12 @@ public class OGNativeHelper : Singleton<OGNativeHelper>, IOGNativeHelper
 		Debug.LogFormat("[OGNativeHelper] Open app [ {0} | {1} ]", iOSDeepLink, androidPackageName);
 	}
 
+	/// <summary>
+	/// There is no iCloud on an Android device: nothing is excluded.
+	/// </summary>
 	public bool ExcludeFilePathFromICloudBackup(string filePath)
 	{
-		return true;
+		return false;
 	}
 
 	#endregion
