@@ -189,13 +189,10 @@ public class OGDatastore : Singleton<OGDatastore>, IOGDatastore
 		try
 		{
 			Directory.CreateDirectory(FolderPath);
-			string tempPath = path + ".tmp";
-			using (FileStream stream = File.Create(tempPath))
+			using (FileStream stream = File.Create(path))
 			{
 				Serializer(type).Serialize(stream, model);
 			}
-			File.Copy(tempPath, path, true);
-			File.Delete(tempPath);
 
 			if (m_logEnabled) Debug.Log("[OGDatastore] Saved [ " + path + " ]");
 		}
