@@ -9,7 +9,7 @@ using System.Globalization;
 using System.IO;
 using UnityEngine;
 
-static class Program
+public static class Program
 {
     static int Main(string[] args)
     {
@@ -21,20 +21,7 @@ static class Program
         }
         Debug.Log("[Host] Data folder: " + Application.persistentDataPath);
 
-        // The main scene, in the order its objects wake: the camera, the object holding GameMgr
-        // and SceneMgr (the screens load under it), then OGRoot, whose Awake starts the plug-ins
-        // and finds GameMgr to start the game.
-        GameObject camera = new GameObject("Main Camera");
-        camera.tag = "MainCamera";
-        camera.AddComponent<Camera>();
-        camera.AddComponent<Blur>();
-
-        GameObject gameMgr = new GameObject("GameMgr");
-        gameMgr.AddComponent<GameMgr>();
-        gameMgr.AddComponent<SceneMgr>();
-
-        GameObject ogRoot = new GameObject("OGRoot");
-        ogRoot.AddComponent<OGRoot>();
+        CreateMainScene();
 
         // The plug-ins OGRoot started, as they stand under the persistent root.
         var started = new System.Collections.Generic.List<string>();
@@ -47,5 +34,27 @@ static class Program
         Debug.Log(string.Format("[Host] Ran {0} s; leaving the app.", seconds));
         EngineLoop.SendApplicationPause(true);
         return 0;
+    }
+
+    /// <summary>
+    /// The main scene, in the order its objects wake: the camera, the object holding GameMgr and
+    /// SceneMgr (the screens load under it), then OGRoot, whose Awake starts the plug-ins and
+    /// finds GameMgr to start the game. Returns the root objects.
+    /// </summary>
+    public static GameObject[] CreateMainScene()
+    {
+        GameObject camera = new GameObject("Main Camera");
+        camera.tag = "MainCamera";
+        camera.AddComponent<Camera>();
+        camera.AddComponent<Blur>();
+
+        GameObject gameMgr = new GameObject("GameMgr");
+        gameMgr.AddComponent<GameMgr>();
+        gameMgr.AddComponent<SceneMgr>();
+
+        GameObject ogRoot = new GameObject("OGRoot");
+        ogRoot.AddComponent<OGRoot>();
+
+        return new[] { camera, gameMgr, ogRoot };
     }
 }

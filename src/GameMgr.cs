@@ -113,7 +113,7 @@ public class GameMgr : MonoBehaviour
     /// The screen on top: the last loaded one that is shown. Presence's talk bubble and the coin
     /// counter lie over the screens but take no back key.
     /// </summary>
-    private BaseScene TopScene
+    public BaseScene TopScene
     {
         get { return SceneMgr.FindLastScene(x => x.m_canvas.activeSelf && !(x is PresenceScene) && !(x is TotalCoinScene)); }
     }

@@ -45,20 +45,7 @@ namespace Game.Tests
             OGNativeHelper.NextAlertButton = 0;
             OGNativeHelper.NextKeyboardText = "";
 
-            GameObject camera = new GameObject("Main Camera");
-            camera.tag = "MainCamera";
-            camera.AddComponent<Camera>();
-            camera.AddComponent<Blur>();
-            s_sceneObjects.Add(camera);
-
-            GameObject gameMgr = new GameObject("GameMgr");
-            gameMgr.AddComponent<GameMgr>();
-            gameMgr.AddComponent<SceneMgr>();
-            s_sceneObjects.Add(gameMgr);
-
-            GameObject ogRoot = new GameObject("OGRoot");
-            s_sceneObjects.Add(ogRoot);
-            ogRoot.AddComponent<OGRoot>();
+            s_sceneObjects.AddRange(Program.CreateMainScene());
 
             RunFrames(1);
         }
@@ -101,12 +88,11 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// The screen on top, as GameMgr routes the back key: the last loaded one shown, not
-        /// Presence's talk bubble or the coin counter.
+        /// The screen on top, as GameMgr routes the back key.
         /// </summary>
         public static BaseScene TopScene
         {
-            get { return GM.SceneMgr.FindLastScene(x => x.m_canvas.activeSelf && !(x is PresenceScene) && !(x is TotalCoinScene)); }
+            get { return GM.GameMgr.TopScene; }
         }
 
         /// <summary>
