@@ -46,8 +46,10 @@ public class OGAnimation : Singleton<OGAnimation>
             yield return null;
         }
 
-        // A later shake of the same object goes on and puts it back itself.
-        if (m_shakeEndTimes[target] > endTime)
+        // A later shake of the same object goes on and puts it back itself; one that ended in
+        // this same frame already has.
+        float lastEndTime;
+        if (!m_shakeEndTimes.TryGetValue(target, out lastEndTime) || lastEndTime > endTime)
         {
             yield break;
         }

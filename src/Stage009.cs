@@ -58,6 +58,7 @@ public class Stage009 : BaseStage
 		if (img.color.a <= 0.1f) {
 			img.color = new Color (1f, 1f, 1f, 0f);
 			m_cigaretteImage.sprite = CigaretteOffSprite;
+			isPassing = true;
 			AnswerRight (eventData);
 		}
 	}

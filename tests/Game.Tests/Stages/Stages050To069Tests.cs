@@ -75,6 +75,11 @@ namespace Game.Tests
         {
             Stage009 stage = StagePlay.Start<Stage009>(56);
             for (int i = 0; i < 100 && !stage.IsGameOver; i++) stage.OnDropCigarettesOff(Harness.Pointer(new Vector2(100, 600)));
+            // The finger that dropped the sign lifts after the pass: no life and no mistake.
+            int lives = GM.GameMgr.Lives, mistakes = OG.Datastore.GameDb.numOfWorng;
+            stage.OnPointerUpNoSign(Harness.Pointer(new Vector2(100, 600)));
+            Assert.Equal(lives, GM.GameMgr.Lives);
+            Assert.Equal(mistakes, OG.Datastore.GameDb.numOfWorng);
             StagePlay.AssertPassed(56);
         }
 

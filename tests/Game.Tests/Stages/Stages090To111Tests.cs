@@ -83,10 +83,22 @@ namespace Game.Tests
             GameObject handle = stage.m_toastThinGroup.transform.Find("Toast Thin Handle Image").gameObject;
             PointerEventData away = Harness.Pointer(new Vector2(320, 868), handle);
             stage.OnDrag(away);
-            stage.OnPointerUp(away);
-            Assert.Equal(new Vector3(0, -300), stage.m_toastThinGroup.transform.localPosition);
-            Harness.RunSeconds(2f);
-            Assert.Equal(4, GM.GameMgr.Lives);
+            // An option tapped in the same frame: both wrong answers shake the stage panel to the
+            // same end, and the second shake finds the first already done.
+            System.IO.TextWriter console = System.Console.Out;
+            var log = new System.IO.StringWriter();
+            System.Console.SetOut(log);
+            try
+            {
+                stage.OnPointerUp(away);
+                GameObject option01 = stage.transform.Find("Option 01 Group/Button").gameObject;
+                stage.OnButtonPointerDown(Harness.Pointer(new Vector2(320, 300), option01));
+                Assert.Equal(new Vector3(0, -300), stage.m_toastThinGroup.transform.localPosition);
+                Harness.RunSeconds(2f);
+            }
+            finally { System.Console.SetOut(console); }
+            Assert.Equal(3, GM.GameMgr.Lives);
+            Assert.DoesNotContain("Exception", log.ToString());
         }
 
         [Fact]
