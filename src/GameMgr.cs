@@ -622,12 +622,25 @@ public class GameMgr : MonoBehaviour
 
     /// <summary>
     /// The coin counter counts coins down from the total before the spend (SpentCoins follows).
+    /// A closed counter pops up for the count and closes 1.7 s later, as the time-limit spend
+    /// shows it (StageScene.SpendCoinAnmation); one already shown is left to its screen.
     /// </summary>
     public void SpendCoinAnimation(int coins)
     {
         TotalCoinScene totalCoinScene = SceneMgr.GetScene<TotalCoinScene>();
+        if (!totalCoinScene.m_canvas.activeSelf)
+        {
+            PopupTotalCoinScene();
+            StartCoroutine(CloseTotalCoinSceneAfterSpend());
+        }
         totalCoinScene.RefreshCoinText();
         totalCoinScene.ShowSpendCoinAnimation(coins);
+    }
+
+    private System.Collections.IEnumerator CloseTotalCoinSceneAfterSpend()
+    {
+        yield return new WaitForSeconds(1.7f);
+        CloseTotalCoinScene();
     }
 
     public void RefreshTotalCoinText()

@@ -80,12 +80,22 @@ namespace Game.Tests
         {
             PauseStage(coins: 100);
             ClueScene clue = OpenClue();
+            Assert.False(Harness.IsShown<TotalCoinScene>());
 
+            // The closed coin counter pops up, counts 100 down to 90, and closes again.
             clue.OnRevealBtnDown();
-            Harness.RunSeconds(3f);
+            Harness.RunUntil(() => Harness.IsShown<TotalCoinScene>());
+            Text coinText = Harness.Scene<TotalCoinScene>().TotalCoinText;
+            Assert.Equal("100", coinText.text);
+            Harness.RunSeconds(0.7f);
+            Assert.InRange(int.Parse(coinText.text), 91, 99);
+            Harness.RunSeconds(0.8f);
+            Assert.Equal("90", coinText.text);
+            Assert.True(Harness.IsShown<TotalCoinScene>());
+            Harness.RunSeconds(1.5f);
+            Assert.False(Harness.IsShown<TotalCoinScene>());
 
             Assert.Equal(90, OG.Datastore.GameDb.TotalCoins);
-            Assert.Equal("90", Harness.Scene<TotalCoinScene>().TotalCoinText.text);
             Assert.True(GM.StageData.Get(Order).hasUsedClue);
             Assert.True(OG.Datastore.GameDb.hasShownBuyClueWithCoinAlert);
             Assert.False(clue.LockClueGroup.activeSelf);
@@ -103,7 +113,6 @@ namespace Game.Tests
             Harness.RunSeconds(4f);
 
             Assert.Equal(80, OG.Datastore.GameDb.TotalCoins);
-            Assert.Equal("80", Harness.Scene<TotalCoinScene>().TotalCoinText.text);
             Assert.True(GM.StageData.Get(Order).hasUsedSolution);
             Assert.False(solution.LockSolutionGroup.activeSelf);
             // The panel's animation: the hand opens and the cat and dog slide apart.
