@@ -1,5 +1,6 @@
 // Stand-in for I2 Localization's LocalizationManager and ScriptLocalization, written for this project (no language source ships).
 using System.Collections.Generic;
+using UnityEngine;
 
 namespace I2.Loc
 {
@@ -13,19 +14,20 @@ namespace I2.Loc
             { "Chinese (Traditional)", "zh-TW" },
         };
 
-        static string language = "English";
-        static string code = "en";
+        // As the library does, the chosen language is kept between starts: in PlayerPrefs, so it
+        // lives in the data folder. A device that never chose one is in English.
+        const string LanguageKey = "I2.Loc.CurrentLanguage";
 
         // An unknown name is kept, with an empty code.
         public static string CurrentLanguage
         {
-            get { return language; }
-            set { language = value; string c; code = value != null && codes.TryGetValue(value, out c) ? c : ""; }
+            get { return PlayerPrefs.GetString(LanguageKey, "English"); }
+            set { PlayerPrefs.SetString(LanguageKey, value); }
         }
 
         public static string CurrentLanguageCode
         {
-            get { return code; }
+            get { string c; return codes.TryGetValue(CurrentLanguage, out c) ? c : ""; }
         }
     }
 

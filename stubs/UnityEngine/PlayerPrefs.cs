@@ -17,6 +17,7 @@ namespace UnityEngine
         public static void SetInt(string key, int value) { Load()[key] = value; Save(); }
 
         public static string GetString(string key, string defaultValue) => Load().TryGetValue(key, out object v) && v is string s ? s : defaultValue;
+        public static void SetString(string key, string value) { Load()[key] = value; Save(); }
 
         public static void Save()
         {

@@ -10,14 +10,8 @@ namespace Game.Tests
     /// The screens Home opens: Settings, Free Coins, and the first-run language choice. (Music off
     /// across a restart and a shop purchase answered not paid are in OGServiceTests.)
     /// </summary>
-    public class HomeScreensTests : IDisposable
+    public class HomeScreensTests
     {
-        // I2 keeps its language for the whole test process: each test starts, and leaves the
-        // device, in US English.
-        public HomeScreensTests() { LocalizationManager.CurrentLanguage = "English"; }
-
-        public void Dispose() { LocalizationManager.CurrentLanguage = "English"; }
-
         [Fact]
         public void LanguageButtonInSettingsChangesI2sLanguage()
         {
@@ -107,12 +101,21 @@ namespace Game.Tests
             Assert.Equal("English (United Kingdom)", LocalizationManager.CurrentLanguage);
             Assert.True(OG.Datastore.GameDb.hasSelectEnglishLocale);
 
-            // The choice is saved: the next start does not ask again.
+            // The choice is saved: the next start, reading the folder as a new process would
+            // (after a start on another device's folder), keeps it and does not ask again.
             Harness.RunSeconds(OGKey.SaveGameDBToDiskDelayBySecond + 0.5f);
-            Harness.Boot(Harness.DataDir);
-            Harness.RunSeconds(2.5f);
+            string saved = Harness.DataDir;
+            Harness.Boot();
+            Assert.Equal("English", LocalizationManager.CurrentLanguage);
+            Harness.Boot(saved);
+            Assert.Equal("English (United Kingdom)", LocalizationManager.CurrentLanguage);
             Assert.Equal("English (United Kingdom)", OG.Datastore.GameDb.language);
-            Assert.False(Harness.Scene<HomeScene>().SelectLanguageGroup.gameObject.activeSelf);
+            SettingScene settings = Open<SettingScene>(next =>
+            {
+                Assert.False(next.SelectLanguageGroup.gameObject.activeSelf);
+                next.OnSettingBtnClick();
+            });
+            Assert.Equal("English - UK", settings.m_languageBtn.GetComponentInChildren<Text>().text);
         }
 
         /// <summary>
