@@ -1,6 +1,7 @@
 // Stand-in for Unity's Application (and RuntimePlatform, NetworkReachability), written for this project.
 // The device is an Android phone, not the editor. Stand-in state: persistentDataPath is read from the
-// environment variable GAME_DATA_DIR on every call (default ~/.game-data).
+// environment variable GAME_DATA_DIR on every call (default ~/.game-data), and platform from
+// GAME_PLATFORM (IPhonePlayer makes the device an iPhone; unset or Android keeps Android).
 using System;
 using System.IO;
 
@@ -9,7 +10,8 @@ namespace UnityEngine
     public static class Application
     {
         public static bool isEditor => false;
-        public static RuntimePlatform platform => RuntimePlatform.Android;
+        public static RuntimePlatform platform =>
+            Environment.GetEnvironmentVariable("GAME_PLATFORM") == "IPhonePlayer" ? RuntimePlatform.IPhonePlayer : RuntimePlatform.Android;
 
         public static string persistentDataPath
         {

@@ -118,6 +118,46 @@ namespace Game.Tests
             Assert.Equal("English - UK", settings.m_languageBtn.GetComponentInChildren<Text>().text);
         }
 
+        [Fact]
+        public void EveryThirdDailyBonusOnAnIPhoneOffersThePaidVersion()
+        {
+            Environment.SetEnvironmentVariable("GAME_PLATFORM", "IPhonePlayer");
+            try
+            {
+                using (var server = GameServer.Start(GameServer.RemoteConfigXml(4, "  <IsShowPaidAds>true</IsShowPaidAds>")))
+                {
+                    Harness.BootOnSave(saved => saved.dailyBonusBtnClickCount = 2);
+                    GameServer.RunUntil(() => OG.Remote.Config.IsShowPaidAds);
+                    GameDb db = OG.Datastore.GameDb;
+
+                    // The third collection opens the offer, whose buttons wait for its entrance.
+                    FreeCoinScene freeCoins = Open<FreeCoinScene>(home => home.OnFreeCoinBtnClick());
+                    Harness.RunSeconds(2f);
+                    CollectReward(freeCoins);
+                    PaidVerAdsScene offer = Assert.IsType<PaidVerAdsScene>(Harness.TopScene);
+                    offer.OnCloseBtnDown();
+                    Assert.IsType<PaidVerAdsScene>(Harness.TopScene);
+                    Harness.RunUntil(() => offer.m_closeImage.activeSelf);
+                    offer.OnCloseBtnDown();
+                    Assert.IsType<FreeCoinScene>(Harness.TopScene);
+
+                    // The fourth and fifth do not; the sixth does, and Play Now opens the store.
+                    for (int i = 4; i <= 6; i++)
+                    {
+                        Assert.IsType<FreeCoinScene>(Harness.TopScene);
+                        db.dailyBonusTimeInSecond -= GM.GameMgr.DailyBonusTime;
+                        PressDailyBonus(freeCoins);
+                        CollectReward(freeCoins);
+                    }
+                    offer = Assert.IsType<PaidVerAdsScene>(Harness.TopScene);
+                    Harness.RunUntil(() => offer.m_closeImage.activeSelf);
+                    GameServer.ActUntilLogged(offer.OnPlayNowBtnDown, "OpenURL: https://itunes.apple.com/app/");
+                    Assert.IsType<FreeCoinScene>(Harness.TopScene);
+                }
+            }
+            finally { Environment.SetEnvironmentVariable("GAME_PLATFORM", null); }
+        }
+
         /// <summary>
         /// Home's entrance, a button on Home, and the screen it opens.
         /// </summary>

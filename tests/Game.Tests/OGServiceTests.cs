@@ -82,5 +82,31 @@ namespace Game.Tests
             Assert.Equal(coins, OG.Datastore.GameDb.TotalCoins);
             Assert.False(OG.Datastore.GameDb.hasBoughtCoin);
         }
+
+        [Fact]
+        public void RestoreOnAnIPhoneAsksOnceForAllProductsAndIsAnsweredNotPaid()
+        {
+            System.Environment.SetEnvironmentVariable("GAME_PLATFORM", "IPhonePlayer");
+            var answers = new System.Collections.Generic.List<string>();
+            OGIapDelegate onAnswer = (productId, isSuccess) => { Assert.False(isSuccess); answers.Add(productId); };
+            try
+            {
+                Harness.Boot();
+                int coins = OG.Datastore.GameDb.TotalCoins;
+                OG.Iap.OnRestoreProductComplete += onAnswer;
+                Harness.Scene<SettingScene>().OnRestorePurchaseBtnClick();
+                Harness.RunSeconds(3f);
+
+                // One request for everything (Android asks product by product).
+                Assert.Equal(new[] { "" }, answers);
+                Assert.Equal(coins, OG.Datastore.GameDb.TotalCoins);
+                Assert.False(OG.Datastore.GameDb.hasBoughtCoin);
+            }
+            finally
+            {
+                OG.Iap.OnRestoreProductComplete -= onAnswer;
+                System.Environment.SetEnvironmentVariable("GAME_PLATFORM", null);
+            }
+        }
     }
 }
