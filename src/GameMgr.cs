@@ -265,6 +265,8 @@ public class GameMgr : MonoBehaviour
 
     public void PopupTotalCoinScene()
     {
+        // A screen that shows the counter keeps it past a spend's close.
+        StopCoroutine("CloseTotalCoinSceneAfterSpend");
         PopUp<TotalCoinScene>();
     }
 
@@ -631,7 +633,7 @@ public class GameMgr : MonoBehaviour
         if (!totalCoinScene.m_canvas.activeSelf)
         {
             PopupTotalCoinScene();
-            StartCoroutine(CloseTotalCoinSceneAfterSpend());
+            StartCoroutine("CloseTotalCoinSceneAfterSpend");
         }
         totalCoinScene.RefreshCoinText();
         totalCoinScene.ShowSpendCoinAnimation(coins);
