@@ -1,5 +1,5 @@
 // Stand-in for Unity's Application (and RuntimePlatform, NetworkReachability), written for this project.
-// The device is an Android phone, not the editor. Stand-in state: persistentDataPath is read from the
+// The device is a phone (Android by default), not the editor. Stand-in state: persistentDataPath is read from the
 // environment variable GAME_DATA_DIR on every call (default ~/.game-data), and platform from
 // GAME_PLATFORM (IPhonePlayer makes the device an iPhone; unset or Android keeps Android).
 using System;
