@@ -464,7 +464,7 @@ public class HomeScene : BaseScene {
 					String.Format(I2.Loc.ScriptLocalization.Get("Home_NewStageTrainingText"), StageData.TotalStageNum);
         }
         PlayButton.transform.GetChild(1).gameObject.SetActive(true);
-        LeanTween.scale(PlayButton.transform.GetChild(1).GetComponent<RectTransform>(), new Vector3(1.0f, -1.0f, 1.0f), time).setEase(LeanTweenType.easeInOutSine);
+        LeanTween.scale(PlayButton.transform.GetChild(1).GetComponent<RectTransform>(), new Vector3(1.0f, 1.0f, 1.0f), time).setEase(LeanTweenType.easeInOutSine);
         yield return new WaitForSeconds(time);
     }
 
