@@ -202,8 +202,9 @@ public class LikeScene : BaseScene
         OG.AnalyticsDmz.LogAlternativeSolutionBtnClickEvent(stageNum);
 
         // Subscribed before the URL opens so the return from the browser is caught;
-        // OnOpenUrlComplete removes itself, but each extra tap before that return adds another
-        // subscription.
+        // OnOpenUrlComplete removes itself, and any earlier subscription is removed first so only
+        // one remains.
+        GM.GameMgr.onApplicationPauseComplete -= OnOpenUrlComplete;
         GM.GameMgr.onApplicationPauseComplete += OnOpenUrlComplete;
         // The notice is shown only the first time across sessions because the flag is set and
         // saved to disk before the player answers it.
