@@ -217,7 +217,9 @@ public class OGAdMgr : Singleton<OGAdMgr>, IOGAdMgr
         while(OGKey.EnableAllTech && !IsDisableBannerAndInterstitial)
         {
             yield return new WaitForSeconds(intervalInSeconds);
+            m_enableAutoRefreshBanner = false;
             RefreshBannerIfLongerThan();
+            m_enableAutoRefreshBanner = true;
         }
 
         m_enableAutoRefreshBanner = false;
@@ -263,6 +265,7 @@ public class OGAdMgr : Singleton<OGAdMgr>, IOGAdMgr
 
     public void HideRectangle() 
     {
+        m_isShowingRectangle = false;
         if (m_admob == null)
         {
             return;
@@ -302,7 +305,9 @@ public class OGAdMgr : Singleton<OGAdMgr>, IOGAdMgr
         while (OGKey.EnableAllTech && !IsDisableBannerAndInterstitial)
         {
             yield return new WaitForSeconds(intervalInSeconds);
+            m_enableAutoRefreshRectangle = false;
             RefreshRectangleIfLongerThan();
+            m_enableAutoRefreshRectangle = true;
         }
 
         m_enableAutoRefreshRectangle = false;
@@ -343,7 +348,7 @@ public class OGAdMgr : Singleton<OGAdMgr>, IOGAdMgr
         }
 
 
-        bool hasInterstitialAd = m_admob.HasInterstitial;
+        bool hasInterstitialAd = m_admob != null && m_admob.HasInterstitial;
         if (hasInterstitialAd)
         {
             m_admob.ShowInterstitial();
@@ -387,7 +392,7 @@ public class OGAdMgr : Singleton<OGAdMgr>, IOGAdMgr
             return false;
         }
 
-        return true;
+        return false;
     }
 
     public void ShowVideo()
