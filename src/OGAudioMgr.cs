@@ -175,9 +175,11 @@ public class OGAudioMgr : Singleton<OGAudioMgr>
 
     public void ResumeAll(AudioClip audio)
     {
-        foreach (AudioSource audioSrc in m_audioSources) 
+        for(int i=0; i < m_audioSources.Length; ++i)
         {
-            audioSrc.Play ();
+            AudioSource audioSrc = m_audioSources[i];
+            if(i == 0 ? m_bgmEnabled : m_sfxEnabled)
+                audioSrc.UnPause ();
         }
     }
 

@@ -44,10 +44,12 @@ namespace UnityEngine
         public bool loop { get; set; }
         public float panStereo { get; set; }
         public bool isPlaying { get; private set; }
+        bool m_paused;
 
-        public void Play() => isPlaying = true;
-        public void Stop() => isPlaying = false;
-        public void Pause() => isPlaying = false;
+        public void Play() { isPlaying = true; m_paused = false; }
+        public void Stop() { isPlaying = false; m_paused = false; }
+        public void Pause() { m_paused = isPlaying; isPlaying = false; }
+        public void UnPause() { isPlaying |= m_paused; m_paused = false; }
     }
 
     public class Animator : Behaviour
