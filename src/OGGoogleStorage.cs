@@ -73,6 +73,11 @@ public class OGGoogleStorage : Singleton<OGGoogleStorage>, IOGGoogleStorage
 		return (int)dateTime.Subtract(new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc)).TotalSeconds;
 	}
 
+	private static string ToBase64Url(byte[] bytes)
+	{
+		return System.Convert.ToBase64String(bytes).TrimEnd('=').Replace('+', '-').Replace('/', '_');
+	}
+
 	private IEnumerator AskGoogleCloudToken()
 	{
 		if (LogEnabled) Debug.Log ("[OGGoogleStorage].AskGoogleCloudToken: called");
@@ -80,9 +85,9 @@ public class OGGoogleStorage : Singleton<OGGoogleStorage>, IOGGoogleStorage
 		int fromTime = GetUnixTime (DateTime.UtcNow.AddMinutes(-10));
 		int toTime = GetUnixTime (DateTime.UtcNow.AddMinutes(40));
 		string JWTHeader = "{\"alg\":\"RS256\",\"typ\":\"JWT\"}";
-		string JWTHeaderBase64 = System.Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(JWTHeader));
+		string JWTHeaderBase64 = ToBase64Url(System.Text.Encoding.UTF8.GetBytes(JWTHeader));
 		string JWTClaim = "{\"iss\":\"" + serverAccount + "\",\"scope\":\"https://www.googleapis.com/auth/devstorage.read_write\",\"aud\":\"https://accounts.google.com/o/oauth2/token\",\"exp\":" + toTime.ToString() + ",\"iat\":" + fromTime.ToString() + "}";
-		string JWTClaimBase64 = System.Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(JWTClaim));
+		string JWTClaimBase64 = ToBase64Url(System.Text.Encoding.UTF8.GetBytes(JWTClaim));
 		using (RSACryptoServiceProvider rsa = new RSACryptoServiceProvider())
 		{
 			// The signature covers exactly the "header.claim" text sent as the first two parts of
@@ -90,7 +95,7 @@ public class OGGoogleStorage : Singleton<OGGoogleStorage>, IOGGoogleStorage
 			byte[] originalData = System.Text.Encoding.UTF8.GetBytes(JWTHeaderBase64 + "." + JWTClaimBase64);
 			rsa.FromXmlString("YOUR_RSA_PRIVATE_KEY_XML");
 			byte[] signedBytes = rsa.SignData(originalData, "SHA256");
-			string JWTSignatureBase64 = System.Convert.ToBase64String(signedBytes);
+			string JWTSignatureBase64 = ToBase64Url(signedBytes);
 
 			WWWForm wwwform = new WWWForm ();
 			wwwform.AddField ("grant_type", "urn:ietf:params:oauth:grant-type:jwt-bearer");
