@@ -100,9 +100,8 @@ public class PaidVerAdsScene : BaseScene
         LeanTween.moveY(m_titleImage.GetComponent<RectTransform>(), m_titleImage.GetComponent<RectTransform>().anchoredPosition.y - 1500f, time).setEase(LeanTweenType.easeInOutSine);
         yield return new WaitForSeconds(time * 2f);
 
-        // Stops one short of childCount, so the last child of the content group stays transparent
-        // from the setup step.
-        for (int i = 0; i < m_contentGroup.transform.childCount - 1; i++)
+        // Fades in every child of the content group, which the setup step made transparent.
+        for (int i = 0; i < m_contentGroup.transform.childCount; i++)
         {
             if (m_contentGroup.transform.GetChild(i).GetComponent<Image>() != null)
             {
