@@ -39,7 +39,7 @@ public class SolutionPanel083 : SolutionStagePanel
 			this.m_HandImage = this.HandENImage;
 			this.ENGroup.SetActive(true);
 		}
-		else if (LocalizationManager.CurrentLanguageCode == "zh")
+		else if (LocalizationManager.CurrentLanguageCode.Contains("zh"))
 		{
 			this.m_HandImage = this.HandZHImage;
 			this.ZHGroup.SetActive(true);
