@@ -63,9 +63,8 @@ public class SolutionPanel130 : SolutionStagePanel
     void ResetValue()
     {
         m_phoneImage.color = new Color(m_phoneImage.color.r,m_phoneImage.color.g,m_phoneImage.color.b,1f);
-        // Subtracting Color.black lowers only alpha, by 1. After a full pass this takes the
-        // flipped phone from 1 back to 0.
-        m_phoneFlipImage.color -= Color.black;
+        // Only alpha changes: the flipped phone goes back to 0.
+        m_phoneFlipImage.color = new Color(m_phoneFlipImage.color.r,m_phoneFlipImage.color.g,m_phoneFlipImage.color.b,0f);
         m_rightButtonImage.gameObject.SetActive(false);
 
         m_handGroup.SetActive(false);
