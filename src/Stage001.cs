@@ -1,6 +1,7 @@
 using UnityEngine;
 
 using System.Collections;
+using System.Globalization;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
 
@@ -157,7 +158,7 @@ public class Stage001 : BaseStage,IDragHandler
         float timeIntervalSec = 0.1f;
         // Reads the label written with "{0:N0}" at PrepareView, stripping commas. The label is
         // rewritten without separators from here on.
-        float currCoin = int.Parse (CoinText.text.Replace (",", string.Empty));
+        float currCoin = int.Parse (CoinText.text.Replace (",", string.Empty), NumberStyles.AllowThousands, CultureInfo.CurrentCulture);
         float tagertCoin = currCoin + addCoin;
         float coinDelta = addCoin / (animationTimeSec / timeIntervalSec);
         while (currCoin < tagertCoin) {
