@@ -32,14 +32,14 @@ public class Stage003 : BaseStage
             isInit = true;
             ENGroup.SetActive(false);
             ZHGroup.SetActive(false);
-            // Any code containing "en" (such as en-US) shows the English group. The Chinese group
-            // needs the code to equal "zh" exactly.
+            // Any code containing "en" (such as en-US) shows the English group, and any code
+            // containing "zh" (such as zh-TW) the Chinese group.
             if (I2.Loc.LocalizationManager.CurrentLanguageCode.Contains("en"))
             {
                 ENGroup.SetActive(true);
                 m_elephantText = m_ElephantWordENText;
             }
-            else if (I2.Loc.LocalizationManager.CurrentLanguageCode == "zh")
+            else if (I2.Loc.LocalizationManager.CurrentLanguageCode.Contains("zh"))
             {
                 ZHGroup.SetActive(true);
                 m_elephantText = m_ElephantWordZHText;
