@@ -68,6 +68,9 @@ public class Stage018 : BaseStage {
 	}
 
 	public void OnEndDragWord(BaseEventData eventData){
+		if (!m_canMove) {
+			return;
+		}
 		PointerEventData pData = (PointerEventData)eventData;
 		GameObject target = pData.pointerDrag;
 		RectTransform m_rectTransform = target.GetComponent<RectTransform> ();
