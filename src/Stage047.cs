@@ -46,7 +46,7 @@ public class Stage047 : BaseStage
             while (true) {
                 // At rest, gravity alone gives about 1 g, so only readings above 1.3 g count. Each
                 // such frame adds its frame time and plays a click.
-                if (Input.acceleration.magnitude > 1.3f) {
+                if (m_view.activeSelf && !IsGameOver && Input.acceleration.magnitude > 1.3f) {
                     m_shakeCount += Time.deltaTime;
                     Singleton<OGAudioMgr>.Instance.PlaySfx(GameMgr.Audios.BtnClickSFX);
                 }
