@@ -58,7 +58,7 @@ public class Stage057 : BaseStage
 
     public void OnAttractTouchPanelPointerDown(BaseEventData baseEventData)
     {
-        if (m_isPass)
+        if (m_isPass || m_isAnswerWrong)
             return;
         var pointerData = (PointerEventData)baseEventData;
         var position = GameHelper.ToCanvasPoint(pointerData.position);
@@ -103,6 +103,8 @@ public class Stage057 : BaseStage
     //消滅蚊子
     public void OnMosquitoPointerDown()
     {
+        if (m_isPass)
+            return;
         // Set before the animation so pointer-up and the position checks skip while it runs.
         m_isAnswerWrong = true;
         StopCoroutine("WrongAnimation");
@@ -192,7 +194,7 @@ public class Stage057 : BaseStage
             {
                 // The flag stops WrongAnimation from restarting on every frame the detect panel
                 // stays near the point.
-                if (m_isAnswerWrong == false)
+                if (m_isAnswerWrong == false && !m_isPass)
                 {
                     m_isAnswerWrong = true;
                     StopCoroutine("WrongAnimation");
