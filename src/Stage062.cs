@@ -517,8 +517,13 @@ public class Stage062 : BaseStage
 
     public void OnSubmitPointerDown()
     {
-        // Has an effect only while m_isCanAnswer is set, which happens once all three slots are
-        // filled.
+        // The check already runs once all three slots are filled, so a press while that set is
+        // being judged or has passed does nothing.
+        if (m_isPass || m_isCanAnswer)
+        {
+            return;
+        }
+
         CheckAnswer();
     }
 
