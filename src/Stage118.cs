@@ -89,11 +89,16 @@ public class Stage118 : BaseStage
         {
             if (!match.gameObject.activeSelf)
             {
-                // Names are matched by substring. Removed matches outside this set are ignored, so
-                // the answer passes when exactly six removed matches carry one of these names.
-                if (match.name.Contains("2") || match.name.Contains("3") || match.name.Contains("6") || match.name.Contains("8") || match.name.Contains("14") || match.name.Contains("17"))
+                // Names are matched by the number they carry. A removed match outside this set fails
+                // the answer, so it passes only when exactly these six matches are removed.
+                int number = MatchNumber(match.name);
+                if (number == 2 || number == 3 || number == 6 || number == 8 || number == 14 || number == 17)
                 {
                     count++;
+                }
+                else
+                {
+                    return false;
                 }
             }
         }
@@ -102,6 +107,17 @@ public class Stage118 : BaseStage
             isAnswerRight = true;
         }
         return isAnswerRight;
+    }
+
+    private static int MatchNumber(string name)
+    {
+        string digits = string.Empty;
+        foreach (char c in name)
+        {
+            if (char.IsDigit(c)) digits += c;
+        }
+        int number;
+        return int.TryParse(digits, out number) ? number : -1;
     }
 
     private void ResetAllMatches()
