@@ -63,6 +63,7 @@ public class Stage124 : BaseStage
         this.StopCoroutine("RollBackThumbAnimation");
         this.StopCoroutine("RightThumbFakeAnimation");
         this.StopCoroutine("LeftThumbFakeAnimation");
+        this.StopCoroutine("CountDown");
     }
 
     /// <summary>
@@ -256,6 +257,7 @@ public class Stage124 : BaseStage
             }
             else
             {
+                m_isRightThumbIsDown = false;
                 break;
             }
         }
