@@ -130,9 +130,9 @@ public class Stage125 : BaseStage
 
                     m_text.text = string.Format("m_isInCorrectPos {0:G} , m_finger1BeganPos.x {1:F2} , m_finger2BeganPos.x {2:F2}", m_isInCorrectPos == true ? "true" : "false" , m_finger1BeganPos.x, m_finger2BeganPos.x);
 
-                    // The floor only turns during the frame a touch begins, so each new
-                    // second-finger press tilts by at most one degree.
-                    if (touch.phase == TouchPhase.Began)
+                    // The floor turns on frames where a touch begins or moves, by at most one
+                    // degree per frame.
+                    if (touch.phase == TouchPhase.Began || touch.phase == TouchPhase.Moved)
                     {
                         if(i == 0)
                         {
