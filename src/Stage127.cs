@@ -85,9 +85,9 @@ public class Stage127 : BaseStage
                         break;
                     }
 
-                    // Only touches in their Began frame count, so scaling happens at most once per
-                    // new touch.
-                    if (touch.phase == TouchPhase.Began)
+                    // Only touches that are moving or held still count, so scaling follows the
+                    // pinch every frame.
+                    if (touch.phase == TouchPhase.Moved || touch.phase == TouchPhase.Stationary)
                     {
                         float scaleValue = 0;
                         if (i == 0)
@@ -99,8 +99,8 @@ public class Stage127 : BaseStage
                         {
                             finger2Pos = touch.position;
                             finger2DeltaPos = touch.deltaPosition;
-                            // When i is 1, finger1Pos was set only if the first touch also began
-                            // this frame; otherwise it is still zero.
+                            // When i is 1, finger1Pos was set only if the first touch also moved or
+                            // was held still this frame; otherwise it is still zero.
                             if (finger1Pos.x > finger2Pos.x)
                             {
                                 // Takes the x movement of the finger further right, plus the y

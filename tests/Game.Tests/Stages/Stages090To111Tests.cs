@@ -353,11 +353,11 @@ namespace Game.Tests
         {
             Stage127 stage = StagePlay.Start<Stage127>(106);
             Harness.RunSeconds(0.5f);
-            // The stage reads only touches in their Began frame: both land moving 70 px inward.
+            // Both fingers move 70 px inward in one frame.
             Input.touches = new[]
             {
-                new Touch { fingerId = 0, position = new Vector2(400, 700), deltaPosition = new Vector2(-70, -70), phase = TouchPhase.Began },
-                new Touch { fingerId = 1, position = new Vector2(240, 500), deltaPosition = new Vector2(70, 70), phase = TouchPhase.Began }
+                new Touch { fingerId = 0, position = new Vector2(400, 700), deltaPosition = new Vector2(-70, -70), phase = TouchPhase.Moved },
+                new Touch { fingerId = 1, position = new Vector2(240, 500), deltaPosition = new Vector2(70, 70), phase = TouchPhase.Moved }
             };
             Harness.RunFrames(1);
             Input.touches = null;
