@@ -22,6 +22,7 @@ public class Stage132 : BaseStage
     public Text m_explainText05;
 
     bool m_canTouch = false;
+    bool m_isChecking = false;
     public GameObject m_itemGroup;
 
     /// <summary>
@@ -165,6 +166,7 @@ public class Stage132 : BaseStage
         // Each square is tested on its own rather than in an else-if chain.
         if (RectTransformUtility.RectangleContainsScreenPoint(m_square01.GetComponent<RectTransform>(), pointData.position, Camera.main))
         {
+            RemoveFromSquares(moveObj);
             if (m_inSquare01ItemList.Count > 0)
             {
                 // The current occupant is evicted before the new item is added, so the count nets
@@ -184,13 +186,14 @@ public class Stage132 : BaseStage
             moveObj.transform.localScale = Vector3.one * 0.85f;
             LeanTween.move(moveObj, m_square01.transform.position, 0.1f).setEase(LeanTweenType.easeInOutSine).setOnComplete(delegate () {
 
-                m_canTouch = true;
+                m_canTouch = !m_isChecking;
 
             }); ;
         }
 
         if (RectTransformUtility.RectangleContainsScreenPoint(m_square02.GetComponent<RectTransform>(), pointData.position, Camera.main))
         {
+            RemoveFromSquares(moveObj);
             if (m_inSquare02ItemList.Count > 0)
             {
                 m_coutItem--;
@@ -208,7 +211,7 @@ public class Stage132 : BaseStage
             moveObj.transform.localScale = Vector3.one * 0.85f;
             LeanTween.move(moveObj, m_square02.transform.position, 0.1f).setEase(LeanTweenType.easeInOutSine).setOnComplete(delegate () {
 
-                m_canTouch = true;
+                m_canTouch = !m_isChecking;
 
             }); ;
             m_coutItem++;
@@ -217,6 +220,7 @@ public class Stage132 : BaseStage
 
         if (RectTransformUtility.RectangleContainsScreenPoint(m_square03.GetComponent<RectTransform>(), pointData.position, Camera.main))
         {
+            RemoveFromSquares(moveObj);
             if (m_inSquare03ItemList.Count > 0)
             {
                 m_coutItem--;
@@ -234,7 +238,7 @@ public class Stage132 : BaseStage
             moveObj.transform.localScale = Vector3.one * 0.85f;
             LeanTween.move(moveObj, m_square03.transform.position, 0.1f).setEase(LeanTweenType.easeInOutSine).setOnComplete(delegate () {
 
-                m_canTouch = true;
+                m_canTouch = !m_isChecking;
 
             }); ;
             m_coutItem++;
@@ -244,6 +248,7 @@ public class Stage132 : BaseStage
         if (m_coutItem >= 3)
         {
             m_canTouch = false;
+            m_isChecking = true;
             Debug.Log("三個都在格子裡了");
             if (CheckAnswer())
             {
@@ -285,6 +290,7 @@ public class Stage132 : BaseStage
                     LeanTween.moveLocal(item.gameObject, item.position, 0.1f).setEase(LeanTweenType.easeInOutSine);
                 }
                 AnswerWrong(delegate () {
+                    m_isChecking = false;
                     m_canTouch = true;
                 });
 
@@ -293,7 +299,7 @@ public class Stage132 : BaseStage
         // This short wait spaces out consecutive drops before touch is re-enabled.
         yield return new WaitForSeconds(0.1f); // 某種程度的限速
         Debug.Log("END CheckIsInThePanel");
-        m_canTouch = true;
+        m_canTouch = !m_isChecking;
     }
 
     /// <summary>
@@ -385,6 +391,22 @@ public class Stage132 : BaseStage
     /// Returns a copy of the last entry and empties the list. Callers check Count first, since an
     /// empty list gives an item with no object.
     /// </summary>
+    private void RemoveFromSquares(GameObject obj)
+    {
+        ArrayList[] lists = { m_inSquare01ItemList, m_inSquare02ItemList, m_inSquare03ItemList };
+        foreach (ArrayList list in lists)
+        {
+            for (int i = list.Count - 1; i >= 0; i--)
+            {
+                if (((ItemClass)list[i]).gameObject == obj)
+                {
+                    list.RemoveAt(i);
+                    m_coutItem--;
+                }
+            }
+        }
+    }
+
     ItemClass GetItem(ArrayList list)
     {
         ItemClass item = new ItemClass();
