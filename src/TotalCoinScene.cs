@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;
+using System.Globalization;
 
 public class TotalCoinScene : BaseScene {
 
@@ -51,8 +52,8 @@ public class TotalCoinScene : BaseScene {
     private IEnumerator SpendCoinAnimation(int spendCoinValue) {
         float time = 0.4f;
         // The start value is read back from the label, not from saved data. The label must hold a
-        // whole number whose only separators are commas, as written by RefreshCoinText.
-        int totalCoin = int.Parse(TotalCoinText.text.Replace(",", string.Empty));
+        // whole number whose separators are those of the current culture, as written by RefreshCoinText.
+        int totalCoin = int.Parse(TotalCoinText.text, NumberStyles.AllowThousands, CultureInfo.CurrentCulture);
         SpendCoinText.text = "-" + spendCoinValue.ToString();
         SpendCoinText.GetComponent<RectTransform>().localPosition = new Vector2(SpendCoinText.GetComponent<RectTransform>().localPosition.x, 1000);
         SpendIconCoinImage.GetComponent<RectTransform>().localPosition = new Vector2(SpendIconCoinImage.GetComponent<RectTransform>().localPosition.x, 1000);
@@ -63,9 +64,13 @@ public class TotalCoinScene : BaseScene {
         yield return new WaitForSeconds(time);
         // Counts down one coin per step. Spending 50 from 1,200 shows 1,199 down to 1,150, each
         // step 1/50 s, about one second in all. A spend of 0 runs no steps.
+        float startTime = Time.time;
         for (int count = totalCoin - 1; count >= totalCoin - spendCoinValue; count--) {
             TotalCoinText.text = string.Format("{0:N0}", count);
-            yield return new WaitForSeconds(1f / spendCoinValue);
+            float due = startTime + (totalCoin - count) / (float)spendCoinValue;
+            if (Time.time < due) {
+                yield return new WaitForSeconds(due - Time.time);
+            }
         }
         SpendCoinText.gameObject.SetActive(false);
         SpendIconCoinImage.SetActive(false);
