@@ -239,7 +239,7 @@ public static class ZenneRoUtil {
         {
             value = value.Replace("{", string.Empty);
             value = value.Replace("}", string.Empty);
-            return value.Split(delimiterChars, StringSplitOptions.RemoveEmptyEntries).Select(Convert.ToDouble)
+            return value.Split(delimiterChars, StringSplitOptions.RemoveEmptyEntries).Select(n => Convert.ToDouble(n, System.Globalization.CultureInfo.InvariantCulture))
                 .ToArray();
         }
         catch (Exception ex)
