@@ -149,7 +149,8 @@ public class AlternativeSolutionScene : BaseScene
 		if (string.IsNullOrEmpty(url)) return;
 		AnalyticsDmz.LogAlternativeSolutionBtnClickEvent(stageNum);
 		// Subscribed before the URL opens so the reward alert shows on return. The handler
-		// unsubscribes itself, so each press fires it once.
+		// unsubscribes itself, and an earlier press's subscription is removed first, so it fires once.
+		GameMgr.onApplicationPauseComplete -= OnOpenUrlComplete;
 		GameMgr.onApplicationPauseComplete += OnOpenUrlComplete;
 		// The explaining alert is shown only once per saved game. The flag is saved before the
 		// player answers, and any button opens the URL.
