@@ -16,7 +16,7 @@ public class Stage083 : BaseStage
 
     public GameObject FrameImage;
     /// <summary>
-    /// Picks the highlight frame by language: any code containing "en", or exactly "zh". Any other
+    /// Picks the highlight frame by language: any code containing "en", or "zh". Any other
     /// language keeps the FrameImage already assigned, and that one is shown.
     /// </summary>
     public override void PrepareView()
@@ -29,7 +29,7 @@ public class Stage083 : BaseStage
         {
             FrameImage = FrameENImage;
         }
-        else if (I2.Loc.LocalizationManager.CurrentLanguageCode == "zh")
+        else if (I2.Loc.LocalizationManager.CurrentLanguageCode.Contains("zh"))
         {
             FrameImage = FrameZHImage;
         }
