@@ -36,6 +36,7 @@ public class FailScene : BaseScene
     protected override void OnViewDisable()
     {
         GameMgr.Resume();
+        AdMgr.OnVideoComplete -= OnFailVideoComplete;
     }
 
     public FailScene() { }

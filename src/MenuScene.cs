@@ -51,6 +51,8 @@ public class MenuScene : BaseScene
 	protected override void OnViewDisable ()
 	{
 		GM.GameMgr.Resume ();
+		OG.AdMgr.OnVideoComplete -= OnReslectPresentVideoComplete;
+		OG.AdMgr.OnVideoComplete -= OnDoubleCoinsVideoComplete;
 	}
 
 	public void PrepareGoNextStageView ()
