@@ -61,7 +61,7 @@ public class Stage059 : BaseStage
         {
             while (true)
             {
-                if (Input.acceleration.z >= detectZValue)
+                if (m_view.activeSelf && !IsGameOver && Input.acceleration.z >= detectZValue)
                 {
                     m_isUpsideDown = true;
                 }

@@ -130,7 +130,7 @@ public class Stage078 : BaseStage
                 {
                     // The stage passes when the accelerometer's y reading reaches 0.5 g.
                     // m_isPassGame stops the pass from starting twice.
-                    if (Input.acceleration.y >= 0.5f && !m_isPassGame)
+                    if (Input.acceleration.y >= 0.5f && !m_isPassGame && !IsGameOver)
                     {
                         m_isPassGame = true;
                         StopCoroutine("DetectDirection");
