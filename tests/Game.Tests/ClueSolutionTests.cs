@@ -170,7 +170,8 @@ namespace Game.Tests
             Assert.Equal(1, like.stageNum);
             Assert.True(like.m_likeButton.activeSelf);
 
-            // Like opens the page; coming back to the app thanks and pays.
+            // Like opens the page (tapped twice); coming back to the app thanks and pays once.
+            like.OnLikeButtonDown();
             like.OnLikeButtonDown();
             Harness.RunSeconds(0.5f);
             EngineLoop.SendApplicationPause(true);

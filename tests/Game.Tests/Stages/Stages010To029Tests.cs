@@ -255,6 +255,11 @@ namespace Game.Tests
             Stage057 stage = StagePlay.Start<Stage057>(24);
             // the touch behind the zapper: canvas (320, 664)
             stage.OnAttractTouchPanelPointerDown(Harness.Pointer(new Vector2(480, 900)));
+            // Tapping the falling mosquito after the pass costs no life.
+            Harness.RunUntil(() => stage.IsGameOver);
+            stage.OnMosquitoPointerDown();
+            Harness.RunSeconds(2.5f);
+            Assert.Equal(5, GM.GameMgr.Lives);
             StagePlay.AssertPassed(24);
         }
 

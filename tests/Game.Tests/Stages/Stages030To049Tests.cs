@@ -257,6 +257,20 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void Stage003InChineseShowsTheChineseWords()
+        {
+            Harness.BootOnSave(db =>
+            {
+                db.highestStageNum = 46;
+                I2.Loc.LocalizationManager.CurrentLanguage = "Chinese (Traditional)";
+            });
+            Harness.PlayFromHome();
+            Stage003 stage = Assert.IsType<Stage003>(Harness.Scene<StageScene>().CurStage);
+            Assert.True(stage.ZHGroup.activeSelf);
+            Assert.False(stage.ENGroup.activeSelf);
+        }
+
+        [Fact]
         public void Stage003ReleasingTheElephantSnapsItBackAndIsWrong()
         {
             Stage003 stage = StagePlay.Start<Stage003>(46);

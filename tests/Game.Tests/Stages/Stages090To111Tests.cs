@@ -128,6 +128,9 @@ namespace Game.Tests
             Stage062 stage = StagePlay.Start<Stage062>(95);
             NameSeaPictures(stage);
             PlaceSeaPictures(stage, stage.m_jellyFishImage, stage.m_fishImage, stage.m_jellyImage);
+            // Submit pressed while the wrong set is shown costs no second life.
+            Harness.RunSeconds(0.2f);
+            stage.OnSubmitPointerDown();
             Harness.RunSeconds(1f);
             Assert.Equal(4, GM.GameMgr.Lives);
             Assert.Equal(Vector3.zero, stage.m_jellyFishImage.transform.localPosition);
@@ -257,6 +260,12 @@ namespace Game.Tests
             Harness.RunSeconds(1f);
             Assert.True(stage.m_matchGroup.transform.Find("Match 1").gameObject.activeSelf);
             Assert.Equal(4, GM.GameMgr.Lives);
+
+            // Match 12 in place of match 2 is wrong too.
+            foreach (int n in new[] { 12, 3, 6, 8, 14, 17 }) RemoveMatch(stage, n);
+            stage.OnPointerDownSubmitBtnImage(Harness.Pointer(new Vector2(320, 100), stage.transform.Find("Submit Button/Image").gameObject));
+            Harness.RunSeconds(1f);
+            Assert.Equal(3, GM.GameMgr.Lives);
         }
 
         [Fact]
@@ -265,6 +274,8 @@ namespace Game.Tests
             ShapeItems132();
             Stage132 stage = StagePlay.Start<Stage132>(102);
             PlaceSquares(stage);
+            // Rain first lands on square 3 and is moved on to square 1.
+            DropItem(stage, "Rain Image", stage.m_square03);
             DropItem(stage, "Rain Image", stage.m_square01);
             DropItem(stage, "Bow Tie Image", stage.m_square02);
             DropItem(stage, "Rainbow Image", stage.m_square03);
