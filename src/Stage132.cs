@@ -310,9 +310,9 @@ public class Stage132 : BaseStage
     {
         bool isAnswer = false;
 
-        bool inSquare01HasBowTie01 = false;
-        bool inSquare02HasBowTie01 = false;
-        bool inSquare03HasBowTie01 = false;
+        bool isSquare01Right = false;
+        bool isSquare02Right = false;
+        bool isSquare03Right = false;
 
         foreach (ItemClass item in m_inSquare01ItemList)
         {
@@ -320,7 +320,7 @@ public class Stage132 : BaseStage
             {
                 if (item.name == "Rain Image" || item.name == "Bow Tie Image")
                 {
-                    inSquare01HasBowTie01 = true;
+                    isSquare01Right = true;
                 }
 
             }
@@ -332,7 +332,7 @@ public class Stage132 : BaseStage
             {
                 if (item.name == "Rain Image" || item.name == "Bow Tie Image")
                 {
-                    inSquare02HasBowTie01 = true;
+                    isSquare02Right = true;
 
                 }
 
@@ -345,13 +345,13 @@ public class Stage132 : BaseStage
             {
                 if (item.name == "Rainbow Image")
                 {
-                    inSquare03HasBowTie01 = true;
+                    isSquare03Right = true;
                 }
 
             }
         }
 
-        if (inSquare01HasBowTie01 && inSquare02HasBowTie01 && inSquare03HasBowTie01)
+        if (isSquare01Right && isSquare02Right && isSquare03Right)
         {
             isAnswer = true;
         }
@@ -387,10 +387,6 @@ public class Stage132 : BaseStage
         list.Add(item);
     }
 
-    /// <summary>
-    /// Returns a copy of the last entry and empties the list. Callers check Count first, since an
-    /// empty list gives an item with no object.
-    /// </summary>
     private void RemoveFromSquares(GameObject obj)
     {
         ArrayList[] lists = { m_inSquare01ItemList, m_inSquare02ItemList, m_inSquare03ItemList };
@@ -407,6 +403,10 @@ public class Stage132 : BaseStage
         }
     }
 
+    /// <summary>
+    /// Returns a copy of the last entry and empties the list. Callers check Count first, since an
+    /// empty list gives an item with no object.
+    /// </summary>
     ItemClass GetItem(ArrayList list)
     {
         ItemClass item = new ItemClass();
@@ -428,13 +428,13 @@ public class Stage132 : BaseStage
     ItemClass FindItem(GameObject obj)
     {
         ItemClass item = new ItemClass();
-        foreach (ItemClass arr in m_itemList)
+        foreach (ItemClass entry in m_itemList)
         {
-            if (obj.name == arr.name)
+            if (obj.name == entry.name)
             {
-                item.gameObject = arr.gameObject;
-                item.name = arr.name;
-                item.position = arr.position;
+                item.gameObject = entry.gameObject;
+                item.name = entry.name;
+                item.position = entry.position;
             }
         }
         return item;
