@@ -87,12 +87,12 @@ public class Stage003 : BaseStage
 
         // The test uses the pointer position, not the word's rectangle, so the pass fires when the
         // finger itself is over the fridge.
-        var b = RectTransformUtility.RectangleContainsScreenPoint(
+        var isOverFridge = RectTransformUtility.RectangleContainsScreenPoint(
             fridgeRectTransform,
             pointerEventData.position,
             Camera.main);
 
-        if (b)
+        if (isOverFridge)
         {
             isStageOver = true;
 

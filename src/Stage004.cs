@@ -101,18 +101,18 @@ public class Stage004 : BaseStage, IPointerDownHandler, IDragHandler, IPointerUp
         while (!IsGameOver)
         {
             yield return new WaitForSeconds(0.2f);
-            var obj = Instantiate(SmokeGroup.transform.GetChild(Random.Range(2, 4)).gameObject);
-            var obj2 = Instantiate(SmokeGroup.transform.GetChild(Random.Range(5, 8)).gameObject);
-            obj.transform.SetParent(SmokeGroup2.transform);
-            obj2.transform.SetParent(SmokeGroup2.transform);
-            var objRT = obj.GetComponent<RectTransform>();
-            objRT.anchoredPosition = Vector3.zero;
-            objRT.localScale = Vector3.one;
-            objRT.gameObject.SetActive(true);
-            var objRT2 = obj2.GetComponent<RectTransform>();
-            objRT2.anchoredPosition = Vector3.zero;
-            objRT2.localScale = Vector3.one;
-            objRT2.gameObject.SetActive(true);
+            var flyItem1 = Instantiate(SmokeGroup.transform.GetChild(Random.Range(2, 4)).gameObject);
+            var flyItem2 = Instantiate(SmokeGroup.transform.GetChild(Random.Range(5, 8)).gameObject);
+            flyItem1.transform.SetParent(SmokeGroup2.transform);
+            flyItem2.transform.SetParent(SmokeGroup2.transform);
+            var flyItem1RT = flyItem1.GetComponent<RectTransform>();
+            flyItem1RT.anchoredPosition = Vector3.zero;
+            flyItem1RT.localScale = Vector3.one;
+            flyItem1RT.gameObject.SetActive(true);
+            var flyItem2RT = flyItem2.GetComponent<RectTransform>();
+            flyItem2RT.anchoredPosition = Vector3.zero;
+            flyItem2RT.localScale = Vector3.one;
+            flyItem2RT.gameObject.SetActive(true);
             
             var angle = Mathf.Rad2Deg * Random.Range(0, 360);
             var posX = 600 * Mathf.Cos(angle);
@@ -132,25 +132,25 @@ public class Stage004 : BaseStage, IPointerDownHandler, IDragHandler, IPointerUp
             // return to where they started.
             LeanTween.moveY(aniRT1, aniRT1.anchoredPosition.y - 50, 0.2f);
             LeanTween.moveX(aniRT2, aniRT2.anchoredPosition.x + 50, 0.2f);
-            LeanTween.move(objRT, new Vector3(posX, posY), 0.2f);
+            LeanTween.move(flyItem1RT, new Vector3(posX, posY), 0.2f);
 
             yield return new WaitForSeconds(0.2f);
 
-            LeanTween.alpha(objRT, 0, 0.2f);
-            LeanTween.move(objRT2, new Vector3(-posX2, -posY2), 0.2f);
+            LeanTween.alpha(flyItem1RT, 0, 0.2f);
+            LeanTween.move(flyItem2RT, new Vector3(-posX2, -posY2), 0.2f);
 
             LeanTween.moveY(aniRT1, aniRT1.anchoredPosition.y + 50, 0.2f);
             LeanTween.moveX(aniRT2, aniRT2.anchoredPosition.x - 50, 0.2f);
 
             yield return new WaitForSeconds(0.2f);
-            LeanTween.textAlpha(objRT2, 0, 0.2f);
+            LeanTween.textAlpha(flyItem2RT, 0, 0.2f);
 
             yield return new WaitForSeconds(0.2f);
             // Tweens are cancelled before Destroy so LeanTween never drives a destroyed object.
-            LeanTween.cancel(obj);
-            Destroy(obj);
-            LeanTween.cancel(obj2);
-            Destroy(obj2);
+            LeanTween.cancel(flyItem1);
+            Destroy(flyItem1);
+            LeanTween.cancel(flyItem2);
+            Destroy(flyItem2);
         }
     }
 

@@ -42,10 +42,10 @@ public class Stage005 : BaseStage
     public void OnClickNum(GameObject obj)
     {
         // int.Parse throws unless every wired button's label is an integer.
-        int num = int.Parse(obj.GetComponentInChildren<Text>().text);
+        int tappedNumber = int.Parse(obj.GetComponentInChildren<Text>().text);
         if (m_idx < m_ansIdx.Length)
         {
-            if (m_ansIdx[m_idx] == num)
+            if (m_ansIdx[m_idx] == tappedNumber)
             {
                 ++m_idx;
                 if (m_idx >= m_ansIdx.Length)

@@ -38,13 +38,13 @@ public class Stage010 : BaseStage
 	/// a hint.
 	/// </summary>
 	public void CheckIsPass (GameObject obj) {
-		int index = int.Parse (obj.GetComponentInChildren<Text> ().text);
+		int chosenNumber = int.Parse (obj.GetComponentInChildren<Text> ().text);
 		if (m_isMoveOwl || GM.StageData.Get ().isSolved) {
 			// right or wrong
-			if (index != 9) {
+			if (chosenNumber != 9) {
 				AnswerWrong ();
 				StopCoroutine ("showTextAnimation");
-				StartCoroutine ("showTextAnimation", string.Format (I2.Loc.ScriptLocalization.Get ("Stage010_ShowAlertText"), index));
+				StartCoroutine ("showTextAnimation", string.Format (I2.Loc.ScriptLocalization.Get ("Stage010_ShowAlertText"), chosenNumber));
 				return;
 			} else {
 				m_answerButton.interactable = false;

@@ -50,11 +50,11 @@ public class Stage018 : BaseStage {
 			return;
 		}
 		PointerEventData pData = (PointerEventData)eventData;
-		Vector2 mousePos = pData.delta;
+		Vector2 pointerDelta = pData.delta;
 		GameObject target = pData.pointerDrag;
 		// 2272 / Screen.height turns a pixel delta into canvas units. On a 1136-pixel-tall screen
 		// a 10 px drag moves 20 units.
-		target.GetComponent<RectTransform>().anchoredPosition = target.GetComponent<RectTransform>().anchoredPosition + mousePos * (2272f / Screen.height);
+		target.GetComponent<RectTransform>().anchoredPosition = target.GetComponent<RectTransform>().anchoredPosition + pointerDelta * (2272f / Screen.height);
 
 		// The font and color switch only while the pointer is over ChangeColorPanel and revert
 		// when it leaves.
@@ -73,7 +73,7 @@ public class Stage018 : BaseStage {
 		}
 		PointerEventData pData = (PointerEventData)eventData;
 		GameObject target = pData.pointerDrag;
-		RectTransform m_rectTransform = target.GetComponent<RectTransform> ();
+		RectTransform targetRect = target.GetComponent<RectTransform> ();
 
 		if (RectTransformUtility.RectangleContainsScreenPoint (PassPanel, pData.position, Camera.main)) {
 			m_canMove = false;
@@ -83,10 +83,10 @@ public class Stage018 : BaseStage {
 			}else{
 				endPos = new Vector3 (PassPanel.anchoredPosition.x + 23.4f, PassPanel.anchoredPosition.y);
 			}
-			LeanTween.move (m_rectTransform, endPos, 0.3f);
+			LeanTween.move (targetRect, endPos, 0.3f);
 			// Parenting the word to the sentence group makes the word follow the bounce in
 			// WordAnimation.
-			m_rectTransform.transform.SetParent (m_sentenceGroup.transform);
+			targetRect.transform.SetParent (m_sentenceGroup.transform);
 			StartCoroutine ("WordAnimation");
 		} else {
 			m_questionText2.GetComponent<RectTransform> ().anchoredPosition = m_questionTextPos;

@@ -50,7 +50,7 @@ public class Stage022 : BaseStage {
 			return;
 		}
 		PointerEventData pData = (PointerEventData)eventData;
-		Vector2 mousePos = pData.delta;
+		Vector2 pointerDelta = pData.delta;
 		GameObject target = pData.pointerDrag;
 		// Each object stops reacting to drags after its own flick.
 		if (target.name.Contains ("Elephant Image") && m_isElephantPass) {
@@ -60,7 +60,7 @@ public class Stage022 : BaseStage {
 			return;
 		}
 		// Only x follows the finger, and the pixel delta is scaled to canvas units. y is kept.
-		pData.pointerDrag.GetComponent<RectTransform> ().anchoredPosition = new Vector2 (pData.pointerDrag.GetComponent<RectTransform> ().anchoredPosition.x + mousePos.x * (2272f / Screen.height), pData.pointerDrag.GetComponent<RectTransform> ().anchoredPosition.y);
+		pData.pointerDrag.GetComponent<RectTransform> ().anchoredPosition = new Vector2 (pData.pointerDrag.GetComponent<RectTransform> ().anchoredPosition.x + pointerDelta.x * (2272f / Screen.height), pData.pointerDrag.GetComponent<RectTransform> ().anchoredPosition.y);
 
 		if (target.name.Contains ("Elephant Image") || target.name.Contains ("Elephant Word Text")) {
 			// The threshold is 80% of half the screen width in pixels, tested against canvas

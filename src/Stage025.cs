@@ -61,20 +61,20 @@ public class Stage025 : BaseStage {
 				StartCoroutine ("DelayToReset",1f);
 			}
 		} else {
-			string Num = InputText.GetComponent<Text> ().text;
+			string currentInput = InputText.GetComponent<Text> ().text;
 			if (target.name == "Delete Panel")
 			{
 				// Delete returns early and skips the width check below.
-				if(Num.Length > 0)InputText.GetComponent<Text> ().text = Num.Substring (0, Num.Length - 1);
+				if(currentInput.Length > 0)InputText.GetComponent<Text> ().text = currentInput.Substring (0, currentInput.Length - 1);
 				return;
 			}else if(target.name == "Dot Panel"){
-				InputText.GetComponent<Text> ().text = Num + ".";
-			}else if (target.GetComponent<Stage025Number>().Number != 0 || Num != "0") {
-				InputText.GetComponent<Text> ().text = Num + target.GetComponent<Stage025Number>().Number;
+				InputText.GetComponent<Text> ().text = currentInput + ".";
+			}else if (target.GetComponent<Stage025Number>().Number != 0 || currentInput != "0") {
+				InputText.GetComponent<Text> ().text = currentInput + target.GetComponent<Stage025Number>().Number;
 			}
 			// Input wider than the field is undone, so the field width caps the length.
 			if (InputText.GetComponent<Text> ().preferredWidth > InputText.GetComponent<RectTransform> ().rect.width) {
-				InputText.GetComponent<Text> ().text = Num;
+				InputText.GetComponent<Text> ().text = currentInput;
 			}
 		}
 	}

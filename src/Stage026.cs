@@ -42,9 +42,9 @@ public class Stage026 : BaseStage {
 		}
 		PointerEventData pData = (PointerEventData)eventData;
 		RectTransform window = pData.pointerDrag.GetComponent<RectTransform>();
-		Vector2 mousePos = pData.delta;
+		Vector2 pointerDelta = pData.delta;
 		// Only x follows the finger, scaled from pixels to canvas units.
-		window.anchoredPosition = new Vector2(window.anchoredPosition.x + mousePos.x * (2272f / Screen.height), window.anchoredPosition.y);
+		window.anchoredPosition = new Vector2(window.anchoredPosition.x + pointerDelta.x * (2272f / Screen.height), window.anchoredPosition.y);
 		// Keeps the window within ±220 canvas units.
 		if (window.anchoredPosition.x < -220) {
 			window.anchoredPosition = new Vector2 (-220,window.anchoredPosition.y);

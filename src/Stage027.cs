@@ -32,10 +32,10 @@ public class Stage027 : BaseStage {
         }
         PointerEventData data = eventData as PointerEventData;
         RectTransform rectTransform = m_answerCoverImage.GetComponent<RectTransform>();
-        var moveTemp = data.delta;
+        var pointerDelta = data.delta;
         // This scales the pointer delta in screen pixels by 2272/Screen.height. On a
         // 1136-pixel-high screen, a 10-pixel drag moves the cover 20 units.
-        rectTransform.anchoredPosition += moveTemp * (2272f / Screen.height);
+        rectTransform.anchoredPosition += pointerDelta * (2272f / Screen.height);
         if (Vector3.Distance(m_originalAnswerCoverImageLocalPosition, rectTransform.anchoredPosition) >= 100)
         {
             // The flag is set before the fades start, so later drag events return at the top and

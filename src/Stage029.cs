@@ -68,42 +68,42 @@ public class Stage029 : BaseStage {
             return;
 
         PointerEventData data = eventData as PointerEventData;
-        var moveTemp = data.delta;
-        var tempObject = data.pointerDrag.transform.parent.gameObject;
+        var pointerDelta = data.delta;
+        var draggedGroup = data.pointerDrag.transform.parent.gameObject;
         // The bounds (x -500..600, y -850..800) are applied before this event's delta is added.
         // One event can carry the group past a bound by up to one delta, and the next event pulls
         // it back.
-        if(tempObject.GetComponent<RectTransform>().anchoredPosition.y > 800){
-            tempObject.GetComponent<RectTransform>().anchoredPosition = new Vector2(tempObject.GetComponent<RectTransform>().anchoredPosition.x, 800);
+        if(draggedGroup.GetComponent<RectTransform>().anchoredPosition.y > 800){
+            draggedGroup.GetComponent<RectTransform>().anchoredPosition = new Vector2(draggedGroup.GetComponent<RectTransform>().anchoredPosition.x, 800);
         }
-        if(tempObject.GetComponent<RectTransform>().anchoredPosition.y < -850){
-            tempObject.GetComponent<RectTransform>().anchoredPosition = new Vector2(tempObject.GetComponent<RectTransform>().anchoredPosition.x, -850);
+        if(draggedGroup.GetComponent<RectTransform>().anchoredPosition.y < -850){
+            draggedGroup.GetComponent<RectTransform>().anchoredPosition = new Vector2(draggedGroup.GetComponent<RectTransform>().anchoredPosition.x, -850);
         }
-        if(tempObject.GetComponent<RectTransform>().anchoredPosition.x > 600){
-            tempObject.GetComponent<RectTransform>().anchoredPosition = new Vector2(600,tempObject.GetComponent<RectTransform>().anchoredPosition.y);
+        if(draggedGroup.GetComponent<RectTransform>().anchoredPosition.x > 600){
+            draggedGroup.GetComponent<RectTransform>().anchoredPosition = new Vector2(600,draggedGroup.GetComponent<RectTransform>().anchoredPosition.y);
         }
-        if(tempObject.GetComponent<RectTransform>().anchoredPosition.x < -500){
-            tempObject.GetComponent<RectTransform>().anchoredPosition = new Vector2(-500, tempObject.GetComponent<RectTransform>().anchoredPosition.y);
+        if(draggedGroup.GetComponent<RectTransform>().anchoredPosition.x < -500){
+            draggedGroup.GetComponent<RectTransform>().anchoredPosition = new Vector2(-500, draggedGroup.GetComponent<RectTransform>().anchoredPosition.y);
         }
         // This uses the same pixel-to-canvas scaling as the other drags: 2272/Screen.height.
-        tempObject.GetComponent<RectTransform>().anchoredPosition += moveTemp * (2272f / Screen.height);
+        draggedGroup.GetComponent<RectTransform>().anchoredPosition += pointerDelta * (2272f / Screen.height);
 
         m_fireOnMatch.SetActive(true);
         // The three checks are independent. If the match's fire panel overlaps more than one
         // ignition panel, each of those candles lights in this event.
-        if (IsMatchInIgnitionOnCandlePanel(m_ignitionOnCandleAPanel, tempObject.transform.Find("Fire Panel").position)) {
+        if (IsMatchInIgnitionOnCandlePanel(m_ignitionOnCandleAPanel, draggedGroup.transform.Find("Fire Panel").position)) {
             m_fireOnCandleA.SetActive(true);
             m_isMatchLightCandleA = true;
             m_isCandleLight = true;
             StartCoroutine("FireAnimation", m_fireOnCandleA.gameObject);
         }
-        if (IsMatchInIgnitionOnCandlePanel(m_ignitionOnCandleBPanel, tempObject.transform.Find("Fire Panel").position)) {
+        if (IsMatchInIgnitionOnCandlePanel(m_ignitionOnCandleBPanel, draggedGroup.transform.Find("Fire Panel").position)) {
             m_fireOnCandleB.SetActive(true);
             m_isMatchLightCandleB = true;
             m_isCandleLight = true;
             StartCoroutine("FireAnimation", m_fireOnCandleB.gameObject);
         }
-        if (IsMatchInIgnitionOnCandlePanel(m_ignitionOnCandleCPanel, tempObject.transform.Find("Fire Panel").position)) {
+        if (IsMatchInIgnitionOnCandlePanel(m_ignitionOnCandleCPanel, draggedGroup.transform.Find("Fire Panel").position)) {
             m_fireOnCandleC.SetActive(true);
             m_isMatchLightCandleC = true;
             m_isCandleLight = true;
@@ -135,16 +135,16 @@ public class Stage029 : BaseStage {
         if(Input.acceleration.x >= 0f){
             if(Input.acceleration.x > 0.5f)
             {
-                var temp = Input.acceleration.x * -90;
+                var targetAngle = Input.acceleration.x * -90;
                 // The lean is smoothed over one step only, because m_lastAngle stores the target,
                 // not the result. With x = 0.8 and a start from upright, the first step gives -36
                 // and every later step gives -72.
-                var rotTemp = m_lastAngle * 0.5f + temp  * 0.5f;
-                m_fireOnMatch.transform.rotation = Quaternion.AngleAxis(rotTemp, Vector3.back);
-                m_fireOnCandleA.transform.rotation = Quaternion.AngleAxis(rotTemp, Vector3.back);
-                m_fireOnCandleB.transform.rotation = Quaternion.AngleAxis(rotTemp, Vector3.back);
-                m_fireOnCandleC.transform.rotation = Quaternion.AngleAxis(rotTemp, Vector3.back);
-                m_lastAngle = temp;
+                var smoothedAngle = m_lastAngle * 0.5f + targetAngle  * 0.5f;
+                m_fireOnMatch.transform.rotation = Quaternion.AngleAxis(smoothedAngle, Vector3.back);
+                m_fireOnCandleA.transform.rotation = Quaternion.AngleAxis(smoothedAngle, Vector3.back);
+                m_fireOnCandleB.transform.rotation = Quaternion.AngleAxis(smoothedAngle, Vector3.back);
+                m_fireOnCandleC.transform.rotation = Quaternion.AngleAxis(smoothedAngle, Vector3.back);
+                m_lastAngle = targetAngle;
             }
             else{
                 m_fireOnCandleA.transform.rotation = new Quaternion(0,0,0,1);
@@ -158,13 +158,13 @@ public class Stage029 : BaseStage {
 
         if(Input.acceleration.x < -0.5f){
             {
-                var temp = Input.acceleration.x * 90;
-                var rotTemp = m_lastAngle * 0.5f + temp  * 0.5f;
-                m_fireOnMatch.transform.rotation = Quaternion.AngleAxis(rotTemp, Vector3.forward);
-                m_fireOnCandleA.transform.rotation = Quaternion.AngleAxis(rotTemp, Vector3.forward);
-                m_fireOnCandleB.transform.rotation = Quaternion.AngleAxis(rotTemp, Vector3.forward);
-                m_fireOnCandleC.transform.rotation = Quaternion.AngleAxis(rotTemp, Vector3.forward);
-                m_lastAngle = temp;
+                var targetAngle = Input.acceleration.x * 90;
+                var smoothedAngle = m_lastAngle * 0.5f + targetAngle  * 0.5f;
+                m_fireOnMatch.transform.rotation = Quaternion.AngleAxis(smoothedAngle, Vector3.forward);
+                m_fireOnCandleA.transform.rotation = Quaternion.AngleAxis(smoothedAngle, Vector3.forward);
+                m_fireOnCandleB.transform.rotation = Quaternion.AngleAxis(smoothedAngle, Vector3.forward);
+                m_fireOnCandleC.transform.rotation = Quaternion.AngleAxis(smoothedAngle, Vector3.forward);
+                m_lastAngle = targetAngle;
             }
         }
 
@@ -249,21 +249,21 @@ public class Stage029 : BaseStage {
     /// applies on y.
     /// </summary>
     bool IsMatchInIgnitionOnCandlePanel(RectTransform panel, Vector3 pos) {
-        bool temp = false;
+        bool isInside = false;
         if (pos.x >= panel.transform.position.x - panel.rect.width * 0.5f * 0.01f && pos.x < panel.transform.position.x + panel.rect.width * 0.5f * 0.01f)
             if (pos.y >= panel.transform.position.y - panel.rect.height * 0.5f * 0.01f && pos.y < panel.transform.position.y + panel.rect.height * 0.5f * 0.01f) {
-                temp = true;
+                isInside = true;
             }
-        return temp;
+        return isInside;
     }
 
     bool IsFireInIgnitionOnCandlePanel(RectTransform panel, Vector3 pos) {
-        bool temp = false;
+        bool isInside = false;
         if (pos.x >= panel.transform.position.x - panel.rect.width * 0.5f * 0.01f && pos.x < panel.transform.position.x + panel.rect.width * 0.5f * 0.01f)
             if (pos.y >= panel.transform.position.y - panel.rect.height * 0.5f * 0.01f && pos.y < panel.transform.position.y + panel.rect.height * 0.5f * 0.01f) {
-                temp = true;
+                isInside = true;
             }
-        return temp;
+        return isInside;
     }
 
     public override void ShowExplain()

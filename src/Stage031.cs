@@ -67,7 +67,7 @@ public class Stage031 : BaseStage {
     public void OnOKButton() {
 
         // The text holds only numbers written by the plus and minus buttons.
-        int num = int.Parse(m_numberText.text);
+        int enteredNumber = int.Parse(m_numberText.text);
 
         // Before any shake, pressing OK fails and shows the alert. The one exception is a stage
         // already marked solved.
@@ -78,7 +78,7 @@ public class Stage031 : BaseStage {
             return;
         }
 
-        if(num == 7)
+        if(enteredNumber == 7)
             AnswerRight();
         else
             AnswerWrong();

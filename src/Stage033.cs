@@ -9,14 +9,14 @@ public class Stage033 : BaseStage
 	public GameObject ExplainText;
 	public GameObject ButtonGroup;
 
-	Text text;
+	Text countLabel;
 
 	public override void PrepareView()
 	{
 		IsShowPassAnimation = true;
 
 		ExplainText.SetActive(false);
-		text = CountText.GetComponent<Text>();
+		countLabel = CountText.GetComponent<Text>();
 	}
 
 	public override void ShowExplain()
@@ -32,20 +32,20 @@ public class Stage033 : BaseStage
 	/// </summary>
 	public void OnPointerDownMinusRoundBtnImage (BaseEventData baseEventData)
 	{
-		int count = int.Parse(text.text);
+		int count = int.Parse(countLabel.text);
 		if (count > 0)
-			text.text = (--count).ToString();
+			countLabel.text = (--count).ToString();
 	}
 
 	public void OnPointerDownPlusRoundBtnImage (BaseEventData baseEventData)
 	{
-		int count = int.Parse(text.text);
-		text.text = (++count).ToString();
+		int count = int.Parse(countLabel.text);
+		countLabel.text = (++count).ToString();
 	}
 
 	public void OnPointerDownOKCapsuleBtnImage (BaseEventData baseEventData)
 	{
-		int count = int.Parse(text.text);
+		int count = int.Parse(countLabel.text);
 		// Only a count of exactly 1 passes.
 		if (count == 1)
 		{
@@ -56,7 +56,7 @@ public class Stage033 : BaseStage
 			AnswerWrong ();
 			// After a wrong answer the count shows 0 again one second later.
 			LeanTween.delayedCall (1, () => {
-				text.text = "0";
+				countLabel.text = "0";
 			});
 		}
 	}

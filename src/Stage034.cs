@@ -64,14 +64,14 @@ public class Stage034 : BaseStage
 		m_countdownText.gameObject.SetActive (false);
 		m_cameraImage.color = Color.white;
 
-		PointerEventData tempPointEventData = (PointerEventData)eventData;
+		PointerEventData pointerEventData = (PointerEventData)eventData;
 
-		RectTransform magnifyingGlassRect = tempPointEventData.pointerDrag.GetComponent<RectTransform> ();
-		magnifyingGlassRect.anchoredPosition = GameHelper.ToCanvasPoint (tempPointEventData.position);
+		RectTransform magnifyingGlassRect = pointerEventData.pointerDrag.GetComponent<RectTransform> ();
+		magnifyingGlassRect.anchoredPosition = GameHelper.ToCanvasPoint (pointerEventData.position);
 		// The anchored position is compared with the panel's local position, so both must share
 		// the same parent space.
-		bool b = IsWordIncameraFrame (m_cameraFramePanel, new Vector3 (magnifyingGlassRect.anchoredPosition.x, magnifyingGlassRect.anchoredPosition.y));
-		if (b)
+		bool isInFrame = IsWordIncameraFrame (m_cameraFramePanel, new Vector3 (magnifyingGlassRect.anchoredPosition.x, magnifyingGlassRect.anchoredPosition.y));
+		if (isInFrame)
 		{
 			m_isInThePanel = true;
 			LeanTween.moveLocal (m_answerText.gameObject, new Vector3 (150f, -70f), 0.1f).setEase (LeanTweenType.easeOutSine);
@@ -86,7 +86,7 @@ public class Stage034 : BaseStage
 	/// </summary>
 	bool IsWordIncameraFrame(RectTransform panel, Vector3 pos)
 	{
-		bool b = false;
+		bool isInside = false;
 		if (pos.x >= panel.transform.localPosition.x - panel.rect.width * 0.5f)
 		{
 			if (pos.x < panel.transform.localPosition.x + panel.rect.width * 0.5f)
@@ -95,13 +95,13 @@ public class Stage034 : BaseStage
 				{
 					if (pos.y < panel.transform.localPosition.y + panel.rect.height * 0.5f)
 					{
-						b = true;
+						isInside = true;
 					}
 				}
 			}
 		}
 
-		return b;
+		return isInside;
 	}
 
 	IEnumerator DetectTouch()

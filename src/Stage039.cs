@@ -35,13 +35,13 @@ public class Stage039 : BaseStage
 		if (m_isInThePanel)
 			return;
 
-		PointerEventData tempPointEventData = (PointerEventData)eventData;
+		PointerEventData pointerEventData = (PointerEventData)eventData;
 		// The dragged object is moved, but a release resets m_answerText, so this handler belongs
 		// on that word.
-		RectTransform magnifyingGlassRect = tempPointEventData.pointerDrag.GetComponent<RectTransform> ();
-		magnifyingGlassRect.anchoredPosition = GameHelper.ToCanvasPoint (tempPointEventData.position);
-		bool b = IsWordIncameraFrame (m_passPanel, new Vector3 (magnifyingGlassRect.anchoredPosition.x, magnifyingGlassRect.anchoredPosition.y));
-		if (b)
+		RectTransform draggedRect = pointerEventData.pointerDrag.GetComponent<RectTransform> ();
+		draggedRect.anchoredPosition = GameHelper.ToCanvasPoint (pointerEventData.position);
+		bool isInPanel = IsWordIncameraFrame (m_passPanel, new Vector3 (draggedRect.anchoredPosition.x, draggedRect.anchoredPosition.y));
+		if (isInPanel)
 		{
 			m_isInThePanel = true;
 			StopCoroutine ("DelayPassAnimation");
@@ -63,7 +63,7 @@ public class Stage039 : BaseStage
 	/// </summary>
 	bool IsWordIncameraFrame(RectTransform panel, Vector3 pos)
 	{
-		bool b = false;
+		bool isInside = false;
 		if (pos.x >= panel.transform.localPosition.x - panel.rect.width * 0.5f)
 		{
 			if (pos.x < panel.transform.localPosition.x + panel.rect.width * 0.5f)
@@ -72,13 +72,13 @@ public class Stage039 : BaseStage
 				{
 					if (pos.y < panel.transform.localPosition.y + panel.rect.height * 0.5f)
 					{
-						b = true;
+						isInside = true;
 					}
 				}
 			}
 		}
 
-		return b;
+		return isInside;
 	}
 
 	IEnumerator DelayPassAnimation()
