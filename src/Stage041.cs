@@ -72,15 +72,15 @@ public class Stage041 : BaseStage
 		if (m_isStagewrong)
 			return;
 		
-		PointerEventData tempPointerData = (PointerEventData)eventData;
+		PointerEventData pointerEventData = (PointerEventData)eventData;
 		// Items match by name substring, and each can be cut only once; other taps do nothing.
-		GameObject tempObj = tempPointerData.pointerEnter;
+		GameObject touchedObj = pointerEventData.pointerEnter;
 		float time = 0.5f;
-		GameObject tempHalf = null;
+		GameObject fruitGroup = null;
 		
-		if (tempObj.name.Contains ("Cherry") && !m_isCutCherry)
+		if (touchedObj.name.Contains ("Cherry") && !m_isCutCherry)
 		{
-			tempHalf = m_cherryGroup;
+			fruitGroup = m_cherryGroup;
 			// The cherry counts as first only when nothing was cut before it.
 			if (m_count <= 0)
 			{
@@ -88,49 +88,49 @@ public class Stage041 : BaseStage
 			}
 			m_isCutCherry = true;
 		}
-		else if (tempObj.name.Contains ("Carrot") && !m_isCutCarrot)
+		else if (touchedObj.name.Contains ("Carrot") && !m_isCutCarrot)
 		{
-			tempHalf = m_carrotGroup;
+			fruitGroup = m_carrotGroup;
 			m_isCutCarrot = true;
 		}
-		else if (tempObj.name.Contains ("Pineapple") && !m_isCutPineapple)
+		else if (touchedObj.name.Contains ("Pineapple") && !m_isCutPineapple)
 		{
-			tempHalf = m_pineappleGroup;
+			fruitGroup = m_pineappleGroup;
 			m_isCutPineapple = true;
 		}
 
-		if (tempHalf == null)
+		if (fruitGroup == null)
 			return;
 
-		if (tempObj.name.Contains ("Cherry"))
+		if (touchedObj.name.Contains ("Cherry"))
 		{
 			// Cherry halves part symmetrically by 100 and 45 degrees; the others part unevenly.
-			LeanTween.moveLocalX(tempHalf.transform.GetChild(0).gameObject, 100f, time).setEase(LeanTweenType.easeOutSine);
-			LeanTween.rotateAround(tempHalf.transform.GetChild(0).gameObject, Vector3.forward, -45f, time).setEase(LeanTweenType.easeOutSine);
-			LeanTween.moveLocalX(tempHalf.transform.GetChild(1).gameObject, -100f, time).setEase(LeanTweenType.easeOutSine);
-			LeanTween.rotateAround(tempHalf.transform.GetChild(1).gameObject, Vector3.forward, 45f, time).setEase(LeanTweenType.easeOutSine);
+			LeanTween.moveLocalX(fruitGroup.transform.GetChild(0).gameObject, 100f, time).setEase(LeanTweenType.easeOutSine);
+			LeanTween.rotateAround(fruitGroup.transform.GetChild(0).gameObject, Vector3.forward, -45f, time).setEase(LeanTweenType.easeOutSine);
+			LeanTween.moveLocalX(fruitGroup.transform.GetChild(1).gameObject, -100f, time).setEase(LeanTweenType.easeOutSine);
+			LeanTween.rotateAround(fruitGroup.transform.GetChild(1).gameObject, Vector3.forward, 45f, time).setEase(LeanTweenType.easeOutSine);
 
 			// m_count is the cut order, so a cherry cut second shows "2".
 			m_count++;
-			tempHalf.transform.GetChild(2).GetComponentInChildren<Text>().text = string.Format("{0}", m_count);
-			tempHalf.transform.GetChild(2).GetComponentInChildren<Text> ().fontSize = 120;
+			fruitGroup.transform.GetChild(2).GetComponentInChildren<Text>().text = string.Format("{0}", m_count);
+			fruitGroup.transform.GetChild(2).GetComponentInChildren<Text> ().fontSize = 120;
 		}
 		else
 		{
-			LeanTween.moveLocalX(tempHalf.transform.GetChild(0).gameObject, 30f, time).setEase(LeanTweenType.easeOutSine);
-			LeanTween.rotateAround(tempHalf.transform.GetChild(0).gameObject, Vector3.forward, 40f, time).setEase(LeanTweenType.easeOutSine);
-			LeanTween.moveLocalX(tempHalf.transform.GetChild(1).gameObject, -100f, time).setEase(LeanTweenType.easeOutSine);
-			LeanTween.rotateAround(tempHalf.transform.GetChild(1).gameObject, Vector3.forward, 60f, time).setEase(LeanTweenType.easeOutSine);
+			LeanTween.moveLocalX(fruitGroup.transform.GetChild(0).gameObject, 30f, time).setEase(LeanTweenType.easeOutSine);
+			LeanTween.rotateAround(fruitGroup.transform.GetChild(0).gameObject, Vector3.forward, 40f, time).setEase(LeanTweenType.easeOutSine);
+			LeanTween.moveLocalX(fruitGroup.transform.GetChild(1).gameObject, -100f, time).setEase(LeanTweenType.easeOutSine);
+			LeanTween.rotateAround(fruitGroup.transform.GetChild(1).gameObject, Vector3.forward, 60f, time).setEase(LeanTweenType.easeOutSine);
 
 			m_count++;
-			tempHalf.transform.GetChild(2).GetComponentInChildren<Text>().text = string.Format("{0}", m_count);
-			tempHalf.transform.GetChild(2).GetComponentInChildren<Text> ().fontSize = 120;
+			fruitGroup.transform.GetChild(2).GetComponentInChildren<Text>().text = string.Format("{0}", m_count);
+			fruitGroup.transform.GetChild(2).GetComponentInChildren<Text> ().fontSize = 120;
 		}
 	}
 
 	bool IsMatchInIgnitionOnCandlePanel(RectTransform panel, Vector3 pos)
 	{
-		bool b = false;
+		bool isInPanel = false;
 		if (pos.x >= panel.transform.position.x - panel.rect.width * 0.5f * 0.01f)
 		{
 			if (pos.x < panel.transform.position.x + panel.rect.width * 0.5f * 0.01f)
@@ -139,13 +139,13 @@ public class Stage041 : BaseStage
 				{
 					if (pos.y < panel.transform.position.y + panel.rect.height * 0.5f * 0.01f)
 					{
-						b = true;
+						isInPanel = true;
 					}
 				}
 			}
 		}
 
-		return b;
+		return isInPanel;
 	}
 
 	public void OnOKButtonPointerDown()

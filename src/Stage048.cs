@@ -60,10 +60,10 @@ public class Stage048 : BaseStage
         Yellow1HandImage.GetComponent<Image>().sprite = HandPressSprite;
         Yellow1Panel.GetComponent<Image>().color = new Color32(255, 182, 7, 255);
         yield return new WaitForSeconds(0.3f);
-        RectTransform ExplainImage2RectTransform = Yellow1Panel.GetComponent<RectTransform>();
+        RectTransform yellow1PanelRectTransform = Yellow1Panel.GetComponent<RectTransform>();
         // First panel's target position. The second panel goes to (520, 197).
-        LeanTween.move(ExplainImage2RectTransform ,new Vector3(520f, 436f),0.3f);
-        LeanTween.rotate(ExplainImage2RectTransform, -90, 0.3f);
+        LeanTween.move(yellow1PanelRectTransform ,new Vector3(520f, 436f),0.3f);
+        LeanTween.rotate(yellow1PanelRectTransform, -90, 0.3f);
         LeanTween.rotate(Yellow1HandImage.GetComponent<RectTransform>(), 0, 0.3f);
         yield return new WaitForSeconds(0.6f);
         Yellow1HandImage.GetComponent<Image>().sprite = HandSprite;
@@ -77,9 +77,9 @@ public class Stage048 : BaseStage
         Yellow2HandImage.GetComponent<Image>().sprite = HandPressSprite;
         Yellow2Panel.GetComponent<Image>().color = new Color32(255, 182, 7, 255);
         yield return new WaitForSeconds(0.3f);
-        RectTransform ExplainImage3RectTransform = Yellow2Panel.GetComponent<RectTransform>();
-        LeanTween.move(ExplainImage3RectTransform, new Vector3(520f, 197f), 0.3f);
-        LeanTween.rotate(ExplainImage3RectTransform, -90, 0.3f);
+        RectTransform yellow2PanelRectTransform = Yellow2Panel.GetComponent<RectTransform>();
+        LeanTween.move(yellow2PanelRectTransform, new Vector3(520f, 197f), 0.3f);
+        LeanTween.rotate(yellow2PanelRectTransform, -90, 0.3f);
         LeanTween.rotate(Yellow2HandImage.GetComponent<RectTransform>(), 0, 0.3f);
         yield return new WaitForSeconds(0.6f);
         Yellow2HandImage.GetComponent<Image>().sprite = HandSprite;

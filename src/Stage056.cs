@@ -86,7 +86,7 @@ public class Stage056 : BaseStage
     {
         PointerEventData pointdata = (PointerEventData)eventData;
         Vector2 dragDelta = pointdata.delta;
-        GameObject moveObj = pointdata.pointerDrag as GameObject;
+        GameObject moveObj = pointdata.pointerDrag;
         // Drags and releases are ignored while more than one finger touches.
         if (Input.touchCount <= 1)
         {
@@ -110,7 +110,7 @@ public class Stage056 : BaseStage
     IEnumerator IfInAnswerPanel(BaseEventData eventData)
     {
         PointerEventData pointdata = (PointerEventData)eventData;
-        GameObject moveObj = pointdata.pointerDrag as GameObject;
+        GameObject moveObj = pointdata.pointerDrag;
         if (RectTransformUtility.RectangleContainsScreenPoint(m_ansPanelLeft,pointdata.position,Camera.main))
         {
             // Only a piece whose name starts with "A" makes this spot correct, but any piece

@@ -112,19 +112,19 @@ public class Stage063 : BaseStage {
             return;
         }
 
-        var evenData = (UnityEngine.EventSystems.PointerEventData)data;
+        var eventData = (UnityEngine.EventSystems.PointerEventData)data;
 
         // Only the first two presses are tracked and any further finger is ignored. Each one gets
         // a fresh id from the counter.
         if (touchData1 == null)
         {
-            evenData.pointerId = ++pointerId;
-            this.touchData1 = evenData;
+            eventData.pointerId = ++pointerId;
+            this.touchData1 = eventData;
         }
         else if (touchData2 == null)
         {
-            evenData.pointerId = ++pointerId;
-            this.touchData2 = evenData;
+            eventData.pointerId = ++pointerId;
+            this.touchData2 = eventData;
         }
     }
 
@@ -164,11 +164,11 @@ public class Stage063 : BaseStage {
             return;
         }
 
-        var evenData = (UnityEngine.EventSystems.PointerEventData)data;
+        var eventData = (UnityEngine.EventSystems.PointerEventData)data;
 
         // Lifting either tracked finger drops both and snaps the curtains shut, so the gesture
         // must start again with two new presses.
-        if (evenData == touchData1 || evenData == touchData2)
+        if (eventData == touchData1 || eventData == touchData2)
         {
             this.touchData1 = null;
             this.touchData2 = null;
@@ -184,9 +184,9 @@ public class Stage063 : BaseStage {
             return;
         }
 
-        var evenData = (UnityEngine.EventSystems.PointerEventData)data;
+        var eventData = (UnityEngine.EventSystems.PointerEventData)data;
 
-        StageReaction.New(evenData.pointerEnter).OnClick();
+        StageReaction.New(eventData.pointerEnter).OnClick();
 
         // DelelayToWrong sets isFailing first, so further taps on items are ignored until
         // ResetGame clears it.
@@ -234,17 +234,17 @@ public class Stage063 : BaseStage {
 
         var passValue = 0.336f;
 
-        var image = this.BlackPanel3.GetComponent<Image>();
+        var blackPanel3Image = this.BlackPanel3.GetComponent<Image>();
 
-        var image2 = this.BlackPanel2.GetComponent<Image>();
+        var blackPanel2Image = this.BlackPanel2.GetComponent<Image>();
 
         while (!isPassing)
         {
-            image.fillAmount = image.fillAmount + delta;
+            blackPanel3Image.fillAmount = blackPanel3Image.fillAmount + delta;
 
-            image2.fillAmount = image2.fillAmount - delta;
+            blackPanel2Image.fillAmount = blackPanel2Image.fillAmount - delta;
 
-            if (image.fillAmount <= passValue)
+            if (blackPanel3Image.fillAmount <= passValue)
             {
                 // Set before the extra frame so the loop ends and PassStage runs only once.
                 this.isPassing = true;
@@ -266,9 +266,9 @@ public class Stage063 : BaseStage {
 
         yield return new WaitForSeconds(0.2f);
 
-        var evenData = (UnityEngine.EventSystems.PointerEventData)data;
+        var eventData = (UnityEngine.EventSystems.PointerEventData)data;
 
-        base.AnswerWrong(GameHelper.ToCanvasPoint(evenData.position), () => { StartCoroutine("ResetGame"); });
+        base.AnswerWrong(GameHelper.ToCanvasPoint(eventData.position), () => { StartCoroutine("ResetGame"); });
     }
 
     private IEnumerator ResetGame()

@@ -126,9 +126,9 @@ public class Stage066 : BaseStage
 
         // Including inactive children re-enables the buttons that SetDisableButton hid after a
         // wrong pick.
-        foreach (Image first in m_buttonGroup.GetComponentsInChildren<Image>(true))
+        foreach (Image buttonImage in m_buttonGroup.GetComponentsInChildren<Image>(true))
         {
-            first.gameObject.SetActive(true);
+            buttonImage.gameObject.SetActive(true);
         }
     }
 
@@ -200,11 +200,11 @@ public class Stage066 : BaseStage
 
     private void SetDisableButton(RectTransform button)
     {
-        foreach (Image first in m_buttonGroup.GetComponentsInChildren<Image>())
+        foreach (Image buttonImage in m_buttonGroup.GetComponentsInChildren<Image>())
         {
-            if (!first.name.Contains(button.name))
+            if (!buttonImage.name.Contains(button.name))
             {
-                first.gameObject.SetActive(false);
+                buttonImage.gameObject.SetActive(false);
             }
         }
     }

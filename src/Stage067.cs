@@ -238,18 +238,18 @@ public class Stage067 : BaseStage
     /// <returns></returns>
     private bool CheckIsInZone(RectTransform passZone, RectTransform trans, float scaleSize = 1f)
     {
-        bool isRun = false;
+        bool isInZone = false;
         // Only the pivot of trans is tested, as a screen point from the main camera against the
         // zone rect, not the whole rect of trans.
         if (RectTransformUtility.RectangleContainsScreenPoint(passZone, Camera.main.WorldToScreenPoint(trans.position), Camera.main))
         {
-            isRun = true;
+            isInZone = true;
         }
         else
         {
-            isRun = false;
+            isInZone = false;
         }
-        return isRun;
+        return isInZone;
     }
 
 

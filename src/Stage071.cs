@@ -89,7 +89,7 @@ public class Stage071 : BaseStage
     /// <returns></returns>
     bool CheckIsInZone(RectTransform passZone, RectTransform trans)
     {
-        bool isRun = false;
+        bool isInZone = false;
         // Compares anchored positions as centres, so it holds only when both rects have centred
         // pivots in the same parent space. Example: zone at x 0 with width 200 and item at x 150
         // with width 120 overlap on x, since 100 ≥ 90.
@@ -98,13 +98,13 @@ public class Stage071 : BaseStage
             && passZone.anchoredPosition.y - passZone.rect.height * 0.5f <= trans.anchoredPosition.y + trans.rect.height * 0.5f
             && passZone.anchoredPosition.y + passZone.rect.height * 0.5f >= trans.anchoredPosition.y - trans.rect.height * 0.5f)
         {
-            isRun = true;
+            isInZone = true;
         }
         else
         {
-            isRun = false;
+            isInZone = false;
         }
-        return isRun;
+        return isInZone;
     }
 
     #region 行為

@@ -69,7 +69,7 @@ public class Stage072 : BaseStage
     /// <returns></returns>
     private bool CheckIsInZone(RectTransform passZone, RectTransform trans)
     {
-        bool isRun = false;
+        bool isInZone = false;
         // World-space overlap. Rect sizes are multiplied by 0.01, which means 100 canvas units per
         // world unit, so a width of 200 gives a half-width of 1.
         if (passZone.transform.position.x - passZone.rect.width * 0.5f * 0.01f <= trans.transform.position.x + trans.rect.width * 0.5f * 0.01f
@@ -77,9 +77,9 @@ public class Stage072 : BaseStage
             && passZone.transform.position.y - passZone.rect.height * 0.5f * 0.01f <= trans.transform.position.y + trans.rect.height * 0.5f * 0.01f
             && passZone.transform.position.y + passZone.rect.height * 0.5f * 0.01f >= trans.transform.position.y - trans.rect.height * 0.5f * 0.01f)
         {
-            isRun = true;
+            isInZone = true;
         }
-        return isRun;
+        return isInZone;
     }
 
 }

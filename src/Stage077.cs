@@ -125,11 +125,11 @@ public class Stage077 : BaseStage
         float distance = 50f;
         PointerEventData pointerEventData = (PointerEventData)baseEventData;
         RectTransform bulb = pointerEventData.pointerDrag.GetComponent<RectTransform>().parent.GetComponent<RectTransform>();
-        Vector3 dragOffset = GameHelper.ToCanvasPoint(pointerEventData.position);
+        Vector3 pointerCanvasPosition = GameHelper.ToCanvasPoint(pointerEventData.position);
 
         // The first event past 50 units only arms dragging and returns. The bulb starts moving on
         // the next drag event.
-        if (Vector3.Distance(dragOffset, m_bulbPointerDownPosition) > distance && !m_isDrag)
+        if (Vector3.Distance(pointerCanvasPosition, m_bulbPointerDownPosition) > distance && !m_isDrag)
         {
             m_isDrag = true;
             return;

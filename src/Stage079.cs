@@ -92,7 +92,7 @@ public class Stage079 : BaseStage {
             return;
         }
         PointerEventData Point = (PointerEventData)data;
-        Vector2 pos = Point.delta;
+        Vector2 delta = Point.delta;
         GameObject DragObj = Point.pointerDrag;
         RectTransform DragRect = DragObj.GetComponent<RectTransform>();
         if (DragObj != TouchObj1 && DragObj != TouchObj2)
@@ -102,7 +102,7 @@ public class Stage079 : BaseStage {
         // Pointer delta is in screen pixels; multiplying by 2272 / Screen.height converts it to
         // canvas units, assuming a canvas whose reference height is 2272. On a 1136-pixel-tall
         // screen a 10-pixel drag moves the egg 20 units.
-        DragRect.anchoredPosition = new Vector2(DragRect.anchoredPosition.x + pos.x * (2272f / Screen.height), DragRect.anchoredPosition.y);
+        DragRect.anchoredPosition = new Vector2(DragRect.anchoredPosition.x + delta.x * (2272f / Screen.height), DragRect.anchoredPosition.y);
         // Keeps a dragged egg within -470..470 on x, whichever egg it is.
         if (DragRect.anchoredPosition.x <= -470f)
         {
