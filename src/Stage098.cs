@@ -138,20 +138,20 @@ public class Stage098 : BaseStage
 
     public void OnTouchPanelPointerDown(BaseEventData data)
     {
-        PointerEventData temdata = (PointerEventData)data;
+        PointerEventData pointerData = (PointerEventData)data;
 
         // Only the first two presses are tracked, and a third press is ignored.
         if (touchData1 == null)
         {
-            temdata.pointerId = ++pointerId;
+            pointerData.pointerId = ++pointerId;
 
-            touchData1 = temdata;
+            touchData1 = pointerData;
         }
         else if (touchData2 == null)
         {
-            temdata.pointerId = ++pointerId;
+            pointerData.pointerId = ++pointerId;
 
-            touchData2 = temdata;
+            touchData2 = pointerData;
         }
 
         isMove = false;

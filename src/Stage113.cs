@@ -127,11 +127,11 @@ public class Stage113 : BaseStage
     {
         // includeInactive is true so items already hidden are reached too; only the 01, 02 and
         // Poopoo pieces stay visible.
-        foreach (var i in m_itemGroup.GetComponentsInChildren<Image>(true)) {
-            if(i.name.Contains("01") || i.name.Contains("02") || i.name.Contains("Poopoo"))
-                i.gameObject.SetActive(true);
+        foreach (var image in m_itemGroup.GetComponentsInChildren<Image>(true)) {
+            if(image.name.Contains("01") || image.name.Contains("02") || image.name.Contains("Poopoo"))
+                image.gameObject.SetActive(true);
             else
-                i.gameObject.SetActive(false);
+                image.gameObject.SetActive(false);
         }
         yield return new WaitForSeconds(0.5f);
         LeanTween.moveLocal (m_umbrella01Image.gameObject, new Vector3 (-153, 154), 0.5f).setEase (LeanTweenType.easeInSine);

@@ -84,9 +84,7 @@ public class Stage126 : BaseStage
         // Only a die showing the six sprite, matched by asset name, can open the Copy menu.
         if (obj.GetComponent<Image>().sprite.name == "121-Dice6Point")
         {
-            Vector2 local;
-            local = GameHelper.ToCanvasPoint(eventData.position);
-            m_fingerPosition = local;
+            m_fingerPosition = GameHelper.ToCanvasPoint(eventData.position);
 
             // Any menu already showing is closed before the next hold begins.
             if (m_isPressOverTime)
@@ -123,9 +121,7 @@ public class Stage126 : BaseStage
         }
 
         PointerEventData eventData = (PointerEventData)baseEventData;
-        Vector2 local;
-        local = GameHelper.ToCanvasPoint(eventData.position);
-        m_fingerPosition = local;
+        m_fingerPosition = GameHelper.ToCanvasPoint(eventData.position);
 
         if (m_isPressOverTime)
         {

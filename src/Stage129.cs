@@ -278,7 +278,7 @@ public class Stage129 : BaseStage
 	//Check Is In Zone Function
 	private bool CheckIsInZone(RectTransform passZone, RectTransform trans, float scaleSize = 1f)
 	{
-		bool canCheck = false;
+		bool isInZone = false;
 		if(passZone.transform.position.x - passZone.rect.width*0.5f*scaleSize <= trans.transform.position.x + trans.rect.width*0.5f*scaleSize)
 		{
 			if(passZone.transform.position.x + passZone.rect.width*0.5f*scaleSize >= trans.transform.position.x - trans.rect.width*0.5f*scaleSize)
@@ -287,12 +287,12 @@ public class Stage129 : BaseStage
 				{
 					if(passZone.transform.position.y + passZone.rect.height*0.5f*scaleSize >= trans.transform.position.y - trans.rect.height*0.5f*scaleSize)
 					{
-						canCheck = true;
+						isInZone = true;
 					}
 				}
 			}
 		}
-		return canCheck;
+		return isInZone;
 	}
 
 	//Create Salt 
