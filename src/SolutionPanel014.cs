@@ -33,7 +33,7 @@ public class SolutionPanel014 : SolutionStagePanel
 	/// </summary>
 	public override void SetSolutionTextPosition()
 	{
-		SolutionScene solutionScene = GameObject.FindObjectOfType<SolutionScene>() as SolutionScene;
+		SolutionScene solutionScene = GameObject.FindObjectOfType<SolutionScene>();
 		solutionScene.SolutionText.transform.localPosition = new Vector3(solutionScene.SolutionText.transform.localPosition.x, 45);
 	}
 }

@@ -31,7 +31,7 @@ public class SolutionPanel016 : SolutionStagePanel
 	public override void SetSolutionTextPosition()
 	{
 		// Moves the solution text to y = 45 and keeps its x.
-		SolutionScene solutionScene = GameObject.FindObjectOfType<SolutionScene>() as SolutionScene;
+		SolutionScene solutionScene = GameObject.FindObjectOfType<SolutionScene>();
 		solutionScene.SolutionText.transform.localPosition = new Vector3(solutionScene.SolutionText.transform.localPosition.x, 45);
 	}
 }

@@ -19,11 +19,11 @@ public class SolutionPanel031 : SolutionStagePanel
     {
         // Every apple image goes back to local y 0 and the group is hidden, so each start begins
         // from the resting layout even after a stop mid-drop.
-        UnityEngine.UI.Image[] componentsInChildren = m_dropAppleGroup.GetComponentsInChildren<UnityEngine.UI.Image>();
+        UnityEngine.UI.Image[] appleImages = m_dropAppleGroup.GetComponentsInChildren<UnityEngine.UI.Image>();
 
-        for (int i = 0; i < componentsInChildren.Length; i++)
+        for (int i = 0; i < appleImages.Length; i++)
         {
-            componentsInChildren[i].transform.localPosition = new UnityEngine.Vector3(componentsInChildren[i].transform.localPosition.x, 0);
+            appleImages[i].transform.localPosition = new UnityEngine.Vector3(appleImages[i].transform.localPosition.x, 0);
         }
 
         m_dropAppleGroup.SetActive(false);
@@ -81,13 +81,13 @@ public class SolutionPanel031 : SolutionStagePanel
 
             m_ShakeText.SetActive(true);
 
-            UnityEngine.UI.Image[] componentsInChildren = m_dropAppleGroup.GetComponentsInChildren<UnityEngine.UI.Image>();
+            UnityEngine.UI.Image[] appleImages = m_dropAppleGroup.GetComponentsInChildren<UnityEngine.UI.Image>();
 
             m_dropAppleGroup.SetActive(true);
 
-            for (int i = 0; i < componentsInChildren.Length; i++)
+            for (int i = 0; i < appleImages.Length; i++)
             {
-                LeanTween.moveLocalY(componentsInChildren[i].gameObject, -150, time).setEase(LeanTweenType.easeInOutSine);
+                LeanTween.moveLocalY(appleImages[i].gameObject, -150, time).setEase(LeanTweenType.easeInOutSine);
             }
 
             yield return new UnityEngine.WaitForSeconds(3.0f);
@@ -96,11 +96,11 @@ public class SolutionPanel031 : SolutionStagePanel
             // cycle, after a 3 s hold.
             m_PhoneImage.transform.localPosition = new UnityEngine.Vector3(200, 20);
 
-            componentsInChildren = m_dropAppleGroup.GetComponentsInChildren<UnityEngine.UI.Image>();
+            appleImages = m_dropAppleGroup.GetComponentsInChildren<UnityEngine.UI.Image>();
 
-            for (int i = 0; i < componentsInChildren.Length; i++)
+            for (int i = 0; i < appleImages.Length; i++)
             {
-                componentsInChildren[i].transform.localPosition = new UnityEngine.Vector3(componentsInChildren[i].transform.localPosition.x, 0);
+                appleImages[i].transform.localPosition = new UnityEngine.Vector3(appleImages[i].transform.localPosition.x, 0);
             }
 
             m_dropAppleGroup.SetActive(false);

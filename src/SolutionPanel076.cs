@@ -39,9 +39,9 @@ public class SolutionPanel076 : SolutionStagePanel
 			}
 			yield return new WaitForSeconds(3f);
 			texts = this.m_operationGroup.GetComponentsInChildren<Text>(true);
-			foreach (Text text2 in texts)
+			foreach (Text text in texts)
 			{
-				text2.color = new Color(text2.color.r, text2.color.g, text2.color.b, 0f);
+				text.color = new Color(text.color.r, text.color.g, text.color.b, 0f);
 			}
 			yield return new WaitForSeconds(0.5f);
 		}
