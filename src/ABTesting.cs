@@ -10,7 +10,7 @@ public class ABTesting
         // The order of the Add calls sets each variant's number: the first added is index 0.
         // Inserting or reordering entries renumbers every later variant.
         Variables = new List<TestingVariable>();
-        var ett = new TestingVariable()
+        var variant0 = new TestingVariable()
         {
             ClueCostCoinValueString = "{0,10,20,-1}",
             SolutionCostCoinValueString = "{20,20,30,40,50,60,70,80,90,90,-1}",
@@ -20,9 +20,9 @@ public class ABTesting
             RewindStageNum = 3,
             WatchVideoCoinValue = 50
         };
-        Variables.Add(ett);
+        Variables.Add(variant0);
 
-        var tva = new TestingVariable()
+        var variant1 = new TestingVariable()
         {
             ClueCostCoinValueString = "{0,10,20,-1}",
             SolutionCostCoinValueString = "{500,500,600,700,800,900,1000,1100,1200,1200,-1}",
@@ -32,9 +32,9 @@ public class ABTesting
             RewindStageNum = 3,
             WatchVideoCoinValue = 50
         };
-        Variables.Add(tva);
+        Variables.Add(variant1);
 
-        var tvaa = new TestingVariable()
+        var variant2 = new TestingVariable()
         {
             ClueCostCoinValueString = "{10,30,60,-1}",
             SolutionCostCoinValueString = "{60,60,90,120,150,180,210,240,270,270,-1}",
@@ -44,9 +44,9 @@ public class ABTesting
             RewindStageNum = 3,
             WatchVideoCoinValue = 50
         };
-        Variables.Add(tvaa);
+        Variables.Add(variant2);
 
-        var tvaaa = new TestingVariable()
+        var variant3 = new TestingVariable()
         {
             ClueCostCoinValueString = "{30,60,100,-1}",
             SolutionCostCoinValueString = "{200,200,300,400,500,600,700,800,900,900,-1}",
@@ -56,9 +56,9 @@ public class ABTesting
             RewindStageNum = 3,
             WatchVideoCoinValue = 50
         };
-        Variables.Add(tvaaa);
+        Variables.Add(variant3);
 
-        var tvaaaa = new TestingVariable()
+        var variant4 = new TestingVariable()
         {
             ClueCostCoinValueString = "{50,100,150,-1}",
             SolutionCostCoinValueString = "{500,500,600,700,800,900,1000,1100,1200,1200,-1}",
@@ -68,12 +68,12 @@ public class ABTesting
             RewindStageNum = 3,
             WatchVideoCoinValue = 50
         };
-        Variables.Add(tvaaaa);
+        Variables.Add(variant4);
 
 
         // Index 5 matches index 0 except for a lower daily bonus of 10 and a higher video reward
         // of 80.
-        var tvaaaaa = new TestingVariable()
+        var variant5 = new TestingVariable()
         {
             ClueCostCoinValueString = "{0,10,20,-1}",
             SolutionCostCoinValueString = "{20,20,30,40,50,60,70,80,90,90,-1}",
@@ -83,11 +83,11 @@ public class ABTesting
             RewindStageNum = 3,
             WatchVideoCoinValue = 80
         };
-        Variables.Add(tvaaaaa);
+        Variables.Add(variant5);
 
 
         // Index 6 matches index 0 except that the rewind stage is 8.
-        var tvaaaaaa = new TestingVariable()
+        var variant6 = new TestingVariable()
         {
             ClueCostCoinValueString = "{0,10,20,-1}",
             SolutionCostCoinValueString = "{20,20,30,40,50,60,70,80,90,90,-1}",
@@ -97,12 +97,12 @@ public class ABTesting
             RewindStageNum = 8,
             WatchVideoCoinValue = 50
         };
-        Variables.Add(tvaaaaaa);
+        Variables.Add(variant6);
 
 
         // Index 7 has the only short bonus schedule, with four timings before -1. It pairs that
         // with a daily bonus of 50 and a rewind stage of 0.
-        var tvaaaaaaa = new TestingVariable()
+        var variant7 = new TestingVariable()
         {
             ClueCostCoinValueString = "{0,10,20,-1}",
             SolutionCostCoinValueString = "{500,500,600,700,800,900,1000,1100,1200,1200,-1}",
@@ -112,7 +112,7 @@ public class ABTesting
             RewindStageNum = 0,
             WatchVideoCoinValue = 50
         };
-        Variables.Add(tvaaaaaaa);
+        Variables.Add(variant7);
     }
     /// <summary>
     /// Returns null for any index at or past the end of the list, so callers must handle null for

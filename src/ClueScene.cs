@@ -83,8 +83,8 @@ public class ClueScene : BaseScene {
 		foreach (var img in uiImages) {
 			img.color = new Color (img.color.r, img.color.g, img.color.b, 1);
 		}
-		foreach (var texts in uiTexts) {
-			texts.color = new Color (texts.color.r, texts.color.g, texts.color.b, 1);
+		foreach (var text in uiTexts) {
+			text.color = new Color (text.color.r, text.color.g, text.color.b, 1);
 		}
 	}
 
@@ -354,13 +354,13 @@ public class ClueScene : BaseScene {
         }
 
         //Tween alpha hide buttons
-        var img1 = LockBtnGroup.GetComponentsInChildren<UnityEngine.UI.Image>();
-        var txt1 = LockBtnGroup.GetComponentsInChildren<UnityEngine.UI.Text>();
-        foreach (var img in img1)
+        var btnImgs = LockBtnGroup.GetComponentsInChildren<UnityEngine.UI.Image>();
+        var btnTexts = LockBtnGroup.GetComponentsInChildren<UnityEngine.UI.Text>();
+        foreach (var img in btnImgs)
         {
             LeanTween.alpha(img.GetComponent<RectTransform>(), 0, time).setEase(LeanTweenType.easeInOutSine);
         }
-        foreach (var txt in txt1)
+        foreach (var txt in btnTexts)
         {
             LeanTween.textAlpha(txt.GetComponent<RectTransform>(), 0, time).setEase(LeanTweenType.easeInOutSine);
         }

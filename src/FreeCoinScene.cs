@@ -645,17 +645,17 @@ public class FreeCoinScene : BaseScene
 	{
 		// Every image and text under the reward panel starts transparent, so the amount and labels
 		// can fade in last. The gifts and shine are made visible again below.
-		foreach (Transform a in RewardText.transform.parent.GetComponentsInChildren<Transform>())
+		foreach (Transform child in RewardText.transform.parent.GetComponentsInChildren<Transform>())
 		{
-			if (a.GetComponent<Image>() != null)
+			if (child.GetComponent<Image>() != null)
 			{
-				Color curColor = a.GetComponent<Image>().color;
-				a.GetComponent<Image>().color = new Color(curColor.r, curColor.g, curColor.b, 0);
+				Color curColor = child.GetComponent<Image>().color;
+				child.GetComponent<Image>().color = new Color(curColor.r, curColor.g, curColor.b, 0);
 			}
-			if (a.GetComponent<Text>() != null)
+			if (child.GetComponent<Text>() != null)
 			{
-				Color curColor = a.GetComponent<Text>().color;
-				a.GetComponent<Text>().color = new Color(curColor.r, curColor.g, curColor.b, 0);
+				Color curColor = child.GetComponent<Text>().color;
+				child.GetComponent<Text>().color = new Color(curColor.r, curColor.g, curColor.b, 0);
 			}
 		}
 		float time = 0.3f;
@@ -823,7 +823,7 @@ public class FreeCoinScene : BaseScene
 		{
 			// Coins scatter about ±500 horizontally and up to 400 below the row.
 			var dropCoinPosition = new Vector3(UnityEngine.Random.Range(500, -500), itemPositionY + UnityEngine.Random.Range(0, -400));
-			GameObject clone = Instantiate(IconCoinTemplate, CoinCollectGroup.transform) as GameObject;
+			GameObject clone = Instantiate(IconCoinTemplate, CoinCollectGroup.transform);
 			clone.transform.localPosition = dropCoinPosition;
 			clone.GetComponent<RectTransform>().localScale = Vector3.one;
 			clone.SetActive(true);
@@ -901,10 +901,10 @@ public class FreeCoinScene : BaseScene
 		else if (rewardName == "CrossSellTough2" || rewardName == "CrossSellHard2" || rewardName == "CrossSellMotorHero" || rewardName == "CrossSellEggCar")
 			dealNum = 6;
 		// 25 steps of dealNum, e.g. dealNum 4 counts up by 96 in total.
-		for (int a = 0; a < 25; a++)
+		for (int step = 0; step < 25; step++)
 		{
 			SceneMgr.GetScene<TotalCoinScene>().TotalCoinText.GetComponent<RectTransform>().localScale = Vector3.one * 1.2f;
-			SceneMgr.GetScene<TotalCoinScene>().TotalCoinText.text = (startNum + (a * dealNum)).ToString();
+			SceneMgr.GetScene<TotalCoinScene>().TotalCoinText.text = (startNum + (step * dealNum)).ToString();
 			yield return new WaitForSeconds(0.024f);
 		}
 	}

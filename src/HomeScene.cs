@@ -37,7 +37,7 @@ public class HomeScene : BaseScene {
     int totalSeconds = 0;
     TimeSpan span;
 
-    DateTime newDateTime = new DateTime(1970,1,1,0,0,0);
+    DateTime unixEpoch = new DateTime(1970,1,1,0,0,0);
 
     // 選擇語言
     [Header("Language Select")]
@@ -91,14 +91,14 @@ public class HomeScene : BaseScene {
 
     void Update(){
         // Seconds since 1970-01-01 by the local clock, in the same units as the stored bonus time.
-        totalSeconds = (int)(DateTime.Now - newDateTime).TotalSeconds;
+        totalSeconds = (int)(DateTime.Now - unixEpoch).TotalSeconds;
         if (totalSeconds < (GameDb.instance.dailyBonusTimeInSecond + GameMgr.DailyBonusTime)) {
 			TimerGroup.SetActive (true);
 			BonusReadyImage.SetActive (false);
 			// Seconds left until the bonus. Example: dailyBonusTimeInSecond 1000, DailyBonusTime
 			// 3600 and now 2000 give 3600 - 2000 + 1000 = 2600 s. Hours is 0, so this shows as 43
 			// min 20 sec.
-			span = TimeSpan.FromSeconds ((GameMgr.DailyBonusTime - (int)(DateTime.Now - newDateTime).TotalSeconds) + GameDb.instance.dailyBonusTimeInSecond);
+			span = TimeSpan.FromSeconds ((GameMgr.DailyBonusTime - (int)(DateTime.Now - unixEpoch).TotalSeconds) + GameDb.instance.dailyBonusTimeInSecond);
 			// Hours is the 0–23 hour part of the span, not the total. The display switches from
 			// hours and minutes to minutes and seconds once less than an hour is left.
 			if (span.Hours >= 1) {

@@ -140,7 +140,7 @@ public class MenuScene : BaseScene
 			}
 		}
 
-		int aLP = 0;
+		int offset = 0;
 		int distanceParmeter = -stageNumDistanceInMid;
 
 		MenuMiddleStageNum = MidNum;
@@ -151,31 +151,31 @@ public class MenuScene : BaseScene
 			SetStageNumDistanceInMid (i);
 
 			distanceParmeter = -stageNumDistanceInMid;
-			distanceParmeter += aLP;
+			distanceParmeter += offset;
 			MenuStageNumGroup [i].GetComponent<RectTransform> ().localPosition = new Vector3 (distanceParmeter, 0, 0);
 			MenuStageNumGroup [i].GetComponent<RectTransform> ().localScale = Vector3.one;
 
 			SetStageNumDistance (i);
-			aLP = aLP - stageNumDistance;
+			offset = offset - stageNumDistance;
 		}
 
 		distanceParmeter = stageNumDistanceInMid;
-		aLP = 0;
+		offset = 0;
 		for (int i = MidNum; i < MenuStageNumGroup.Length; i++) {
 			SetStageNumDistanceInMid (i);
 			distanceParmeter = stageNumDistanceInMid;
-			distanceParmeter += aLP;
+			distanceParmeter += offset;
 			MenuStageNumGroup [i].GetComponent<RectTransform> ().localPosition = new Vector3 (distanceParmeter, 0, 0);
 			MenuStageNumGroup [i].GetComponent<RectTransform> ().localScale = Vector3.one;
 
 			SetStageNumDistance (i);
-			aLP = aLP + stageNumDistance;
+			offset = offset + stageNumDistance;
 		}
 
 		if (MidNum == 12) {
 			for (int i = 0; i < 10; i++) {
-				float aLP2 = MenuStageNumGroup [i].GetComponent<RectTransform> ().localPosition.x - 100;
-				MenuStageNumGroup [i].GetComponent<RectTransform> ().localPosition = new Vector3 (aLP2, 0, 0);
+				float shiftedX = MenuStageNumGroup [i].GetComponent<RectTransform> ().localPosition.x - 100;
+				MenuStageNumGroup [i].GetComponent<RectTransform> ().localPosition = new Vector3 (shiftedX, 0, 0);
 			}
 		}
 

@@ -825,25 +825,25 @@ public class StageScene : BaseScene
         Vector2 delta = pointerData.delta;
         
         RectTransform imageInfo = pointerData.pointerDrag.GetComponent<RectTransform>();
-        RectTransform imageInfo2;
+        RectTransform peelImage;
         if (imageInfo.tag == "Clue")
         {
-            imageInfo2 = CluePeelFrameImage.transform.GetChild(0).GetComponent<RectTransform>();
+            peelImage = CluePeelFrameImage.transform.GetChild(0).GetComponent<RectTransform>();
             CluePeelFrameImage.transform.GetChild(1).gameObject.SetActive(false);
         }
         else
         {
-            imageInfo2 = SolutionPeelFrameImage.transform.GetChild(0).GetComponent<RectTransform>();
+            peelImage = SolutionPeelFrameImage.transform.GetChild(0).GetComponent<RectTransform>();
             SolutionPeelFrameImage.transform.GetChild(1).gameObject.SetActive(false);
         }
 
-        if (imageInfo2.localScale.x + delta.x / 20f <= 0.97 && imageInfo2.localScale.x + delta.x / 20f >= 0.7f)
+        if (peelImage.localScale.x + delta.x / 20f <= 0.97 && peelImage.localScale.x + delta.x / 20f >= 0.7f)
         {
-            imageInfo2.localScale = new Vector3(imageInfo2.localScale.x + delta.x / 50, imageInfo2.localScale.x + delta.x / 50, imageInfo2.localScale.x + delta.x / 50);
+            peelImage.localScale = new Vector3(peelImage.localScale.x + delta.x / 50, peelImage.localScale.x + delta.x / 50, peelImage.localScale.x + delta.x / 50);
         }
         else if (imageInfo.localScale.x + delta.x / 20f > 3f)
         {
-            imageInfo2.localScale = Vector3.one * 0.97f;
+            peelImage.localScale = Vector3.one * 0.97f;
         }
     }
 
@@ -982,8 +982,7 @@ public class StageScene : BaseScene
             }
             else
             {
-                BaseStage tmpBaseStage = m_curStage.GetComponentInChildren<BaseStage>();
-                return tmpBaseStage;
+                return m_curStage.GetComponentInChildren<BaseStage>();
             }
         }
     }
@@ -999,7 +998,7 @@ public class StageScene : BaseScene
         string title = I2.Loc.ScriptLocalization.Get("Alert_GameCompletedTitleText");
         string message = string.Format(I2.Loc.ScriptLocalization.Get("Alert_GameCompletedMessageText"), (int)gameTime.TotalMinutes);
         string okBtnText = I2.Loc.ScriptLocalization.Get("Alert_OkButtonText");
-        string btnText2 = I2.Loc.ScriptLocalization.Get("Alert_InReviewRateButtonText");
+        string rateBtnText = I2.Loc.ScriptLocalization.Get("Alert_InReviewRateButtonText");
 
         //  Genius
         if (OG.Datastore.GameDb.gameTimeInSecond < OGGameKey.GeniusTimeLimitInMinute * 60)
@@ -1008,7 +1007,7 @@ public class StageScene : BaseScene
             message = string.Format(I2.Loc.ScriptLocalization.Get("Alert_GameCompletedGeniusMessageText"), (int)gameTime.TotalMinutes);
         }
 
-        OnAlertDismissedDelegate onAlertDismissed = new OnAlertDismissedDelegate((int btnIdx) =>
+        OnAlertDismissedDelegate onAlertDismissed = (int btnIdx) =>
         {
             if (btnIdx != 0)//  rate button
             {
@@ -1018,9 +1017,9 @@ public class StageScene : BaseScene
             GM.GameMgr.GoToHomeScene();
             GM.SceneMgr.GetScene<HomeScene>().ShowPlayAlertAfterFinishedGame();
             StopCoroutine("AnswerCorrectAnimation");
-        });
+        };
 
-        OG.NativeHelper.ShowAlert(title, message, okBtnText, btnText2, onAlertDismissed);
+        OG.NativeHelper.ShowAlert(title, message, okBtnText, rateBtnText, onAlertDismissed);
     }
 
 	public void ShowTestFriendsEndingAlert()
@@ -1029,11 +1028,11 @@ public class StageScene : BaseScene
 		string message = string.Format(I2.Loc.ScriptLocalization.Get("Alert_TestMyFriendEndMessageText"), OG.Datastore.GameDb.highestStageNum);
 		string okBtnText = I2.Loc.ScriptLocalization.Get("Alert_GoToHomeButtonText");
 
-		OnAlertDismissedDelegate onAlertDismissed = new OnAlertDismissedDelegate((int btnIdx) =>
+		OnAlertDismissedDelegate onAlertDismissed = (int btnIdx) =>
 		{
 			GM.GameMgr.GoToHomeScene();
 			StopCoroutine("AnswerCorrectAnimation");
-		});
+		};
 
 		OG.NativeHelper.ShowAlert(title, message, okBtnText, onAlertDismissed);
 	}
@@ -1049,11 +1048,11 @@ public class StageScene : BaseScene
         string message = I2.Loc.ScriptLocalization.Get("Alert_StageReOrderedMessageText");
         string okBtnText = I2.Loc.ScriptLocalization.Get("Stage_PreviousSolutionTrainingPopupBgOKBtnText");
 
-        OnAlertDismissedDelegate onAlertDismissed = new OnAlertDismissedDelegate((int btnidx) =>
+        OnAlertDismissedDelegate onAlertDismissed = (int btnidx) =>
         {
             OG.Datastore.GameDb.hasShownStageRepeatedAlert = true;
             OG.Datastore.SaveGameDbToDisk();
-        });
+        };
 
         OG.NativeHelper.ShowAlert(title, message, okBtnText, onAlertDismissed);
     }
@@ -1081,7 +1080,7 @@ public class StageScene : BaseScene
             message = string.Format(I2.Loc.ScriptLocalization.Get("Alert_GameCanPlayTimesUpCoinMessage03Text"), OG.Remote.Config.SeeAdExtendTimeInMinutes);
         }
 
-        OnAlertDismissedDelegate onAlertDismissed = new OnAlertDismissedDelegate((int btnIdx) =>
+        OnAlertDismissedDelegate onAlertDismissed = (int btnIdx) =>
         {
             if (btnIdx == 0)//  NO
             {
@@ -1102,7 +1101,7 @@ public class StageScene : BaseScene
 					IsOverTime = false;
                 }
             }
-        });
+        };
         Singleton<OGNativeHelper>.Instance.ShowAlert(title, message, "NO", "USE 50 COINS", onAlertDismissed);
     }
 
@@ -1134,7 +1133,7 @@ public class StageScene : BaseScene
             message = string.Format(I2.Loc.ScriptLocalization.Get("Alert_GameCanPlayTimeMessage03Text"), OG.Remote.Config.SeeAdExtendTimeInMinutes);
         }
 
-        OnAlertDismissedDelegate onAlertDismissed = new OnAlertDismissedDelegate((int btnIdx) =>
+        OnAlertDismissedDelegate onAlertDismissed = (int btnIdx) =>
         {
             if (btnIdx == 0)//  NO
             {
@@ -1148,7 +1147,7 @@ public class StageScene : BaseScene
                 OG.AdMgr.OnVideoComplete += OnAddTimeVideoComplete;
                 OG.AdMgr.ShowVideo();
             }
-        });
+        };
         Singleton<OGNativeHelper>.Instance.ShowAlert(title, message, "NO", "WATCH VIDEO", onAlertDismissed);
     }
 
@@ -1611,8 +1610,8 @@ public class StageScene : BaseScene
         float time = 0.5f;
         float shakeTime = 0.1f;
 
-        int x = -235;
-        int y = -145;
+        int giftX = -235;
+        int handX = -145;
 
         // animation params
         int rotateDegree = 10;
@@ -1633,9 +1632,9 @@ public class StageScene : BaseScene
         yield return new WaitForEndOfFrame();
 
         //gift moving left
-        LeanTween.moveX(BonusRemindGiftGroup.GetComponent<RectTransform>(), x + 100, time).setEase(LeanTweenType.easeInOutSine);
+        LeanTween.moveX(BonusRemindGiftGroup.GetComponent<RectTransform>(), giftX + 100, time).setEase(LeanTweenType.easeInOutSine);
         //hand moving left
-        LeanTween.moveX(BonusRemindHandImage.GetComponent<RectTransform>(), y + 100, time).setEase(LeanTweenType.easeInOutSine);
+        LeanTween.moveX(BonusRemindHandImage.GetComponent<RectTransform>(), handX + 100, time).setEase(LeanTweenType.easeInOutSine);
 
         yield return new WaitForSeconds(time + 0.2f);
 
@@ -1646,20 +1645,20 @@ public class StageScene : BaseScene
 
 
         //gift moving right
-        LeanTween.moveX(BonusRemindGiftGroup.GetComponent<RectTransform>(), x, time).setEase(LeanTweenType.easeInOutSine);
+        LeanTween.moveX(BonusRemindGiftGroup.GetComponent<RectTransform>(), giftX, time).setEase(LeanTweenType.easeInOutSine);
         //hand moving right
-        LeanTween.moveX(BonusRemindHandImage.GetComponent<RectTransform>(), y, time).setEase(LeanTweenType.easeInOutSine);
+        LeanTween.moveX(BonusRemindHandImage.GetComponent<RectTransform>(), handX, time).setEase(LeanTweenType.easeInOutSine);
 
         yield return new WaitForSeconds(time + 0.2f);
 
         //hand index finger animation
-        LeanTween.moveX(BonusRemindHandImage.GetComponent<RectTransform>(), y + 50, time).setEase(LeanTweenType.easeInOutSine);
+        LeanTween.moveX(BonusRemindHandImage.GetComponent<RectTransform>(), handX + 50, time).setEase(LeanTweenType.easeInOutSine);
         yield return new WaitForSeconds(time);
-        LeanTween.moveX(BonusRemindHandImage.GetComponent<RectTransform>(), y, time).setEase(LeanTweenType.easeInOutSine);
+        LeanTween.moveX(BonusRemindHandImage.GetComponent<RectTransform>(), handX, time).setEase(LeanTweenType.easeInOutSine);
         yield return new WaitForSeconds(time);
 
-        LeanTween.moveX(BonusRemindGiftGroup.GetComponent<RectTransform>(), x - 100, time).setEase(LeanTweenType.easeInOutSine);
-        LeanTween.moveX(BonusRemindHandImage.GetComponent<RectTransform>(), y - 100, time).setEase(LeanTweenType.easeInOutSine);
+        LeanTween.moveX(BonusRemindGiftGroup.GetComponent<RectTransform>(), giftX - 100, time).setEase(LeanTweenType.easeInOutSine);
+        LeanTween.moveX(BonusRemindHandImage.GetComponent<RectTransform>(), handX - 100, time).setEase(LeanTweenType.easeInOutSine);
 
         yield return new WaitForSeconds(time);
 

@@ -133,14 +133,14 @@ public static class ZenneRoUtil {
         {
             List<IDictionary<K, V>> list = new List<IDictionary<K, V>>();
             list.Add(me as IDictionary<K, V>);
-            foreach (IDictionary<K, V> a in list.Concat(others))
+            foreach (IDictionary<K, V> source in list.Concat(others))
             {
-                if (a == null)
+                if (source == null)
                 {
                     continue;
                 }
 
-                foreach (KeyValuePair<K, V> p in a)
+                foreach (KeyValuePair<K, V> p in source)
                 {
                     newMap[p.Key] = p.Value;
                     
@@ -484,7 +484,7 @@ public static class ZenneRoUtil {
 
             infoPlist.Load(infoPlistPath);
 
-            XmlNode palistDict = (XmlNode)infoPlist.SelectSingleNode("plist/dict");
+            XmlNode palistDict = infoPlist.SelectSingleNode("plist/dict");
             if (palistDict == null)
             {
                 Debug.Log("Info.plist is not valid");
