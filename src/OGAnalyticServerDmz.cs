@@ -38,8 +38,8 @@ public class OGAnalyticServerDmz : Singleton<OGAnalyticServerDmz>
 
         // Counts all stages with hasUsedClue set, not only the current one, so the value never
         // drops between stages.
-        OG.GoogleAnalytics.BasicEventOnlyOnce("GameScene_PassStage" + GM.GameMgr.CurStageNum.ToString("000") + "_accumNumOfClue", "GameScene", "PassStage" + GM.GameMgr.CurStageNum.ToString("000"), "accumNumOfClue", OG.Datastore.GameDb.stages.FindAll((GameDb.Stage x) => { bool a = true; return x.hasUsedClue == a; }).Count);
-        OG.GoogleAnalytics.BasicEventOnlyOnce("GameScene_PassStage" + GM.GameMgr.CurStageNum.ToString("000") + "_accumNumOfSolution", "GameScene", "PassStage" + GM.GameMgr.CurStageNum.ToString("000"), "accumNumOfSolution", OG.Datastore.GameDb.stages.FindAll((GameDb.Stage x) => { bool a = true; return x.hasUsedSolution == a; }).Count);
+        OG.GoogleAnalytics.BasicEventOnlyOnce("GameScene_PassStage" + GM.GameMgr.CurStageNum.ToString("000") + "_accumNumOfClue", "GameScene", "PassStage" + GM.GameMgr.CurStageNum.ToString("000"), "accumNumOfClue", OG.Datastore.GameDb.stages.FindAll((GameDb.Stage x) => x.hasUsedClue).Count);
+        OG.GoogleAnalytics.BasicEventOnlyOnce("GameScene_PassStage" + GM.GameMgr.CurStageNum.ToString("000") + "_accumNumOfSolution", "GameScene", "PassStage" + GM.GameMgr.CurStageNum.ToString("000"), "accumNumOfSolution", OG.Datastore.GameDb.stages.FindAll((GameDb.Stage x) => x.hasUsedSolution).Count);
 
         // Coin totals are capped at 3000, so 4500 earned is reported as 3000.
         OG.GoogleAnalytics.BasicEventOnlyOnce("GameScene_PassStage" + GM.GameMgr.CurStageNum.ToString("000") + "_totalCoinsEarned", "GameScene", "PassStage" + GM.GameMgr.CurStageNum.ToString("000"), "totalCoinsEarned", UnityEngine.Mathf.Min(OG.Datastore.GameDb.totalCoinsEarned, 3000));

@@ -118,21 +118,21 @@ public class OGCloudData : Singleton<OGCloudData> , IOGCloudData
             {
                 key = text;
                 // The value keyboard opens half a second after the key keyboard returns.
-                LeanTween.delayedCall(0.5f, new System.Action(() =>
+                LeanTween.delayedCall(0.5f, () =>
                 {
-                    Singleton<OGNativeHelper>.Instance.OpenKeyboard(value, delegate (string text2)
+                    Singleton<OGNativeHelper>.Instance.OpenKeyboard(value, delegate (string valueText)
                     {
-                        value = text2;
+                        value = valueText;
                         Singleton<OGCloudData>.Instance.PutUserData(key, value);
                     }, TouchScreenKeyboardType.Default, true, false, false, false, string.Empty);
-                }));
+                });
             }, TouchScreenKeyboardType.Default, true, false, false, false, string.Empty);
         });
         OG.Backdoor.AddButton("Get Data from Server", delegate ()
         {
-            Singleton<OGNativeHelper>.Instance.OpenKeyboard(key, delegate (string text3)
+            Singleton<OGNativeHelper>.Instance.OpenKeyboard(key, delegate (string keyText)
             {
-                key = text3;
+                key = keyText;
                 Singleton<OGCloudData>.Instance.GetUserData(key, null, null);
             }, TouchScreenKeyboardType.Default, true, false, false, false, string.Empty);
         });
@@ -198,10 +198,10 @@ static class Util
             JSONArray json = new JSONArray();
             foreach (KeyValuePair<string, string> item in data)
             {
-                JSONNode item2 = new JSONClass();
-                item2.Add(key: "key", new JSONData(item.Key));
-                item2.Add(key: "value", new JSONData(item.Value));
-                json.Add(item2);
+                JSONNode entry = new JSONClass();
+                entry.Add(key: "key", new JSONData(item.Key));
+                entry.Add(key: "value", new JSONData(item.Value));
+                json.Add(entry);
             }
             myJson = json.ToString();
         }

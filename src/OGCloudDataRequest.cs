@@ -145,19 +145,19 @@ public class OGCloudDataRequest : MonoBehaviour
                         for (int i = 0; i < reqData.Count; i++)
                         {
                             var key = reqData[i].Value;
-                            // isFound stays true only when no result_set entry has this key. Those
+                            // isMissing stays true only when no result_set entry has this key. Those
                             // keys go into fail_key.
-                            bool isFound = true;
+                            bool isMissing = true;
                             for (int j = 0; j < resultSet.Count; j++)
                             {
                                 var item = resultSet[j];
                                 if (item["key"].Value == key)
                                 {
-                                    isFound = false;
+                                    isMissing = false;
                                     break;
                                 }
                             }
-                            if (isFound)
+                            if (isMissing)
                             {
                                 fail_key.Add(new JSONData(key));
                             }

@@ -47,8 +47,8 @@ public class OGEngineDmz : Singleton<OGEngineDmz>
     OG.Iap.OnPurchaseProductComplete += new OGIapDelegate(OGIapOnPurchaseComplete);
     OG.Iap.OnRestoreProductComplete += new OGIapDelegate(OGIapOnRestorePurchaseComplete);
 
-    OG.AdMgr.OnVideoShow += new com.rentelor.OGAdAdmob.OGAdMgrDelegate(OnVideoShow);
-    OG.AdMgr.OnVideoHide += new com.rentelor.OGAdAdmob.OGAdMgrDelegate(OnVideoHide);
+    OG.AdMgr.OnVideoShow += OnVideoShow;
+    OG.AdMgr.OnVideoHide += OnVideoHide;
 
     OG.RateUs.onRateUsAlertClosedDelegate += onRateUsAlertClosedDelegate;
 

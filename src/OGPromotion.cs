@@ -33,7 +33,7 @@ public class OGPromotion : Singleton<OGPromotion>, IOGPromotion {
 			_default = "XRH7UZZH";
 		}
 
-		OGNativeHelper.Instance.OpenKeyboard (_default, new OnKeyboardDoneEvent (this.HandleOnKeyboardDoneEvent));
+		OGNativeHelper.Instance.OpenKeyboard (_default, this.HandleOnKeyboardDoneEvent);
 	}
 
 	private void HandleOnKeyboardDoneEvent (string text)
@@ -274,7 +274,7 @@ public class OGPromotion : Singleton<OGPromotion>, IOGPromotion {
 		});
 		OG.Backdoor.AddSpacing();
 		OG.Backdoor.AddButton("Promotion Code", delegate {
-			Redeem(new OGPromotionDel(this.HandleOGPromotionDel));
+			Redeem(this.HandleOGPromotionDel);
 		});
 		OG.Backdoor.AddSpacing();
 	}
