@@ -85,7 +85,6 @@ public class FreeCoinScene : BaseScene
 		GameMgr.DisableBlur();
 		GameMgr.Resume();
 		AdMgr.OnVideoComplete -= OnVideoComplete;
-		AdMgr.OnVideoHide -= OnVideoHide;
 		// Also ends the endless BonusReadyAnimation loop and any reward animation still running.
 		StopAllCoroutines();
 	}
