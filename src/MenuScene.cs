@@ -441,7 +441,7 @@ public class MenuScene : BaseScene
 		LeanTween.scale (RewindImage.GetComponent<RectTransform> (), Vector3.one, time).setEase (LeanTweenType.easeInOutSine);
 		yield return new WaitForSeconds (time);
 
-		StartCoroutine ("LineShow", 4);
+		StartCoroutine ("LineShow", 4f);
 		yield return new WaitForSeconds (0.5f);
 
 		time = 0.2f;

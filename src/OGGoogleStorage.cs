@@ -139,7 +139,7 @@ public class OGGoogleStorage : Singleton<OGGoogleStorage>, IOGGoogleStorage
 				predefinedAcl = "predefinedAcl=publicRead";
 			// The object name is Sku_ProjectVersionCode, an encoded slash, then serverFilePath,
 			// which must already be URL-encoded.
-			WWW www = new WWW ("https://www.googleapis.com/upload/storage/v1/b/" + bucketName + "/o/?uploadType=multipart&" + predefinedAcl + "&name=" + OGKey.Sku + "_" + OGKey.ProjectVersionCode + "%2F" + serverFilePath, File.ReadAllBytes (filePath), headers);
+			WWW www = new WWW ("https://www.googleapis.com/upload/storage/v1/b/" + bucketName + "/o/?uploadType=media&" + predefinedAcl + "&name=" + OGKey.Sku + "_" + OGKey.ProjectVersionCode + "%2F" + serverFilePath, File.ReadAllBytes (filePath), headers);
 			yield return www;
 
 			if (string.IsNullOrEmpty (www.error)) {

@@ -426,6 +426,7 @@ public class OGRateUs : Singleton<OGRateUs>, IOGRateUs {
 		isPerformingPost = true;
 
 		if (serverApiPath == null || db == null) {
+			isPerformingPost = false;
 			yield break;
 		}
 

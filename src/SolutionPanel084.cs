@@ -12,7 +12,7 @@ public class SolutionPanel084 : SolutionStagePanel
 
 	public override string GetSolutionText()
 	{
-		return "Power off your screen for a short while. This way, the owl cannot be seen.";
+		return I2.Loc.ScriptLocalization.Get("Solution084_SolutionText");
 	}
 
 	public override void PlaySolutionAnimation()

@@ -198,7 +198,7 @@ public class StageScene : BaseScene
                 {
                     IsShowPassedTimeTag = true;
                     StopCoroutine("ShowPassedTimeTagAnimation");
-                    StartCoroutine("ShowPassedTimeTagAnimation", currentPassedTime.TotalSeconds);
+                    StartCoroutine("ShowPassedTimeTagAnimation", (float)currentPassedTime.TotalSeconds);
                 }
 
                 //判斷
